@@ -62,7 +62,7 @@ namespace ValvoRa
                 {
                     // Volumes that cannot be found are listed as warnings and do not use up a
                     // number, so the host volume labels stay numbered 1, 2, 3 with no gaps.
-                    vol = SolbemexRequestor.FindVolume(volId);
+                    vol = EqlRequestor.FindVolume(volId);
                     if (vol != null)
                     {
                         AddProperty(Properties.Resources.LBL_VIEW_HOST_VOL + "-"  + i++, vol.Label);
@@ -76,7 +76,7 @@ namespace ValvoRa
 
                 // The counter restarts so dependent components are numbered from 1 on their own.
                 i = 1;
-                foreach (SolbemexComponent comp in node.m_component.m_subComponents)
+                foreach (EqlComponent comp in node.m_component.m_subComponents)
                 {
                     // Null entries in the sub-component list are skipped without taking a number.
                     if (comp != null)
@@ -94,7 +94,7 @@ namespace ValvoRa
             catch (Exception e)
             {
                 // Any failure is only logged, so the view may show partly filled.
-                SolbemexUtil.DebugMessage("SolbemexComponentView.Refresh > Exception caught. " + e);
+                EqlUtil.DebugMessage("SolbemexComponentView.Refresh > Exception caught. " + e);
             }
         }
 
@@ -143,7 +143,7 @@ namespace ValvoRa
                     if (list.Children[i] is SolbemexComponentNode)
                     {
                         SolbemexComponentNode node = (SolbemexComponentNode) list.Children[i];
-                        SolbemexComponent comp = node.m_component;
+                        EqlComponent comp = node.m_component;
                         
                         this.AddProperty(comp.ImageIndex, comp.Label,
                             comp.m_type.ToString().Replace('_', ' '),
@@ -165,7 +165,7 @@ namespace ValvoRa
             }
             catch (Exception e) 
             {
-                SolbemexUtil.DebugMessage ("SolbemexComponentListView.Refresh > Exception caught. " + e);
+                EqlUtil.DebugMessage ("SolbemexComponentListView.Refresh > Exception caught. " + e);
             }
         }
 

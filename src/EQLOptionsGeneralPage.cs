@@ -10,7 +10,7 @@ namespace ValvoRa
     /// </summary>
     public class EqlOptionsGeneralPage : UserControl
     {
-        private EqlOptionsGeneralPropertyPage m_parent;
+        private SolbemexOptionsGeneralPropertyPage m_parent;
         private TextBox collectionsTextBox;
         private Label collectionsLabel;
         private TextBox shadowsTextBox;
@@ -158,7 +158,7 @@ namespace ValvoRa
         /// m_parent is set before InitializeComponent because the designer code wires change
         /// handlers that read it.
         /// </summary>
-        public EqlOptionsGeneralPage(EqlOptionsGeneralPropertyPage parent)
+        public EqlOptionsGeneralPage(SolbemexOptionsGeneralPropertyPage parent)
         {
             m_parent = parent;
             InitializeComponent();
@@ -168,7 +168,7 @@ namespace ValvoRa
         /// <summary>
         /// Loads the current settings into the controls and marks the page as unchanged.
         /// </summary>
-        public void RefreshData(EqlScopeNode scopeNode)
+        public void RefreshData(SolbemexScopeNode scopeNode)
         {
             shadowsTextBox.Text = EqlSettings.s_backupDocumentFolder;
             collectionsTextBox.Text = EqlSettings.s_collectionFolder;
@@ -186,7 +186,7 @@ namespace ValvoRa
         /// Copies the control values into the settings, persists them and clears Dirty.
         /// CanApplyChanges is the step that checks the folders.
         /// </summary>
-        public void UpdateData(EqlScopeNode scopeNode)
+        public void UpdateData(SolbemexScopeNode scopeNode)
         {
             EqlSettings.s_backupDocumentFolder = shadowsTextBox.Text;
             EqlSettings.s_collectionFolder = collectionsTextBox.Text;

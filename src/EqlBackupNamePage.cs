@@ -10,16 +10,16 @@ namespace ValvoRa
     /// Description:
     ///     Class to prompt user for the collection name
 	/// </summary>
-	public class EqlBackupNamePage : EqlWizardPage
+	public class EqlBackupNamePage : SolbemexWizardPage
 	{
-        private EqlSnapIn m_snapin;
+        private SolbemexSnapIn m_snapin;
         private EqlCollection m_collection;
 		private bool settingData = false;
 		private System.Windows.Forms.TextBox nameTextBox;
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Label noteLabel;
 
-        public EqlBackupNamePage(EqlSnapIn snapin, EqlCollection collection)
+        public EqlBackupNamePage(SolbemexSnapIn snapin, EqlCollection collection)
         {
 	        m_snapin = snapin;
 	        m_collection = collection;

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Xml;
-using Interop.EqlVssApi;
+using Interop.SolbemexVssApi;
 
 namespace ValvoRa
 {
@@ -187,7 +187,7 @@ namespace ValvoRa
 
 
 			xmlWriter.WriteStartElement("VOLUMES");
-			foreach ( EqlVolume vol in m_volumes)
+			foreach ( SolbemexVolume vol in m_volumes)
 			{
 					xmlWriter.WriteStartElement("VOLUME");
 						EqlUtil.WriteXmlAttribute(xmlWriter, "mountPoint", vol.m_mount);
@@ -295,7 +295,7 @@ namespace ValvoRa
 						case "VOLUME":		// <VOLUME mountPoint="C:\Program Files\Exchsrvr" volumeName="\\?\Volume{f25b3c0b-4110-11d5-b8c8-806d6172696f}\" />  //Note implied trailing slash!
 						{
 							string vName = xmlReader.GetAttribute("volumeName");
-							EqlVolume vol = EqlRequestor.FindVolume(vName);
+							SolbemexVolume vol = EqlRequestor.FindVolume(vName);
 							if ( vol != null )
 							{
 								m_volumes.Add(vol);
@@ -327,7 +327,7 @@ namespace ValvoRa
 
 						case "ALL_VOLUMES":
 						{
-							foreach(EqlVolume vol in EqlRequestor.Volumes)
+							foreach(SolbemexVolume vol in EqlRequestor.Volumes)
 							{
 								// Volumes that support no kind of shadow copy are left out and
 								// reported, so a collection loaded with ALL_VOLUMES has only
@@ -440,7 +440,7 @@ namespace ValvoRa
 			{
 				// Exceptions from lookup or logging are logged and swallowed, so callers never see
 				// a failure. A volume name that is not found is ignored.
-				EqlVolume vol = EqlRequestor.FindVolume(volName);
+				SolbemexVolume vol = EqlRequestor.FindVolume(volName);
 				if( (vol != null) && (!m_volumes.Contains(vol)) )
 				{
 					EqlUtil.DebugMessage("EqlCollection.AddVolume > adding " + vol.Label);
@@ -461,11 +461,11 @@ namespace ValvoRa
 		/// Add one volume to the list.  Duplicated volumes not stored.
 		/// </summary>
 		/// <param name="vol">Volume to add</param>
-		public void AddVolume(EqlVolume vol)
+		public void AddVolume(SolbemexVolume vol)
 		{
 			try
 			{
-				// Duplicates are found with ArrayList.Contains, which uses Equals on EqlVolume.
+				// Duplicates are found with ArrayList.Contains, which uses Equals on SolbemexVolume.
 				if(vol != null && !m_volumes.Contains(vol))
 				{
 					EqlUtil.DebugMessage("EqlCollection.AddVolume > adding " + vol.Label);
@@ -571,7 +571,7 @@ namespace ValvoRa
 						bool allVolumesFound = true;
 						// A component with an empty volume list counts as fully contained and is
 						// added.
-						foreach (EqlVolume vol in dependComp.VolumeList)
+						foreach (SolbemexVolume vol in dependComp.VolumeList)
 						{
 							if ( !this.m_volumes.Contains(vol) )
 							{
@@ -628,7 +628,7 @@ namespace ValvoRa
 					{
 						// Now iterate over all volumes of this component and if *all* of them are in our current collection add also that dependent component
 						bool allVolumesFound = true;
-						foreach (EqlVolume vol in dependComp.VolumeList)
+						foreach (SolbemexVolume vol in dependComp.VolumeList)
 						{
 							if ( !this.m_volumes.Contains(vol) )
 							{
@@ -679,7 +679,7 @@ namespace ValvoRa
 						return true;
 				}
 
-				foreach(EqlVolume vol in allContainedVolumes)
+				foreach(SolbemexVolume vol in allContainedVolumes)
 				{
 					if ( !containedVolumesOfCollection.Contains(vol) )
 						return true;
@@ -717,7 +717,7 @@ namespace ValvoRa
 				ArrayList containedVolumesOfCollection = this.Volumes;
 
 				ArrayList result = new ArrayList();
-				foreach(EqlVolume vol in allContainedVolumes)
+				foreach(SolbemexVolume vol in allContainedVolumes)
 				{
 					if ( !containedVolumesOfCollection.Contains(vol) )
 					{
@@ -808,7 +808,7 @@ namespace ValvoRa
 						// Add the components volumes
 						foreach(string volMount in c.VolumeListString)
 						{
-							EqlVolume v = EqlRequestor.FindVolume(volMount);
+							SolbemexVolume v = EqlRequestor.FindVolume(volMount);
 							if ( v != null 
 								&& this.m_volumes.Contains(v))
 							{
@@ -851,7 +851,7 @@ namespace ValvoRa
 					ArrayList compVolumesMount = c.VolumeListString;
 					foreach(string volMount in compVolumesMount)
 					{
-						EqlVolume v = EqlRequestor.FindVolume(volMount);
+						SolbemexVolume v = EqlRequestor.FindVolume(volMount);
 						if ( v != null && !retVal.Contains(v) )
 						{
 							EqlUtil.DebugMessage("ShadowVolumesWithDependencies > Adding volume " + volMount);
@@ -871,7 +871,7 @@ namespace ValvoRa
 						bool sharedVolume = false;
 						foreach(string volMount in c.VolumeListString)
 						{
-							EqlVolume v = EqlRequestor.FindVolume(volMount);
+							SolbemexVolume v = EqlRequestor.FindVolume(volMount);
 							if ( v != null && this.m_volumes.Contains(v) )
 							{
 								sharedVolume = true;
@@ -883,7 +883,7 @@ namespace ValvoRa
 						{
 							foreach(string volMount in c.VolumeListString)
 							{
-								EqlVolume v = EqlRequestor.FindVolume(volMount);
+								SolbemexVolume v = EqlRequestor.FindVolume(volMount);
 								if ( v != null && !retVal.Contains(v) )
 								{
 									EqlUtil.DebugMessage("ShadowVolumesWithDependencies > Adding " + v.Label);
@@ -910,7 +910,7 @@ namespace ValvoRa
 				if ( this.Volumes.Count > 0)
 				{
 					bool supportsAnyTypeOfShadowCopy = true;
-					foreach(EqlVolume vol in Volumes)
+					foreach(SolbemexVolume vol in Volumes)
 					{
 						supportsAnyTypeOfShadowCopy &= vol.SupportsAnyTypeOfShadowCopy;
 					}
@@ -932,7 +932,7 @@ namespace ValvoRa
 				if ( this.Volumes.Count > 0)
 				{
 					bool bDiffSupported = true;
-					foreach(EqlVolume vol in Volumes)
+					foreach(SolbemexVolume vol in Volumes)
 					{
 						bDiffSupported &= vol.SupportsDifferential;
 					}
@@ -953,7 +953,7 @@ namespace ValvoRa
 				if ( this.Volumes.Count > 0)
 				{
 					bool bCloneSupported = true;
-					foreach(EqlVolume vol in Volumes)
+					foreach(SolbemexVolume vol in Volumes)
 					{
 						bCloneSupported &= vol.SupportsClone;
 					}
@@ -973,7 +973,7 @@ namespace ValvoRa
 				if ( this.Volumes.Count > 0)
 				{
 					bool bReplicaSupported = true;
-					foreach(EqlVolume vol in Volumes)
+					foreach(SolbemexVolume vol in Volumes)
 					{
 						bReplicaSupported &= vol.SupportsReplica;
 					}

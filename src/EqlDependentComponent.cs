@@ -1,6 +1,6 @@
 using System;
 using ValvoRa.Properties;
-using Interop.EqlVssApi;
+using Interop.SolbemexVssApi;
 
 namespace ValvoRa
 {

@@ -8,7 +8,7 @@ using System.Drawing;
 namespace ValvoRa {
     public class EqlFormViewControl : UserControl, IFormViewControl {
 
-        private EqlFormView m_eqlFormView;
+        private SolbemexFormView m_eqlFormView;
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.ListView m_listView;
         private System.Windows.Forms.PictureBox pictureBox1;
@@ -26,8 +26,8 @@ namespace ValvoRa {
 
         void IFormViewControl.Initialize(FormView parentFormView) {
 
-            // The cast fails unless the parent view is an EqlFormView.
-            m_eqlFormView = ((EqlFormView)parentFormView);
+            // The cast fails unless the parent view is an SolbemexFormView.
+            m_eqlFormView = ((SolbemexFormView)parentFormView);
 
             // Add the Copy to Clipboard action
             m_eqlFormView.SelectionData.ActionsPaneItems.Clear();
@@ -307,7 +307,7 @@ namespace ValvoRa {
             this.pictureBox1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.pictureBox1.BackColor = System.Drawing.Color.White;
             this.pictureBox1.ErrorImage = null;
-            this.pictureBox1.Image = global::ValvoRa.Properties.GraphicResources.eql_logo_horizontal;
+            this.pictureBox1.Image = global::ValvoRa.Properties.InternalResources.solbemex_logo_horizontal;
             this.pictureBox1.Location = new System.Drawing.Point(73, 195);
             this.pictureBox1.Name = "pictureBox1";
             this.pictureBox1.Size = new System.Drawing.Size(188, 61);

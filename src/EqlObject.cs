@@ -4,9 +4,9 @@ using System.Windows.Forms;
 using System.Management;
 using Microsoft.ManagementConsole;
 using Microsoft.Win32;
+using Interop.SolbemexVssApi;
 
 
-using CyleriaMSCommon;
 
 namespace ValvoRa
 {

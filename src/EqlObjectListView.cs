@@ -10,7 +10,7 @@ namespace ValvoRa
 	///     Generic View class to display info from a selected "folder" class, displays list
 	///     of children nodes
 	/// </summary>
-	internal class EqlObjectListView : EqlFormView
+	internal class EqlObjectListView : SolbemexFormView
 	{
 		public EqlObjectListView()	{}
 
@@ -31,7 +31,7 @@ namespace ValvoRa
 				base.Refresh();
 				// A node of another type throws on the cast and is only logged, with no error row
 				// shown.
-				EqlObjectListNode node = (EqlObjectListNode) ScopeNode;
+				SolbemexObjectListNode node = (SolbemexObjectListNode) ScopeNode;
 				if ( node == null )
 				{
 					AddError(Properties.Resources.MSG_ERR_NULL_PARENT);
@@ -41,13 +41,13 @@ namespace ValvoRa
 
 				for ( int i = 0; i < node.Children.Count; ++i )
 				{
-                    EqlScopeNode oNode = (EqlScopeNode)node.Children[i];
+                    SolbemexScopeNode oNode = (SolbemexScopeNode)node.Children[i];
 					AddProperty( oNode.DisplayName, "" );
 				}
 			}
 			catch ( Exception ex )
 			{
-				EqlUtil.DebugMessage( "EqlObjectListNode.Refresh > Exception cught. " + ex);
+				EqlUtil.DebugMessage( "SolbemexObjectListNode.Refresh > Exception cught. " + ex);
 			}
 		}
 	}

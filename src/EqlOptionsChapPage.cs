@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using Microsoft.Win32;
 
-using CyleriaHW.Util;
 
 namespace ValvoRa
 {
@@ -14,7 +13,7 @@ namespace ValvoRa
     /// </summary>
     public class EqlOptionsChapPage : System.Windows.Forms.UserControl
     {
-        private EqlOptionsChapPropertyPage m_parent;
+        private SolbemexOptionsChapPropertyPage m_parent;
 
         /// <summary>
         /// These values are indexes into the tree's image list, so their order must match that
@@ -108,7 +107,7 @@ namespace ValvoRa
 
 		}
 		
-        public EqlOptionsChapPage(EqlOptionsChapPropertyPage parent) : base()
+        public EqlOptionsChapPage(SolbemexOptionsChapPropertyPage parent) : base()
         {
             // This call is required by the Win Form Designer.
             InitializeComponent();
@@ -260,7 +259,7 @@ namespace ValvoRa
         /// Rebuilding from the registry clears the dirty flag, because the page shows the stored
         /// state once more.
         /// </summary>
-        public void RefreshData(EqlScopeNode scopeNode)
+        public void RefreshData(SolbemexScopeNode scopeNode)
         {
             BuildPasswordTree();
             m_parent.Dirty = false;
@@ -270,7 +269,7 @@ namespace ValvoRa
         /// There is nothing to save here. Changes are written straight to the registry by the
         /// dialogs and the delete button.
         /// </summary>
-        public void UpdateData(EqlScopeNode scopeNode)
+        public void UpdateData(SolbemexScopeNode scopeNode)
         {
             m_parent.Dirty = false;
         }

@@ -8,7 +8,7 @@ namespace ValvoRa
     /// Description:
     ///     View listing the providers
     /// </summary>
-    public class EqlProviderListView : EqlFormView
+    public class EqlProviderListView : SolbemexFormView
     {
         public EqlProviderListView() { }
 

@@ -8,7 +8,7 @@ namespace ValvoRa
 	/// Description:
 	///     View of details of the selected provider
 	/// </summary>
-	public class EqlProviderView : EqlFormView
+	public class EqlProviderView : SolbemexFormView
 	{
 		public EqlProviderView()	{}
 

@@ -4,7 +4,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.ServiceProcess;
-using Interop.EqlVssApi;
+using Interop.SolbemexVssApi;
 using Microsoft.ManagementConsole;
 using System.Management;
 using Microsoft.Win32;
@@ -84,7 +84,7 @@ namespace ValvoRa
             // Initialize hash table for converting snapshot type from int to string
             s_snapshotTypeMap.Add(_EQL_VSS_SNAPSHOT_TYPE.VSS_SNAPSHOT_TYPE_DIFFERENTIAL, ValvoRa.Properties.Resources.PARAM_SHADOW_TYPE_DIFF);
             s_snapshotTypeMap.Add(_EQL_VSS_SNAPSHOT_TYPE.VSS_SNAPSHOT_TYPE_CLONE, ValvoRa.Properties.Resources.PARAM_SHADOW_TYPE_CLONE);
-            s_snapshotTypeMap.Add(_EQL_VSS_SNAPSHOT_TYPE.VSS_SNAPSHOT_TYPE_REPLICA, ValvoRa.Properties.Resources.PARAM_SHADOW_TYPE_REPLICA);
+            s_snapshotTypeMap.Add(_EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA, ValvoRa.Properties.Resources.PARAM_SHADOW_TYPE_REPLICA);
 
             ArrayList backupTypeList = EQL_VSS_BACKUP_TYPE_INFO.GetAllVSSBackupTypes();
             foreach (EQL_VSS_BACKUP_TYPE_INFO info in backupTypeList)
@@ -380,7 +380,7 @@ namespace ValvoRa
             }
         }
 
-        public static EqlShadow DoBackup(EqlCollection collection, EqlWaitDialog progressDialog, string strScheduleID)
+        public static SolbemexShadow DoBackup(EqlCollection collection, SolbemexWaitDialog progressDialog, string strScheduleID)
         {
             EqlUtil.DebugMessage("DoBackup > Called.");
 
@@ -389,7 +389,7 @@ namespace ValvoRa
 
             // Create backup object & initialize for backup
             IEqlVssBackup backup = new CEqlVssBackupClass();
-            EqlShadow eqlShadow = null;
+            SolbemexShadow eqlShadow = null;
 
             try
             {
@@ -443,7 +443,7 @@ namespace ValvoRa
                 ArrayList volumeGUIDs = new ArrayList();
 
                 // loop thru volumes, capturing there GUIDs
-                foreach (EqlVolume volume in volumes)
+                foreach (SolbemexVolume volume in volumes)
                 {
                     EqlUtil.DebugMessage("DoBackup > Adding volume " + volume.Label + " to the shadow copy set...");
                     if (progressDialog != null) progressDialog.Operation = ValvoRa.Properties.Resources.MSG_PROGRS_ADD_VOL + volume.Label + ValvoRa.Properties.Resources.MSG_PROGRS_ADD_END;
@@ -491,7 +491,7 @@ namespace ValvoRa
                 String xmlDoc = backup.SaveAsXML();
 
                 // If its a replica, then inject the replica tag
-                if (collection.m_eqlSnapshotType == _EQL_VSS_SNAPSHOT_TYPE.VSS_SNAPSHOT_TYPE_REPLICA)
+                if (collection.m_eqlSnapshotType == _EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
                     xmlDoc = xmlDoc.Insert(0, Properties.InternalResources.TAG_COMMENT_REPLICA);
 
                 // Check to see if we are going to include the writer metadata document.  this is done if
@@ -507,7 +507,7 @@ namespace ValvoRa
                 }
 
                 // inject the volume mapping info at the top of the doc
-                foreach (EqlVolume volume in volumes)
+                foreach (SolbemexVolume volume in volumes)
                 {
                     string volMappingStr =
                            Properties.InternalResources.TAG_COMMENT_BEGIN
@@ -576,8 +576,8 @@ namespace ValvoRa
 
                 EqlUtil.WriteDocument(shadowPath, xmlDoc);
 
-                // Create EqlShadow object
-                eqlShadow = new EqlShadow(collection.ShadowFolder, shadowPath);
+                // Create SolbemexShadow object
+                eqlShadow = new SolbemexShadow(collection.ShadowFolder, shadowPath);
                 if (s_shadows != null)
                     s_shadows.Add(eqlShadow);
 
@@ -603,7 +603,7 @@ namespace ValvoRa
             return eqlShadow;
         }
 
-        public static void DoRestore(EqlShadow eqlShadow, EqlShadowNode shadowNode, string documentPath, EqlWaitDialog progressDialog, bool bAdditionalRestores)
+        public static void DoRestore(SolbemexShadow eqlShadow, EqlShadowNode shadowNode, string documentPath, SolbemexWaitDialog progressDialog, bool bAdditionalRestores)
         {
             EqlUtil.DebugMessage("DoRestore > Called");
 
@@ -886,7 +886,7 @@ namespace ValvoRa
                     // Verify that the system sees the volume that we mounted.
                     // If not, give the user the opportunity to cancel.
                     //
-                    EqlVolume volume = null;
+                    SolbemexVolume volume = null;
                     int retryCount = 0;
                     do
                     {
@@ -977,7 +977,7 @@ namespace ValvoRa
             }
         }
 
-        public static void DoCopyRestore(EqlShadow shadow, string componentName, EqlWaitDialog progressDialog, bool bAdditionalRestores)
+        public static void DoCopyRestore(SolbemexShadow shadow, string componentName, SolbemexWaitDialog progressDialog, bool bAdditionalRestores)
         {
             //
             // read backup document, and parse components
@@ -1060,7 +1060,7 @@ namespace ValvoRa
                 if (progressDialog != null) progressDialog.Operation = ValvoRa.Properties.Resources.MSG_CREATING_SNAP_CLONES;
 
                 int indx = 0;
-                foreach (EqlSnapshot snap in shadow.m_snapshots)
+                foreach (SolbemexSnapshot snap in shadow.m_snapshots)
                 {
                     String snapMountPoint = snap.OriginalVolume + folder + "\\";
                     EqlUtil.DebugMessage("DoCopyRestore > Cloning & mounting the snapshot as " + snapMountPoint);
@@ -1075,7 +1075,7 @@ namespace ValvoRa
                 }
 
                 // mark the device information as stale so that the cloned devices are seen
-                EqlWMI.s_deviceInfoStale = true;
+                SolbemexWMI.s_deviceInfoStale = true;
 
                 //
                 // now copy the files.
@@ -1248,7 +1248,7 @@ namespace ValvoRa
                                 {
                                     try
                                     {
-                                        s_shadows.Add(new EqlShadow(shortShadowFolder, documentPath));
+                                        s_shadows.Add(new SolbemexShadow(shortShadowFolder, documentPath));
                                     }
                                     catch (Exception e)
                                     {
@@ -1279,10 +1279,10 @@ namespace ValvoRa
                             {
                                 // copy the snapshot metadata info into a managed object
                                 _VSS_SNAPSHOT_PROP snapshotProperties = s_vssBackup.GetShadowCopy(nShadow);
-                                EqlSnapshot snapshot = new EqlSnapshot(snapshotProperties);
+                                SolbemexSnapshot snapshot = new SolbemexSnapshot(snapshotProperties);
 
                                 // Look for an existing shadow with a matching snapshot set id
-                                EqlShadow shadow = FindShadowInternal(snapshotProperties.m_SnapshotSetId);
+                                SolbemexShadow shadow = FindShadowInternal(snapshotProperties.m_SnapshotSetId);
 
                                 // Parse volume name from the original volume name
                                 String volName = null;
@@ -1295,7 +1295,7 @@ namespace ValvoRa
                                 {
                                     // Create the shadow only if it doesnt exist
                                     EqlUtil.DebugMessage("Shadows > Shadow " + snapshotProperties.m_SnapshotSetId + " Not found, adding.");
-                                    shadow = new EqlShadow(volName, null);
+                                    shadow = new SolbemexShadow(volName, null);
                                     s_shadows.Add(shadow);
                                 }
                                 else
@@ -1337,9 +1337,9 @@ namespace ValvoRa
             }
         }
 
-        private static EqlShadow FindShadowInternal(Guid snapshotSetId)
+        private static SolbemexShadow FindShadowInternal(Guid snapshotSetId)
         {
-            foreach (EqlShadow shadow in s_shadows)
+            foreach (SolbemexShadow shadow in s_shadows)
             {
                 if (shadow.m_snapshotSetId.Equals(snapshotSetId))
                 {
@@ -1355,7 +1355,7 @@ namespace ValvoRa
         {
             public int Compare(object obj1, object obj2)
             {
-                return ((EqlShadow)obj1).m_timestamp.CompareTo(((EqlShadow)obj2).m_timestamp);
+                return ((SolbemexShadow)obj1).m_timestamp.CompareTo(((SolbemexShadow)obj2).m_timestamp);
             }
         }
 
@@ -1462,10 +1462,10 @@ namespace ValvoRa
                         try
                         {
                             // get drive type
-                            DRIVE_TYPE driveType = (DRIVE_TYPE)EqlStorageApi.GetDriveType(mount);
+                            DRIVE_TYPE driveType = (DRIVE_TYPE)SolbemexStorageApi.GetDriveType(mount);
                             if (driveType == DRIVE_TYPE.fixed_disk)
                             {
-                                EqlVolume volume = new EqlVolume(mount);
+                                SolbemexVolume volume = new SolbemexVolume(mount);
                                 s_volumes.Add(volume);
                             }
                             else
@@ -1558,7 +1558,7 @@ namespace ValvoRa
             }
         }
 
-        public static String ImportShadow(EqlShadow eqlShadow, string documentPath)
+        public static String ImportShadow(SolbemexShadow eqlShadow, string documentPath)
         {
             String xmlDoc = EqlUtil.ReadDocument(documentPath);
             IEqlVssBackup backup = new CEqlVssBackupClass();
@@ -1569,7 +1569,7 @@ namespace ValvoRa
 
             try
             {
-                if (eqlShadow.m_snapshotType == _EQL_VSS_SNAPSHOT_TYPE.VSS_SNAPSHOT_TYPE_REPLICA)
+                if (eqlShadow.m_snapshotType == _EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
                 {
                     eqlShadow.StoreRegistryKey();
                 }
@@ -1581,7 +1581,7 @@ namespace ValvoRa
             catch (Exception e)
             {
                 EqlUtil.DebugMessage("ImportShadow > Exception Caught. " + e.ToString());
-                if (eqlShadow.m_snapshotType == _EQL_VSS_SNAPSHOT_TYPE.VSS_SNAPSHOT_TYPE_REPLICA)
+                if (eqlShadow.m_snapshotType == _EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
                 {
                     EqlUtil.DebugMessage("Cleaning up " + eqlShadow.m_devices.GetDeviceIDCnt() + " replicas");
                     for (int j = 0; j < eqlShadow.m_devices.GetDeviceIDCnt(); j++)
@@ -1602,7 +1602,7 @@ namespace ValvoRa
             // Delete shadow set !
             s_vssBackup.DeleteSnapshots(snapshotSetId, _VSS_OBJECT_TYPE.VSS_OBJECT_SNAPSHOT_SET);
 
-            EqlShadow shadow = FindShadowInternal(snapshotSetId);
+            SolbemexShadow shadow = FindShadowInternal(snapshotSetId);
             if (shadow != null)
             {
                 s_shadows.Remove(shadow);
@@ -1644,7 +1644,7 @@ namespace ValvoRa
 
                 // Loop thru and count how many shadow copies exists based on collection and schedule ID
                 int snapshotCount = 0;
-                foreach (EqlShadow shadow in Shadows)
+                foreach (SolbemexShadow shadow in Shadows)
                 {
                     EqlUtil.DebugMessage("Shadow Object ID = " + shadow.m_objectId + " Collection Object ID = " + collection.ObjectId);
                     // Check for non schedule shadow
@@ -1681,7 +1681,7 @@ namespace ValvoRa
 
                 // Delete the snapshots
                 int DeleteCount = snapshotCount - KeepCount;
-                foreach (EqlShadow shadow in Shadows)
+                foreach (SolbemexShadow shadow in Shadows)
                 {
                     if (shadow.m_docInfo.m_scheduleID.Equals(scheduleID, StringComparison.CurrentCultureIgnoreCase))
                     {
@@ -1758,7 +1758,7 @@ namespace ValvoRa
 
             // set volume label, log on failure.
             String label = ValvoRa.Properties.Resources.LBL_MNTD_COPY_VOL;
-            if (!EqlStorageApi.SetVolumeLabel(mount, label))
+            if (!SolbemexStorageApi.SetVolumeLabel(mount, label))
             {
                 EqlUtil.DebugMessage(new Win32Exception());
             }
@@ -1772,7 +1772,7 @@ namespace ValvoRa
         public static void UnmountVolume(String mount)
         {
             EqlUtil.DebugMessage("UnmountVolume > Called for " + mount);
-            if (EqlStorageApi.DeleteVolumeMountPoint(mount))
+            if (SolbemexStorageApi.DeleteVolumeMountPoint(mount))
             {
                 EqlUtil.DebugMessage("UnmountVolume > Successfully unmounted - " + mount);
                 VolumesStale = true;
@@ -1930,7 +1930,7 @@ namespace ValvoRa
             switch (volType)
             {
                 case EQL_VOLUME_SUPPORT.VSS_VS_SNPSHOT_REPLICA:
-                case EQL_VOLUME_SUPPORT.VSS_VS_SNPSHOT_REPLICA_UNREACHABLE:
+                case EQL_VOLUME_SUPPORT.VSS_VS_SNAPSHOT_REPLICA_UNREACHABLE:
                     return true;
                 default:
                     return false;
@@ -2070,7 +2070,7 @@ namespace ValvoRa
             return null;
         }
 
-        public static EqlVolume FindVolume(String volumeName)
+        public static SolbemexVolume FindVolume(String volumeName)
         {
             //
             // convert volume name to lower case for a
@@ -2078,7 +2078,7 @@ namespace ValvoRa
             //
             volumeName = volumeName.ToLower();
 
-            foreach (EqlVolume volume in Volumes)
+            foreach (SolbemexVolume volume in Volumes)
             {
                 if (volume.m_volumeName.ToLower().Equals(volumeName) ||
                         volume.m_mount.ToLower().Equals(volumeName))
@@ -2086,7 +2086,7 @@ namespace ValvoRa
                     return volume;
                 }
 
-                foreach (EqlVolume mountPoint in volume.m_mountPoints)
+                foreach (SolbemexVolume mountPoint in volume.m_mountPoints)
                 {
                     if (mountPoint.m_volumeName.ToLower().Equals(volumeName))
                     {
@@ -2117,9 +2117,9 @@ namespace ValvoRa
             return null;
         }
 
-        public static EqlShadow FindShadow(Guid snapshotSetId, bool importedOnly)
+        public static SolbemexShadow FindShadow(Guid snapshotSetId, bool importedOnly)
         {
-            foreach (EqlShadow shadow in Shadows)
+            foreach (SolbemexShadow shadow in Shadows)
             {
                 // only return imported shadows, i.e. shadow.imported == true
                 if (!importedOnly || shadow.Imported)
@@ -2134,11 +2134,11 @@ namespace ValvoRa
             return null;
         }
 
-        public static EqlSnapshot FindSnapshot(String deviceObject)
+        public static SolbemexSnapshot FindSnapshot(String deviceObject)
         {
-            foreach (EqlShadow shadow in Shadows)
+            foreach (SolbemexShadow shadow in Shadows)
             {
-                foreach (EqlSnapshot snapshot in shadow.m_snapshots)
+                foreach (SolbemexSnapshot snapshot in shadow.m_snapshots)
                 {
                     if (deviceObject.Equals(snapshot.m_properties.m_pwszSnapshotDeviceObject))
                     {
@@ -2195,7 +2195,7 @@ namespace ValvoRa
                     return ValvoRa.Properties.Resources.PARAM_SHADOW_TYPE_DIFF;
                 case _EQL_VSS_SNAPSHOT_TYPE.VSS_SNAPSHOT_TYPE_CLONE:
                     return ValvoRa.Properties.Resources.PARAM_SHADOW_TYPE_CLONE;
-                case _EQL_VSS_SNAPSHOT_TYPE.VSS_SNAPSHOT_TYPE_REPLICA:
+                case _EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA:
                     return ValvoRa.Properties.Resources.PARAM_SHADOW_TYPE_REPLICA;
                 default:
                     return ValvoRa.Properties.Resources.PARAM_SHADOW_TYPE_UNKNOWN;
@@ -2645,7 +2645,7 @@ namespace ValvoRa
                 //
                 if (objectId.StartsWith("Volume{", StringComparison.CurrentCultureIgnoreCase))
                 {
-                    EqlVolume volume = EqlRequestor.FindVolume(@"\\?\" + objectId + @"\");
+                    SolbemexVolume volume = EqlRequestor.FindVolume(@"\\?\" + objectId + @"\");
                     if (volume != null)
                     {
                         newNode = new EqlCollection(objectId, false);
@@ -2744,12 +2744,12 @@ namespace ValvoRa
             String statusText = "";
             switch (status)
             {
-                case EQL_SNAPSHOT_STATUS.VSS_SNAPSHOT_STATUS_UNKNOWN:
+                case EQL_SNAPSHOT_STATUS.SOLBEMEX_SNAPSHOT_STATUS_NOT_LOADED:
                     statusText = ValvoRa.Properties.Resources.PARAM_REPLICA_STATUS_UNKNOWN;
                     break;
 
                 // VSS_SNAPSHOT_STATUS_DELETED
-                case EQL_SNAPSHOT_STATUS.VSS_SNAPSHOT_STATUS_DELETED:
+                case EQL_SNAPSHOT_STATUS.SOLBEMEX_SNAPSHOT_STATUS_DELETED:
                     statusText = ValvoRa.Properties.Resources.PARAM_REPLICA_STATUS_DELETED;
                     break;
 
@@ -2774,7 +2774,7 @@ namespace ValvoRa
                     break;
 
                 // VSS_SNAPSHOT_STATUS_VALID
-                case EQL_SNAPSHOT_STATUS.VSS_SNAPSHOT_STATUS_VALID:
+                case EQL_SNAPSHOT_STATUS.EQL_VSS_SNAPSHOT_STATUS_READABLE_ON_MOUNT:
                     statusText = ValvoRa.Properties.Resources.PARAM_REPLICA_STATUS_VALID;
                     break;
             }
@@ -2812,10 +2812,10 @@ namespace ValvoRa
             return (Int32)count;
         }
 
-        public static EQL_TARGET_PORTAL_INFO GetTargetPortal(Int32 index)
+        public static SOLBEMEX_TARGET_PORTAL_INFO GetTargetPortal(Int32 index)
         {
-            EQL_TARGET_PORTAL_INFO internalInfo;
-            internalInfo = new EQL_TARGET_PORTAL_INFO();
+            SOLBEMEX_TARGET_PORTAL_INFO internalInfo;
+            internalInfo = new SOLBEMEX_TARGET_PORTAL_INFO();
             s_vssBackup.GetTargetPortal((uint)index, out internalInfo.s_ipAddress, out internalInfo.s_discoverCode);
 
             return internalInfo;

@@ -10,7 +10,7 @@ using ValvoRa.Properties;
 
 namespace ValvoRa
 {
-    public class EqlRestoreNewDBPage : EqlWizardPage
+    public class EqlRestoreNewDBPage : SolbemexWizardPage
     {
         private Timer m_timer = new Timer();
 
@@ -215,7 +215,7 @@ namespace ValvoRa
             string queryFile = "";
             string commandLaunched = "", resultFile = "", commandArgs = "";
 
-            EqlWaitDialog waitDialog = new EqlWaitDialog(Resources.TITLE_APPLICATION, Resources.MSG_TESTING_DB_CONNECTION + "'" + m_dbInstance + "'");
+            SolbemexWaitDialog waitDialog = new SolbemexWaitDialog(Resources.TITLE_APPLICATION, Resources.MSG_TESTING_DB_CONNECTION + "'" + m_dbInstance + "'");
 
             try
             {

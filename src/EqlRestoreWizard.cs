@@ -5,7 +5,6 @@ using System.IO;
 using System.Management;
 using Microsoft.ManagementConsole;
 
-using CyleriaHW.Common.AboutInfo;
 
 namespace ValvoRa
 {
@@ -13,7 +12,7 @@ namespace ValvoRa
 	/// Restore wizard entry point. The dialog result is not checked, and the chosen file is not
 	/// read in the code shown.
 	/// </summary>
-	public class EqlRestoreWizard : EqlWizardBase
+	public class EqlRestoreWizard : SolbemexWizardBase
 	{
 		public EqlRestoreWizard(string title): base(title)
 		{
@@ -40,7 +39,7 @@ namespace ValvoRa
             }
         }
 
-        public static void RestoreWizardHandler(EqlWizardPage[] pages)
+        public static void RestoreWizardHandler(SolbemexWizardPage[] pages)
         {
         }
     }

@@ -12,15 +12,15 @@ namespace ValvoRa
 	/// Description:
 	///     The root node of the snapin
 	/// </summary>
-	public class EqlRootNode : EqlScopeNode
+	public class EqlRootNode : SolbemexScopeNode
 	{
 		public EqlWriterListNode    m_writersNode;
-		public EqlVolumeListNode	m_volumesNode;
-        public EqlCollectionListNode m_collectionsNode;
-		public EqlScheduleListNode	m_schedulesNode;
+		public SolbemexVolumeListNode	m_volumesNode;
+        public SolbemexCollectionListNode m_collectionsNode;
+		public SolbemexScheduleListNode	m_schedulesNode;
 		public EqlProviderListNode	m_providersNode;
 		public EqlVdsProviderListNode	m_vdsNode;
-		public EqlShadowListNode	m_shadowsNode;
+		public SolbemexShadowListNode	m_shadowsNode;
 		public string               m_loadError;
 
 		/// <summary>
@@ -32,7 +32,7 @@ namespace ValvoRa
 		{
 			m_loadError = "";
 
-			EqlWaitDialog form = new EqlWaitDialog(Properties.Resources.TITLE_APPLICATION, Properties.Resources.TITLE_CONNECTING);
+			SolbemexWaitDialog form = new SolbemexWaitDialog(Properties.Resources.TITLE_APPLICATION, Properties.Resources.TITLE_CONNECTING);
 			
 			DisplayName		= Properties.Resources.TITLE_DISPLAY_NAME;
 			NodeID = Properties.InternalResources.LBL_ROOT;
@@ -75,8 +75,8 @@ namespace ValvoRa
 		protected override void OnRefresh( AsyncStatus status )
 		{
             EqlUtil.DebugMessage("EqlRootNode.OnRefresh > Setting devices to stale.");
-            EqlWMI.s_deviceInfoStale = true;
-            ((EqlSnapIn)SnapIn).m_ignoreNextNodeSelection = true;
+            SolbemexWMI.s_deviceInfoStale = true;
+            ((SolbemexSnapIn)SnapIn).m_ignoreNextNodeSelection = true;
             CreateChildren(true);
 			base.OnRefresh(status);
 		}
@@ -90,7 +90,7 @@ namespace ValvoRa
             EqlUtil.DebugMessage("EqlRootNode.CreateChildren > Creating child nodes.");
             // Six progress steps; step 4 is skipped when there is no scheduler, so the bar can
             // jump from 3 to 5.
-            EqlWaitDialog form = new EqlWaitDialog(Properties.Resources.TITLE_APPLICATION, Properties.Resources.TITLE_CREATE_CHILD_NODE, 6);
+            SolbemexWaitDialog form = new SolbemexWaitDialog(Properties.Resources.TITLE_APPLICATION, Properties.Resources.TITLE_CREATE_CHILD_NODE, 6);
 
             // Old children go first, so m_schedulesNode and the other fields may still point at
             // removed nodes until they are reassigned below.
@@ -101,22 +101,22 @@ namespace ValvoRa
             AddChildNode(m_writersNode);
 
             form.UpdateProgress(2, Properties.Resources.MSG_PROGRS_START_VDS);
-            m_volumesNode = new EqlVolumeListNode();
+            m_volumesNode = new SolbemexVolumeListNode();
             AddChildNode(m_volumesNode);
 
             form.UpdateProgress(3, Properties.Resources.MSG_PROGRS_POP_COLL);
-            m_collectionsNode = new EqlCollectionListNode();
+            m_collectionsNode = new SolbemexCollectionListNode();
             AddChildNode(m_collectionsNode);
 
-            if (((EqlSnapIn)SnapIn).m_bSchedulerPresent)
+            if (((SolbemexSnapIn)SnapIn).m_bSchedulerPresent)
             {
                 form.UpdateProgress(4, Properties.Resources.MSG_PROGRS_POP_SCHED);
-                m_schedulesNode	= new EqlScheduleListNode();
+                m_schedulesNode	= new SolbemexScheduleListNode();
                 AddChildNode(m_schedulesNode);
             }
 
             form.UpdateProgress(5, Properties.Resources.MSG_PROGRS_POP_COPY);
-            m_shadowsNode = new EqlShadowListNode();
+            m_shadowsNode = new SolbemexShadowListNode();
             AddChildNode(m_shadowsNode);
 
             if ( EqlSettings.s_advancedUserMode )
@@ -130,7 +130,7 @@ namespace ValvoRa
 
             form.UpdateProgress(6, Properties.Resources.MSG_PROGRS_POP_SUPP);
 
-            EqlScopeNode csHelp = new EqlScopeNode();
+            SolbemexScopeNode csHelp = new SolbemexScopeNode();
             csHelp.DisplayName = Properties.Resources.TITLE_CS_NAME;
 			// The id is formed from the root id plus the display name, so it changes with the
 			// localized title.
@@ -151,17 +151,17 @@ namespace ValvoRa
 		{
 			try
 			{
-				IntPtr handle = EqlStorageApi.FindWindow( null, Properties.Resources.TITLE_APPLICATION );
+				IntPtr handle = SolbemexStorageApi.FindWindow( null, Properties.Resources.TITLE_APPLICATION );
 				if ( !handle.Equals(null) && (handle != (IntPtr)0) )
 				{
 					RECT rect= new RECT();
-					if ( EqlStorageApi.GetWindowRect( handle, ref rect ) )
+					if ( SolbemexStorageApi.GetWindowRect( handle, ref rect ) )
 					{
 						int height = rect.bottom - rect.top;
 						int width = rect.right - rect.left;
 						rect.top -= height;
 						rect.bottom -= height;
-						EqlStorageApi.MoveWindow( handle, rect.left, rect.top, width, height, true );
+						SolbemexStorageApi.MoveWindow( handle, rect.left, rect.top, width, height, true );
 					}
 					// Returns after the first window found with this title, whether or not it was
 					// moved.
@@ -176,10 +176,10 @@ namespace ValvoRa
 
 		protected override void OnAddPropertyPages( PropertyPageCollection propertyPageCollection )
 		{
-            propertyPageCollection.Add( new EqlOptionsGeneralPropertyPage(this) );
-            propertyPageCollection.Add( new EqlOptionsChapPropertyPage(this) );
-            propertyPageCollection.Add( new EqlOptionsBackupPropertyPage(this) );
-            propertyPageCollection.Add( new EqlOptionsNotificationPropertyPage(this) );
+            propertyPageCollection.Add( new SolbemexOptionsGeneralPropertyPage(this) );
+            propertyPageCollection.Add( new SolbemexOptionsChapPropertyPage(this) );
+            propertyPageCollection.Add( new SolbemexOptionsBackupPropertyPage(this) );
+            propertyPageCollection.Add( new SolbemexOptionsNotificationPropertyPage(this) );
 		}
 		internal void ShowPropertyPages()
 		{
@@ -266,7 +266,7 @@ namespace ValvoRa
 			        return "";
 		        }
 
-		        foreach ( EqlScheduleNode child in m_schedulesNode.Children )
+		        foreach ( SolbemexScheduleNode child in m_schedulesNode.Children )
 		        {
 			        if ( child.m_scheduleId.Equals(scheduleID, StringComparison.CurrentCultureIgnoreCase) )
 			        {
@@ -312,7 +312,7 @@ namespace ValvoRa
                 while (match && m_schedulesNode.Children.Count > 0 )
                 {
                     match = false;
-                    foreach (EqlScheduleNode child in m_schedulesNode.Children)
+                    foreach (SolbemexScheduleNode child in m_schedulesNode.Children)
                     {
                         if (child.m_objectId.Equals(ObjectID, StringComparison.CurrentCultureIgnoreCase))
                         {
@@ -352,11 +352,11 @@ namespace ValvoRa
 		    {
 			    int nPortals;
 			    nPortals = EqlRequestor.GatherTargetPortals();
-			    EQL_TARGET_PORTAL_INFO[] eToTest = new EQL_TARGET_PORTAL_INFO[nPortals];
+			    SOLBEMEX_TARGET_PORTAL_INFO[] eToTest = new SOLBEMEX_TARGET_PORTAL_INFO[nPortals];
 			    for ( int i=0; i<nPortals; i++ )
 			    {
 				    eToTest[i] = EqlRequestor.GetTargetPortal(i);
-				    if ( eToTest[i].s_discoverCode != Interop.EqlVssApi.EQL_TARGET_PORTAL_STATUS.EQL_TP_STATUS_SUCCESS )
+				    if ( eToTest[i].s_discoverCode != Interop.SolbemexVssApi.EQL_TARGET_PORTAL_STATUS.EQL_TARGET_PORTAL_DISCOVERY_SUCCESS )
 				    {
 					    warning = true;
 				    }

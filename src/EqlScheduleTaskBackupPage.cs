@@ -3,8 +3,8 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using Interop.EqlVssApi;
-using CyleriaHW.Common.AboutInfo;
+using Interop.SolbemexVssApi;
+using MTaskScheduler;
 
 namespace ValvoRa
 {
@@ -243,13 +243,13 @@ namespace ValvoRa
 			radioButtonPLEX.Hide();
 			switch (m_snapshotType)
 			{
-			case _EQL_VSS_SNAPSHOT_TYPE.EQL_VSS_SNAPSHOT_TYPE_PLEX:
+			case _EQL_VSS_SNAPSHOT_TYPE.VSS_SNAPSHOT_TYPE_CLONE:
 				radioButtonPLEX.Checked = true;
 				break;
-			case _EQL_VSS_SNAPSHOT_TYPE.EQL_VSS_SNAPSHOT_TYPE_REPLICA:
+			case _EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA:
 				radioButtonReplica.Checked = true;
 				break;
-			case _EQL_VSS_SNAPSHOT_TYPE.EQL_VSS_SNAPSHOT_TYPE_DIFFERENTIAL:
+			case _EQL_VSS_SNAPSHOT_TYPE.VSS_SNAPSHOT_TYPE_DIFFERENTIAL:
 				radioButtonDifferential.Checked = true;
 				break;
 			}
@@ -346,9 +346,9 @@ namespace ValvoRa
 				m_keepCount = System.Convert.ToInt32(numericUpDownKeepCount.Value);
 
 				if (radioButtonReplica.Checked)
-					m_snapshotType = _EQL_VSS_SNAPSHOT_TYPE.EQL_VSS_SNAPSHOT_TYPE_REPLICA;
+					m_snapshotType = _EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA;
 				else if (radioButtonDifferential.Checked)
-					m_snapshotType = _EQL_VSS_SNAPSHOT_TYPE.EQL_VSS_SNAPSHOT_TYPE_DIFFERENTIAL;
+					m_snapshotType = _EQL_VSS_SNAPSHOT_TYPE.VSS_SNAPSHOT_TYPE_DIFFERENTIAL;
 				else
 				{
 					WizardBase.StatusText = "'" + m_collection.m_collectionName + global::ValvoRa.Properties.Resources.MSG_NO_COPY_VOLS;

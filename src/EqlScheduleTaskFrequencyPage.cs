@@ -4,6 +4,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ValvoRa.Properties;
+using MTaskScheduler;
 
 
 namespace ValvoRa

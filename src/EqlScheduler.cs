@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.IO;
 using System.Windows.Forms;
 using ValvoRa.Properties;
+using MTaskScheduler;
 
 namespace ValvoRa
 {
@@ -17,9 +18,9 @@ namespace ValvoRa
         private Guid s_CTaskGuid;
         private volatile bool s_tasksStale = true;
 
-        private EqlSnapIn m_snapin;
+        private SolbemexSnapIn m_snapin;
 
-        public EqlScheduler(EqlSnapIn snapin)
+        public EqlScheduler(SolbemexSnapIn snapin)
         {
             m_snapin = snapin;
             // The interop types' GUIDs serve as the class and interface IDs that Activate and
@@ -36,7 +37,7 @@ namespace ValvoRa
         /// </summary>
         ~EqlScheduler()
         {
-            if (s_scheduler != null)
+            if (s_scheduler != null && Marshal.IsComObject(s_scheduler))
             {
                 Marshal.ReleaseComObject(s_scheduler);
             }
@@ -231,7 +232,8 @@ namespace ValvoRa
             TasksStale = true;
             EqlRequestor.ShadowsStale = true;
 
-            Marshal.ReleaseComObject(task);
+            if (Marshal.IsComObject(task))
+                Marshal.ReleaseComObject(task);
         }
 
         public DialogResult ShowTaskWizard(string taskName, string scheduleID,
@@ -301,14 +303,14 @@ namespace ValvoRa
                 return DialogResult.Abort;
             }
             EqlUtil.DebugMessage("ShowTaskWizard > GetTask Done. " + taskNameFinal);
-            EqlTaskInfo taskInfo = new EqlTaskInfo(task, taskName, m_snapin);
+            SolbemexTaskInfo taskInfo = new SolbemexTaskInfo(task, taskName, m_snapin);
             EqlTaskTriggerInfo taskTriggerInfo = new EqlTaskTriggerInfo(taskInfo.m_trigger.taskTrigger);
             EqlUtil.DebugMessage("ShowTaskWizard > TaskInfo Done.");
 
             EqlCollection missingDependencies = EqlRequestor.BuildCollection(objectID);
 
             EqlWizardBaseEx wizard = new EqlWizardBaseEx(Resources.TITLE_APPLICATION + ": Schedule Task", taskTriggerInfo, m_snapin);
-            EqlScheduleTaskMissingDependencyPage pageMissingDependencies = new EqlScheduleTaskMissingDependencyPage(missingDependencies);
+            SolbemexScheduleTaskMissingDependencyPage pageMissingDependencies = new SolbemexScheduleTaskMissingDependencyPage(missingDependencies);
             bool bMissingBitmaps = false;
             // The dependency page is added only when something is missing, and the frequency page
             // is told so it can route Back to it.
@@ -319,10 +321,10 @@ namespace ValvoRa
             }
             EqlScheduleTaskFrequencyPage pageTaskFrequency = new EqlScheduleTaskFrequencyPage(taskNameFinal, bCreateNewTaskFromObjectID, bMissingBitmaps);
             pageTaskFrequency.Comment = userComment;
-            EqlScheduleTaskDailyPage pageDaily = new EqlScheduleTaskDailyPage();
+            SolbemexScheduleTaskDailyPage pageDaily = new SolbemexScheduleTaskDailyPage();
             EqlScheduleTaskWeeklyPage pageWeekly = new EqlScheduleTaskWeeklyPage();
-            EqlScheduleTaskMonthlyPage pageMonthly = new EqlScheduleTaskMonthlyPage();
-            EqlScheduleTaskAdvancePage pageAdvance = new EqlScheduleTaskAdvancePage();
+            SolbemexScheduleTaskMonthlyPage pageMonthly = new SolbemexScheduleTaskMonthlyPage();
+            SolbemexScheduleTaskAdvancePage pageAdvance = new SolbemexScheduleTaskAdvancePage();
             EqlScheduleTaskBackupPage pageTaskBackup = new EqlScheduleTaskBackupPage(missingDependencies, bCreateNewTaskFromObjectID);
             // The backup page starts from the task's current parameters.
             pageTaskBackup.BackupArguments = taskInfo.Parameters;
@@ -356,7 +358,7 @@ namespace ValvoRa
 
                 EqlUtil.DebugMessage("ShowTaskWizard > Task name after the wizard " + strTaskName);
                 ITask ntask;
-                EqlTaskInfo ntaskInfo;
+                SolbemexTaskInfo ntaskInfo;
                 // Same name: the existing task is updated in place. New name: the new task is
                 // created and saved before the original is deleted, so a failed creation returns
                 // Abort with the original still present.
@@ -379,7 +381,7 @@ namespace ValvoRa
                         m_snapin.ShowErrorMsg(Resources.MSG_ERR_CREATE_TASK + strTaskName);
                         return DialogResult.Abort;
                     }
-                    ntaskInfo = new EqlTaskInfo(ntask, strTaskName, m_snapin);
+                    ntaskInfo = new SolbemexTaskInfo(ntask, strTaskName, m_snapin);
                     ntaskInfo.Parameters = InternalResources.PARAM_SCHEDULE_ID +
                                 "\"" + scheduleID + "\" " +
                                 InternalResources.PARAM_OBJECT_ID +
@@ -387,7 +389,8 @@ namespace ValvoRa
                                 pageTaskBackup.BackupArguments;
                     ntaskInfo.m_trigger.taskTrigger = wizard.m_taskTriggerInfo.TaskTrigger;
                     ntaskInfo.SaveTask();
-                    Marshal.ReleaseComObject(ntask);
+                    if (Marshal.IsComObject(ntask))
+                        Marshal.ReleaseComObject(ntask);
 
                     if (!bCreateNewTaskFromObjectID)
                     {
@@ -404,7 +407,8 @@ namespace ValvoRa
             }
 
             // Releases the task opened or created before the wizard; ntask was released above.
-            Marshal.ReleaseComObject(task);
+            if (Marshal.IsComObject(task))
+                Marshal.ReleaseComObject(task);
             EqlUtil.DebugMessage("ShowTaskWizard > Done.");
             return wizard.CachedDialogResult;
         }

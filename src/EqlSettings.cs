@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using Microsoft.Win32;
-using Interop.EqlVssApi;
+using Interop.SolbemexVssApi;
 
 namespace ValvoRa
 {
@@ -14,6 +14,12 @@ namespace ValvoRa
     /// </summary>
     public class EqlSettings
     {
+        /// <summary>Image indexes (into ValvoRa.ICONS) of objects and writers.</summary>
+        public enum ICONS
+        {
+            cyleria16 = (int)global::ValvoRa.ICONS.cyleria16,
+            vss_icon_16 = (int)global::ValvoRa.ICONS.application16,
+        }
 
         /// <summary>Indicator of whether settings have been modified.</summary>
         private static volatile bool s_settingsModified = false;
@@ -21,9 +27,9 @@ namespace ValvoRa
         /// <summary>Name of the help file.</summary>
         public static string s_helpFile = Properties.InternalResources.LINK_ASM_HELP;
         /// <summary>URL of the help document on the web.</summary>
-        public static string s_helpUrl = Properties.InternalResources.LINK_EQL;
+        public static string s_helpUrl = Properties.InternalResources.LINK_SOLBEMEX;
         /// <summary>URL of the support service.</summary>
-        public static string s_supportUrl = Properties.InternalResources.LINK_EQL_SUPPORT;
+        public static string s_supportUrl = Properties.InternalResources.LINK_SOLBEMEX_SUPPORT;
 
         /// <summary>Registry key containing application settings.</summary>
         public static string s_settingsRegistryKey = Properties.InternalResources.REG_SETTING;
@@ -62,7 +68,7 @@ namespace ValvoRa
             _VSS_BACKUP_TYPE.VSS_BT_COPY;
         /// <summary>Snapshot type to use.</summary>
         public static _EQL_VSS_SNAPSHOT_TYPE s_defaultEqlSnapshotType =
-            _EQL_VSS_SNAPSHOT_TYPE.EQL_VSS_SNAPSHOT_TYPE_REGULAR;
+            _EQL_VSS_SNAPSHOT_TYPE.VSS_SNAPSHOT_TYPE_DIFFERENTIAL;
         /// <summary>Indicator of EQL VSS partial file support.</summary>
         public static bool s_defaultPartialFileSupport = false;
         /// <summary>Indicator that system state backup is bootable.</summary>
@@ -121,7 +127,7 @@ namespace ValvoRa
         public static int s_Page83ArraySize = 512;
 
         /// <summary>Reference to the MMC snap-in node.</summary>
-        public static EqlSnapIn s_snapIn = null;
+        public static SolbemexSnapIn s_snapIn = null;
 
         /// <summary>Internal state which indicates if we reported ignoring of old doc files.</summary>
         public static bool s_old_docs_reported_in_event_log = false;
@@ -307,7 +313,8 @@ namespace ValvoRa
                 MarkerKey.SetValue(Properties.InternalResources.REG_SETTING_SHDWTYP, (int)s_defaultShadowType);
                 MarkerKey.SetValue(Properties.InternalResources.REG_SETTING_BCKPTYP, (int)s_defaultBackupType);
                 MarkerKey.SetValue(Properties.InternalResources.REG_SETTING_BOOT, (s_defaultBootableSystemState ? 1 : 0));
-                MarkerKey.SetValue(Properties.InternalResources.REG_SETTING_DEF_SNAP, (int)s_defaultEqlSnapshotType);
+                MarkerKey.SetValue(Properties.InternalResources.REG_SETTING_SNAPTYP, (int)s_defaultEqlSnapshotType);
+                MarkerKey.SetValue(Properties.InternalResources.REG_SETTING_SPNDWRTR, (s_alwaysSuspendWriters ? 1 : 0));
                 MarkerKey.SetValue(Properties.InternalResources.REG_SETTING_VALIDATE_START, (s_validateOnStart ? 1 : 0));
                 MarkerKey.SetValue(Properties.InternalResources.REG_SETTING_ENABLE_DEBUG, (s_enableDebugging ? 1 : 0));
                 MarkerKey.SetValue(Properties.InternalResources.REG_SETTING_DISABLE_VERIFY, (s_disableConnectionVerification ? 1 : 0));

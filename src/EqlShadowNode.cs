@@ -5,18 +5,18 @@ using System.Diagnostics;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using Interop.EqlVssApi;
+using Interop.SolbemexVssApi;
 
 namespace ValvoRa
 {
-   public class EqlShadowNode : EqlScopeNode
+   public class EqlShadowNode : SolbemexScopeNode
    {
-      public EqlShadow m_shadow;
+      public SolbemexShadow m_shadow;
 
       //
       // CTOR
       //
-      public EqlShadowNode( EqlShadow shadow, string parentNodeID )
+      public EqlShadowNode( SolbemexShadow shadow, string parentNodeID )
          : base()
       {
          // DataObject must be set first: its setter fills m_shadow, which the snapshot loop
@@ -40,7 +40,7 @@ namespace ValvoRa
          {
             // Break is offered only for an imported copy set that is not a replica. Replicas use
             // the demote action instead.
-            if((shadow.Imported == true) && (shadow.m_snapshotType != _EQL_VSS_SNAPSHOT_TYPE.EQL_VSS_SNAPSHOT_TYPE_APP_ROLLBACK))
+            if((shadow.Imported == true) && (shadow.m_snapshotType != _EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA))
             {
                Microsoft.ManagementConsole.Action action =
                   new Microsoft.ManagementConsole.Action(Properties.Resources.ACT_BREAK_COPY_SET,
@@ -50,7 +50,7 @@ namespace ValvoRa
 
                // The action is disabled if any snapshot has no ExposedName while its properties
                // still carry an exposed name. The first such snapshot ends the scan.
-               foreach (EqlSnapshot snapshot in m_shadow.m_snapshots)
+               foreach (SolbemexSnapshot snapshot in m_shadow.m_snapshots)
                {
                    if (snapshot.ExposedName == null) // only if no drive letter assigned
                    {
@@ -64,7 +64,7 @@ namespace ValvoRa
 
                ActionsPaneItems.Add(action);
             }
-            else if (shadow.m_snapshotType == _EQL_VSS_SNAPSHOT_TYPE.EQL_VSS_SNAPSHOT_TYPE_APP_ROLLBACK)
+            else if (shadow.m_snapshotType == _EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
             {
                // If IsInvalidSnapshot throws, status stays 0. The mount and clone actions are then
                // disabled, unless 0 equals the readable-on-mount value.
@@ -139,8 +139,8 @@ namespace ValvoRa
             }
 
             // Restore actions are offered only for client-accessible production copy sets.
-            if (shadow.m_shadowType == _VSS_SHADOW_TYPE.VSS_SHADOW_TYPE_CLIENT_ACCESSIBLE
-               && shadow.m_snapshotType == _EQL_VSS_SNAPSHOT_TYPE.EQL_VSS_SNAPSHOT_TYPE_PRODUCTION
+            if (shadow.m_shadowType == _VSS_SHADOW_TYPE.VSS_CT_COPY
+               && shadow.m_snapshotType == _EQL_VSS_SNAPSHOT_TYPE.VSS_SNAPSHOT_TYPE_DIFFERENTIAL
                )
             {
                ActionsPaneItems.Add(new Microsoft.ManagementConsole.ActionSeparator());
@@ -198,8 +198,8 @@ namespace ValvoRa
 
             // Restore as new database: the set must be client-accessible, not a replica, not
             // imported, SQL, and have at least one writer component.
-            if (shadow.m_shadowType == _VSS_SHADOW_TYPE.VSS_SHADOW_TYPE_CLIENT_ACCESSIBLE
-               && shadow.m_snapshotType != _EQL_VSS_SNAPSHOT_TYPE.EQL_VSS_SNAPSHOT_TYPE_APP_ROLLBACK
+            if (shadow.m_shadowType == _VSS_SHADOW_TYPE.VSS_CT_COPY
+               && shadow.m_snapshotType != _EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA
                && !shadow.Imported
                )
             {
@@ -219,7 +219,7 @@ namespace ValvoRa
 
          // Replicas are never deleted from here. They leave through the demote action, which also
          // routes to DeleteMenuHandler.
-         if (shadow.m_snapshotType != _EQL_VSS_SNAPSHOT_TYPE.EQL_VSS_SNAPSHOT_TYPE_APP_ROLLBACK)
+         if (shadow.m_snapshotType != _EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
          {
             // No leading separator for a broken set, because delete is then the first item in the
             // pane.
@@ -265,7 +265,7 @@ namespace ValvoRa
          }
          set
          {
-            m_shadow = (EqlShadow)value;
+            m_shadow = (SolbemexShadow)value;
          }
       }
 
@@ -337,13 +337,13 @@ namespace ValvoRa
             // from m_snapshots.
             RemoveChildren();
 
-            foreach (EqlSnapshot snapshot in m_shadow.m_snapshots)
+            foreach (SolbemexSnapshot snapshot in m_shadow.m_snapshots)
             {
                // A snapshot whose node fails to build is logged and skipped, so the others still
                // appear.
                try
                {
-                  AddChildNode(new EqlSnapshotNode(snapshot, NodeID));
+                  AddChildNode(new SolbemexSnapshotNode(snapshot, NodeID));
                }
                catch (Exception ex)
                {
@@ -367,7 +367,7 @@ namespace ValvoRa
       protected void DeleteMenuHandler()
       {
          string msgStr, titleStr;
-         if (m_shadow.m_snapshotType == _EQL_VSS_SNAPSHOT_TYPE.EQL_VSS_SNAPSHOT_TYPE_APP_ROLLBACK)
+         if (m_shadow.m_snapshotType == _EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
          {
             msgStr = Properties.Resources.MSG_UNMOUNT_REPLICA + m_shadow.m_timestamp.ToString() + Properties.Resources.MSG_UNMOUNT_REPLICA_END;
             titleStr = Properties.Resources.TITLE_UNMOUNT_REPLICA;
@@ -412,7 +412,7 @@ namespace ValvoRa
          }
          catch (Exception ex)
          {
-            if (m_shadow.m_snapshotType == _EQL_VSS_SNAPSHOT_TYPE.EQL_VSS_SNAPSHOT_TYPE_APP_ROLLBACK)
+            if (m_shadow.m_snapshotType == _EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
             {
                ShowErrorMsg(Properties.Resources.MSG_ERR_UNMOUNT_REPLICA, ex);
             }
@@ -425,7 +425,7 @@ namespace ValvoRa
          {
             Cursor.Current = Cursors.Default;
             EqlRequestor.ShadowsStale = true;
-            ((EqlSnapIn)SnapIn).ValidateTree();
+            ((SolbemexSnapIn)SnapIn).ValidateTree();
          }
       } // DeleteMenuHandler
 
@@ -455,7 +455,7 @@ namespace ValvoRa
          {
             Cursor.Current = Cursors.Default;
             EqlRequestor.ShadowsStale = true;
-            ((EqlSnapIn)SnapIn).ValidateTree();
+            ((SolbemexSnapIn)SnapIn).ValidateTree();
          }
       }
 
@@ -482,7 +482,7 @@ namespace ValvoRa
                   freeDrvLetterTbl.Add(drvletterwSlash, true);
                }
             }
-            bool bArbCopySet = m_shadow.m_snapshotType == _EQL_VSS_SNAPSHOT_TYPE.EQL_VSS_SNAPSHOT_TYPE_APP_ROLLBACK;
+            bool bArbCopySet = m_shadow.m_snapshotType == _EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA;
 
             {
                // Page 0 is the warning page. Snapshot pages get indices 1 through n, in
@@ -492,14 +492,14 @@ namespace ValvoRa
                EqlWizardBaseEx ctlWizBase = new EqlWizardBaseEx(
                      Properties.Resources.TITLE_APPLICATION,
                      freeDrvLetterTbl,
-                     (EqlSnapIn)SnapIn);
+                     (SolbemexSnapIn)SnapIn);
 
-               EqlImportWarnungPage ctlWarnPage = new EqlImportWarnungPage(bArbCopySet);
+               SolbemexImportWarnungPage ctlWarnPage = new SolbemexImportWarnungPage(bArbCopySet);
                ArrayList alImpMountVols = new ArrayList();
 
                ctlWizBase.AddWizardPage(ctlWarnPage, (EqlWizardBaseEx.PageIndex)iPageIdx++);
 
-               foreach (EqlSnapshot snap in m_shadow.m_snapshots)
+               foreach (SolbemexSnapshot snap in m_shadow.m_snapshots)
                {
                   string VSSVolLabel = snap.ExposedName;
 
@@ -523,7 +523,7 @@ namespace ValvoRa
                      }
                   }
                   
-                  EqlImportMountPage ctlImpNMntPage = new EqlImportMountPage(VSSVolLabel, iPageIdx, m_shadow.m_snapshots.Count, bArbCopySet);
+                  SolbemexImportMountPage ctlImpNMntPage = new SolbemexImportMountPage(VSSVolLabel, iPageIdx, m_shadow.m_snapshots.Count, bArbCopySet);
 
                   // alImpMountVols keeps the m_snapshots order. The mount loop below pairs them by
                   // position, so the two lists must stay aligned.
@@ -544,7 +544,7 @@ namespace ValvoRa
                   // If the user skipped every volume, nothing is imported, so a set is never
                   // imported with nothing mounted.
                   bool bMountAtLeastOne = false;
-                  foreach (EqlImportMountPage impMntPage in alImpMountVols)
+                  foreach (SolbemexImportMountPage impMntPage in alImpMountVols)
                   {
                      if (!impMntPage.m_bSkipThisVol)
                      {
@@ -563,7 +563,7 @@ namespace ValvoRa
                   Cursor.Current = Cursors.WaitCursor;
 
                   {
-                     EqlWaitDialog busyDlg = new EqlWaitDialog(Properties.Resources.TITLE_APPLICATION);
+                     SolbemexWaitDialog busyDlg = new SolbemexWaitDialog(Properties.Resources.TITLE_APPLICATION);
                      try
                      {
                         EqlUtil.DebugMessage("ImportAndMountMenuHandler > Importing smart copy set.");
@@ -581,9 +581,9 @@ namespace ValvoRa
                         m_shadow.ImportShadow(false);
 
                         int iIdx = 0;
-                        foreach (EqlSnapshot snap in m_shadow.m_snapshots)
+                        foreach (SolbemexSnapshot snap in m_shadow.m_snapshots)
                         {
-                           EqlImportMountPage ctlImpNMntPage = (EqlImportMountPage)alImpMountVols[iIdx++];
+                           SolbemexImportMountPage ctlImpNMntPage = (SolbemexImportMountPage)alImpMountVols[iIdx++];
 
                            busyDlg.Operation = Properties.Resources.MSG_MOUNTING_SNAP_AS + ctlImpNMntPage.m_volLabel;
 
@@ -652,11 +652,11 @@ namespace ValvoRa
                         // The icon is refreshed because import changes the shadow's image index,
                         // whether or not it succeeded.
                         ImageIndex = SelectedImageIndex = m_shadow.ImageIndex;
-                        EqlWMI.s_deviceInfoStale = true;   // must be last so things are built in proper order.
+                        SolbemexWMI.s_deviceInfoStale = true;   // must be last so things are built in proper order.
                         EqlRequestor.VolumesStale = true;
                         EqlRequestor.ShadowsStale = true;
                         EqlRequestor.WritersStale = true;
-                        ((EqlSnapIn)SnapIn).ValidateTree();
+                        ((SolbemexSnapIn)SnapIn).ValidateTree();
                         Cursor.Current = Cursors.Default;
                      }
                   } // Wait dlg
@@ -690,11 +690,11 @@ namespace ValvoRa
             if (bIncrementSnapSetID)
             {
                EqlUtil.DebugMessage("EqlShadowNode.RestoreMenuHandler > setting device info stale.");
-               EqlWMI.s_deviceInfoStale = true;   // must be last so things are built in proper order.
+               SolbemexWMI.s_deviceInfoStale = true;   // must be last so things are built in proper order.
                EqlRequestor.VolumesStale = true;
                EqlRequestor.ShadowsStale = true;
                EqlRequestor.WritersStale = true;
-               ((EqlSnapIn)SnapIn).ValidateTree();
+               ((SolbemexSnapIn)SnapIn).ValidateTree();
             }
 
             Cursor.Current = Cursors.Default;
@@ -721,11 +721,11 @@ namespace ValvoRa
             if (bIncrementSnapSetID)
             {
                EqlUtil.DebugMessage("EqlShadowNode.RestoreComponentMenuHandler > setting device info stale.");
-               EqlWMI.s_deviceInfoStale = true;   // must be last so things are built in proper order.
+               SolbemexWMI.s_deviceInfoStale = true;   // must be last so things are built in proper order.
                EqlRequestor.VolumesStale = true;
                EqlRequestor.ShadowsStale = true;
                EqlRequestor.WritersStale = true;
-               ((EqlSnapIn)SnapIn).ValidateTree();
+               ((SolbemexSnapIn)SnapIn).ValidateTree();
             }
 
             Cursor.Current = Cursors.Default;
@@ -796,19 +796,19 @@ namespace ValvoRa
                object imgBitmapObj = EqlUtil.FindImage(Properties.InternalResources.LINK_BACKUP_48LOGO);
                
                {
-                  EqlBackupWizard ctlWizard = new EqlBackupWizard(
+                  SolbemexBackupWizard ctlWizard = new SolbemexBackupWizard(
                      Properties.Resources.ACT_RESTORE_NEW_DB,
                      imgBitmapObj);
-                  EqlRestoreWarnungPage ctlWarnungPage = new EqlRestoreWarnungPage();
+                  SolbemexRestoreWarnungPage ctlWarnungPage = new SolbemexRestoreWarnungPage();
                   // The mapping page edits m_volMappings by reference, and the new-DB pages read
                   // it through ctlRstrVolMapPage.
-                  EqlRestoreVolMappingPage ctlRstrVolMapPage = new EqlRestoreVolMappingPage(ref ((EqlShadow)m_shadow).m_volMappings);
+                  EqlRestoreVolMappingPage ctlRstrVolMapPage = new EqlRestoreVolMappingPage(ref ((SolbemexShadow)m_shadow).m_volMappings);
 
                   ctlWizard.AddWizardPage(ctlWarnungPage);
                   ctlWizard.AddWizardPage(ctlRstrVolMapPage);
                   ArrayList alRstNewDBPages = new ArrayList();
 
-                  foreach(WMComponent comp in ((EqlShadow)m_shadow).m_writerComponents)
+                  foreach(WMComponent comp in ((SolbemexShadow)m_shadow).m_writerComponents)
                   {
                      // There is one page per writer component. The page order sets the order in
                      // which databases are attached later.
@@ -839,7 +839,7 @@ namespace ValvoRa
                      // Every snapshot must map to a non-empty new label before anything is
                      // imported. A blank label counts as no match, so the handler returns without
                      // changes.
-                     foreach (EqlSnapshot snap in m_shadow.m_snapshots)
+                     foreach (SolbemexSnapshot snap in m_shadow.m_snapshots)
                      {
                         bool bFoundMatch = false;
 
@@ -872,7 +872,7 @@ namespace ValvoRa
                         aCloneVolMap.Add(vm);
                      }
 
-                     EqlWaitDialog busyDlg = new EqlWaitDialog(Properties.Resources.MSG_RESTORE_NEW_DB_IMP);
+                     SolbemexWaitDialog busyDlg = new SolbemexWaitDialog(Properties.Resources.MSG_RESTORE_NEW_DB_IMP);
                      System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
                      try
@@ -884,7 +884,7 @@ namespace ValvoRa
                         // A replica is broken first, then each volume is cloned at the new label,
                         // cleaned up and made writable. A production copy is mounted directly and
                         // broken afterwards.
-                        if (m_shadow.m_snapshotType == _EQL_VSS_SNAPSHOT_TYPE.EQL_VSS_SNAPSHOT_TYPE_APP_ROLLBACK)
+                        if (m_shadow.m_snapshotType == _EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
                         {
                            EqlUtil.DebugMessage("RestoreAsNewDBMenuHandler > breaking the shadow copy set before cloning.");
                            busyDlg.Operation = Properties.Resources.MSG_PREP_REPLICA;
@@ -894,7 +894,7 @@ namespace ValvoRa
                            bPostSnapSetImport = true;
 
                            int iIdx = 0;
-                           foreach (EqlSnapshot snap in m_shadow.m_snapshots)
+                           foreach (SolbemexSnapshot snap in m_shadow.m_snapshots)
                            {
                               EqlUtil.DebugMessage("volMap count = " + aCloneVolMap.Count + "  Looking for matching volume of " + snap.m_properties.m_pwszOriginalVolumeName);
 
@@ -924,7 +924,7 @@ namespace ValvoRa
                                  );
 
                               EqlUtil.DebugMessage("RestoreAsNewDBMenuHandler > LegacyName returned = " + LegacyName);
-                              EqlWMI.s_deviceInfoStale = true;   // must be last so things are built in proper order.
+                              SolbemexWMI.s_deviceInfoStale = true;   // must be last so things are built in proper order.
                               EqlUtil.DebugMessage("RestoreAsNewDB > Settign device info stale");
 
                               EqlUtil.DebugMessage("RestoreAsNewDBMenuHandler > demoting the replica");
@@ -944,7 +944,7 @@ namespace ValvoRa
                         }
                         else
                         {
-                           foreach (EqlSnapshot snap in m_shadow.m_snapshots)
+                           foreach (SolbemexSnapshot snap in m_shadow.m_snapshots)
                            {
                               EqlUtil.DebugMessage("volMap count = " + aCloneVolMap.Count + "  Looking for matching volume of " + snap.m_properties.m_pwszOriginalVolumeName);
 
@@ -1095,11 +1095,11 @@ namespace ValvoRa
                         EqlUtil.DebugMessage("RestoreAsNewDB 2 > Settign device info stale");
                         // The finally block runs after every return inside the try, so each exit
                         // path refreshes volumes, shadows and writers.
-                        EqlWMI.s_deviceInfoStale = true;   // must be last so things are built in proper order.
+                        SolbemexWMI.s_deviceInfoStale = true;   // must be last so things are built in proper order.
                         EqlRequestor.VolumesStale = true;
                         EqlRequestor.ShadowsStale = true;
                         EqlRequestor.WritersStale = true;
-                        ((EqlSnapIn)SnapIn).ValidateTree();
+                        ((SolbemexSnapIn)SnapIn).ValidateTree();
                         System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
                      }
                   } 
@@ -1112,7 +1112,7 @@ namespace ValvoRa
 
       protected void ViewDocumentMenuHandler()
       {
-         EqlViewDocumentDialog viewDocDlg = new EqlViewDocumentDialog((EqlSnapIn)SnapIn);
+         EqlViewDocumentDialog viewDocDlg = new EqlViewDocumentDialog((SolbemexSnapIn)SnapIn);
          viewDocDlg.Text = Properties.Resources.LBL_VIEW_BCKP_DOC + m_shadow.Label;
 
          try

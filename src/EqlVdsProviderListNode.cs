@@ -6,7 +6,7 @@ namespace ValvoRa
 	/// <summary>
 	/// Console tree node listing the machine's disk service providers, one child per provider.
 	/// </summary>
-	public class EqlVdsProviderListNode : EqlScopeNode
+	public class EqlVdsProviderListNode : SolbemexScopeNode
 	{
 		#region consructor
 		public EqlVdsProviderListNode()
@@ -15,7 +15,7 @@ namespace ValvoRa
 			NodeID					=Properties.InternalResources.LBL_ROOT + "." + DisplayName;
 	        ImageIndex				= 8;
 	        SelectedImageIndex		= 8;
-			AddView(Properties.Resources.LBL_VIEW_VDS_LIST, typeof(EqlVdsProviderListView));
+			AddView(Properties.Resources.LBL_VIEW_VDS_LIST, typeof(SolbemexVdsProviderListView));
 			CreateChildren(true);
 		}
 
@@ -38,7 +38,7 @@ namespace ValvoRa
 
 				foreach (VDS._VDS_PROVIDER_PROP p in providerList)
 				{
-					AddChildNode(new EqlVdsProviderNode(p));
+					AddChildNode(new SolbemexVdsProviderNode(p));
 				}
 			}
 			catch (Exception e)

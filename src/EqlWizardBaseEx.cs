@@ -53,7 +53,7 @@ namespace ValvoRa
 		#endregion
 		#region public data members
 		public EqlTaskTriggerInfo   m_taskTriggerInfo;
-		public EqlSnapIn    m_snapIn;
+		public SolbemexSnapIn    m_snapIn;
 		public Hashtable	m_driveMap;
 		#endregion
 
@@ -97,7 +97,7 @@ namespace ValvoRa
 		}
 
 		#region constructor
-		public EqlWizardBaseEx( string title, EqlTaskTriggerInfo taskTriggerInfo, EqlSnapIn snapIn )
+		public EqlWizardBaseEx( string title, EqlTaskTriggerInfo taskTriggerInfo, SolbemexSnapIn snapIn )
 		{
 			m_snapIn = snapIn;
 			InitializeComponent();
@@ -105,7 +105,7 @@ namespace ValvoRa
 			StartPosition = FormStartPosition.CenterParent;
 			m_taskTriggerInfo = taskTriggerInfo;
 		}
-		public EqlWizardBaseEx( string title, Hashtable driveMap, EqlSnapIn snapIn )
+		public EqlWizardBaseEx( string title, Hashtable driveMap, SolbemexSnapIn snapIn )
 		{
 			m_snapIn = snapIn;
 			m_driveMap = driveMap;			

@@ -11,14 +11,14 @@ namespace ValvoRa
 	/// </summary>
 	internal class EqlWizardThread
 	{
-        protected EqlWizardBase m_Form;
+        protected SolbemexWizardBase m_Form;
 		protected DialogResult	formResult;
-		protected EqlWizardPage[] m_Pages;
-        protected EqlWizardBase.WizardAction   m_Action;
+		protected SolbemexWizardPage[] m_Pages;
+        protected SolbemexWizardBase.WizardAction   m_Action;
         protected string m_Title;
 		protected Bitmap m_Logo;
 
-        public EqlWizardThread(EqlWizardPage[] pages, EqlWizardBase.WizardAction act, string title, Bitmap logo)
+        public EqlWizardThread(SolbemexWizardPage[] pages, SolbemexWizardBase.WizardAction act, string title, Bitmap logo)
 		{
 			m_Pages = pages;
 			m_Action = act;
@@ -35,7 +35,7 @@ namespace ValvoRa
 		{
 			try
 			{
-				m_Form = new EqlWizardBase(m_Title);
+				m_Form = new SolbemexWizardBase(m_Title);
 				for ( int i=0; i<m_Pages.Length; i++ )
 				{
 					m_Form.AddWizardPage(m_Pages[i]);
@@ -63,7 +63,7 @@ namespace ValvoRa
 			}
 			catch ( System.Exception ex )
 			{
-				EqlWizardBase.ShowException( Properties.Resources.MSG_ERR_CAUGHT_EXCEPTION, ex);
+				SolbemexWizardBase.ShowException( Properties.Resources.MSG_ERR_CAUGHT_EXCEPTION, ex);
 			}
 		}
 

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Microsoft.ManagementConsole;
 using Microsoft.Win32;
 using System.Collections;
+using Interop.SolbemexVssApi;
 
 namespace ValvoRa
 {
@@ -16,7 +17,7 @@ namespace ValvoRa
 		/// COM writer interface. The finalizer releases it, so it must not be shared with another
 		/// owner that releases it too.
 		/// </summary>
-		private Interop.EqlVssApi.IEqlVssWriter m_writerIntf;
+		private Interop.SolbemexVssApi.IEqlVssWriter m_writerIntf;
 		
 		public string				 m_name;
 		public VSS_USAGE_TYPE		 m_usageType;
@@ -31,7 +32,7 @@ namespace ValvoRa
 		public System.UInt32		 m_backupSchema;
 		public System.Collections.ArrayList			 m_components;
 		
-		public EqlWriter(Interop.EqlVssApi.IEqlVssWriter writerIntf) : base()
+		public EqlWriter(Interop.SolbemexVssApi.IEqlVssWriter writerIntf) : base()
 		{
 			try
 			{
@@ -89,7 +90,7 @@ namespace ValvoRa
 				m_components = new ArrayList((int)m_numComps);
 				for (uint ic=0; ic<m_numComps; ic++)
 				{
-					Interop.EqlVssApi.IEqlVssComponent compProp = (Interop.EqlVssApi.IEqlVssComponent) writerIntf.GetComponent(ic);
+					Interop.SolbemexVssApi.IEqlVssComponent compProp = (Interop.SolbemexVssApi.IEqlVssComponent) writerIntf.GetComponent(ic);
 					EqlComponent component = new EqlComponent(this,compProp);
 					m_components.Add(component);
 				}
@@ -137,7 +138,8 @@ namespace ValvoRa
 		{
 			if(null!=m_writerIntf)
 			{
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(m_writerIntf);
+				if (System.Runtime.InteropServices.Marshal.IsComObject(m_writerIntf))
+					System.Runtime.InteropServices.Marshal.ReleaseComObject(m_writerIntf);
 				m_writerIntf = null;
 			}
 		}

@@ -169,6 +169,34 @@ namespace ValvoRa
 		/// The writer node uses this icon for writers without native support.
 		/// </summary>
 		unsupportedapp = 73,
+		solbemex_base_vol_disabled = 74,
+		solbemex_base_vol = 75,
+		solbemex_snap_pending_imported = 76,
+	}
+
+	// Image indexes (into ICONS) of the smart copy set actions.
+	public enum EqlResourceIndex
+	{
+		cBreakShadow = (int)ICONS.broken,
+		cUnmountNDeleteShadow = (int)ICONS.demote16,
+		cImportNMountShadow = (int)ICONS.import16,
+		cRestoreBackup = (int)ICONS.timerestore16,
+		cRestoreVol = (int)ICONS.timerestore16,
+		cDeleteShadow = (int)ICONS.cancel16,
+		cViewBackupDoc = (int)ICONS.find16,
+	}
+
+	// Image indexes (into ICONS) of collections.
+	public enum EqlImage
+	{
+		Collection = (int)ICONS.collection16,
+		FixedCollection = (int)ICONS.collection48,
+	}
+
+	// Image indexes (into ICONS) of list folders.
+	public enum EqlImageList
+	{
+		WritersListFolder = (int)ICONS.application16,
 	}
 		
 	// Define menu indexes used by this program

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using System.ComponentModel;
 
 
 namespace ValvoRa
@@ -46,7 +47,7 @@ namespace ValvoRa
 			}
 			catch(Exception e)
 			{
-				SolbemexUtil.DebugMessage( "PropMNGD_SCHEDB > Exception caught. " + e  );
+				EqlUtil.DebugMessage( "PropMNGD_SCHEDB > Exception caught. " + e  );
 			}
 		} // end constructor
 		
@@ -132,7 +133,7 @@ namespace ValvoRa
 		private void SetFullDayBitmaps()
 		{
 
-			SolbemexUtil.DebugMessage("PropMNGD_SCHEDB.SetFullDayBitmaps called");
+			EqlUtil.DebugMessage("PropMNGD_SCHEDB.SetFullDayBitmaps called");
 
 			// Single max backups and restores do not apply...
 			// nothing we can do! until the user chooses to un-check
@@ -152,7 +153,7 @@ namespace ValvoRa
 		{
 			try
 			{
-				SolbemexUtil.DebugMessage("PropMNGD_SCHEDB.FillControlsWithScheduleStruct called");
+				EqlUtil.DebugMessage("PropMNGD_SCHEDB.FillControlsWithScheduleStruct called");
 
 			//++++ Set the initial values ++++
 			
@@ -172,7 +173,7 @@ namespace ValvoRa
 			}
 			catch( Exception e )
 			{
-				SolbemexUtil.DebugMessage( "FillControlsWithScheduleStruct > Exception caught. " + e  );
+				EqlUtil.DebugMessage( "FillControlsWithScheduleStruct > Exception caught. " + e  );
 			}
 
 		} // end FillControlsWithScheduleStruct		

@@ -20,7 +20,7 @@ namespace ValvoRa
 		private System.Windows.Forms.Label providerLabel;
 
 		private SolbemexSnapIn m_snapin;
-		private SolbemexCollection m_collection;
+		private EqlCollection m_collection;
 
 		/// <summary>
 		/// While true, both check handlers return at once, so code that sets Checked on nodes does
@@ -29,7 +29,7 @@ namespace ValvoRa
 		/// </summary>
 		private volatile bool settingData = false;
 
-		public SolbemexBackupComponentsPage(SolbemexSnapIn snapin, SolbemexCollection collection)
+		public SolbemexBackupComponentsPage(SolbemexSnapIn snapin, EqlCollection collection)
 		{
 			m_snapin = snapin;
 			m_collection = collection;
@@ -151,7 +151,7 @@ namespace ValvoRa
 			BuildVolumeTree();
 
 			// Display the provider
-			providerLabel.Text = global::ValvoRa.Properties.Resources.LBL_PAGE_PROV + SolbemexRequestor.DumpProviderName(m_collection.m_providerId);
+			providerLabel.Text = global::ValvoRa.Properties.Resources.LBL_PAGE_PROV + EqlRequestor.DumpProviderName(m_collection.m_providerId);
 
 			// Components must be read into the collection before the volume tree is updated,
 			// because the required volumes are derived from the collection's components.
@@ -178,8 +178,8 @@ namespace ValvoRa
 
 			// Fill the tree with the writers reported by VSS
 			// and their components
-			ArrayList writers = SolbemexRequestor.WritersReportedByVSS;
-			foreach (SolbemexWriter writer in writers)
+			ArrayList writers = EqlRequestor.WritersReportedByVSS;
+			foreach (EqlWriter writer in writers)
 			{
 				// The components of a hidden writer never appear, so they cannot be selected on
 				// this page.
@@ -190,7 +190,7 @@ namespace ValvoRa
 				componentTree.Nodes.Add(writerNode);
 
 				// Add the component here
-				foreach (SolbemexComponent component in writer.m_components)
+				foreach (EqlComponent component in writer.m_components)
 				{
 					TreeNode parentNode = writerNode;
 
@@ -239,7 +239,7 @@ namespace ValvoRa
 
 			// Fill the tree with a list of candidate volumes from the list
 			// provided by the requestor
-			ArrayList availableVolumes = SolbemexRequestor.Volumes;
+			ArrayList availableVolumes = EqlRequestor.Volumes;
 			foreach (SolbemexVolume volume in availableVolumes)
 			{
 				TreeNode volumeNode = CreateVolumeNode(volume);
@@ -265,7 +265,7 @@ namespace ValvoRa
 			vol.Tag = volume;
 			vol.ImageIndex = vol.SelectedImageIndex = volume.m_imageIndex;
 
-			if (SolbemexRequestor.IsVolumeSupported(volume.m_volumeName, m_collection.m_providerId))
+			if (EqlRequestor.IsVolumeSupported(volume.m_volumeName, m_collection.m_providerId))
 			{
 				vol.Text = volume.Label;
 				vol.ForeColor = Color.Black;
@@ -286,7 +286,7 @@ namespace ValvoRa
 		#endregion
 
 		#region CreateWriterNode
-		private TreeNode CreateWriterNode(SolbemexWriter writer)
+		private TreeNode CreateWriterNode(EqlWriter writer)
 		{
 			TreeNode comp = new TreeNode();
 			comp.Tag = writer;
@@ -330,7 +330,7 @@ namespace ValvoRa
 		{
 			foreach (TreeNode node in parentNode.Nodes)
 			{
-				if (node.Tag is SolbemexObject && name.Equals(((SolbemexObject)node.Tag).Name))
+				if (node.Tag is EqlObject && name.Equals(((EqlObject)node.Tag).Name))
 					return node;
 
 				if (name.Equals(node.Text))
@@ -342,7 +342,7 @@ namespace ValvoRa
 		#endregion
 
 		#region CreateComponentNode
-		private TreeNode CreateComponentNode(SolbemexComponent component)
+		private TreeNode CreateComponentNode(EqlComponent component)
 		{
 			TreeNode comp = new TreeNode();
 			comp.Tag = component;
@@ -451,13 +451,13 @@ namespace ValvoRa
 
 		private void UpdateVolumeTreeNode(TreeNode volumeNode, ArrayList requiredVolumes)
 		{
-			SolbemexUtil.DebugMessage("UpdateVolumeTreeNode > called for " + volumeNode.Name + " fore color = " + volumeNode.ForeColor.ToString());
+			EqlUtil.DebugMessage("UpdateVolumeTreeNode > called for " + volumeNode.Name + " fore color = " + volumeNode.ForeColor.ToString());
 
 			SolbemexVolume v = (SolbemexVolume)volumeNode.Tag;				
 
 			if (requiredVolumes.Contains(v))
 			{
-				SolbemexUtil.DebugMessage("UpdateVolumeTreeNode > volume is required. " + v.Label);
+				EqlUtil.DebugMessage("UpdateVolumeTreeNode > volume is required. " + v.Label);
 
 				// Colour records the node's state: Black is selectable, DarkBlue is required and
 				// supported, Gray is unsupported, and Red is required but unsupported. Moves
@@ -478,7 +478,7 @@ namespace ValvoRa
 			}
 			else
 			{
-				SolbemexUtil.DebugMessage("UpdateVolumeTreeNode > volume is NOT required. " + v.Label);
+				EqlUtil.DebugMessage("UpdateVolumeTreeNode > volume is NOT required. " + v.Label);
 				// Revert any nodes that we changed back to their original color
 				if (volumeNode.ForeColor == Color.DarkBlue)
 				{	// Change color to Black
@@ -536,17 +536,17 @@ namespace ValvoRa
 
 		private void UpdateComponentTreeNode(TreeNode compNode, ArrayList requiredComponents)
 		{
-			SolbemexUtil.DebugMessage("UpdateComponentTreeNode > called for " + compNode.Text + " fore color = " + compNode.ForeColor.ToString());
+			EqlUtil.DebugMessage("UpdateComponentTreeNode > called for " + compNode.Text + " fore color = " + compNode.ForeColor.ToString());
 
 			try
 			{
-				// Nodes whose Tag is not a SolbemexComponent, such as the string-tagged folder
+				// Nodes whose Tag is not a EqlComponent, such as the string-tagged folder
 				// nodes, throw here and are skipped silently. Only component nodes get marked.
-				SolbemexComponent requestedComponent = (SolbemexComponent) compNode.Tag;
+				EqlComponent requestedComponent = (EqlComponent) compNode.Tag;
 
 				if (requiredComponents.Contains(requestedComponent))
 				{
-					SolbemexUtil.DebugMessage("UpdateComponentTreeNode > Component is required. " + requestedComponent.Label);
+					EqlUtil.DebugMessage("UpdateComponentTreeNode > Component is required. " + requestedComponent.Label);
 					if (compNode.ForeColor == Color.Black)
 					{	// Change color to Dark Blue
 						compNode.Checked = true;
@@ -561,7 +561,7 @@ namespace ValvoRa
 				}
 				else
 				{
-					SolbemexUtil.DebugMessage("UpdateComponentTreeNode > Component is NOT required. " + requestedComponent.Label);
+					EqlUtil.DebugMessage("UpdateComponentTreeNode > Component is NOT required. " + requestedComponent.Label);
 					// Revert any nodes that we changed back to their original color
 					if (compNode.ForeColor == Color.DarkBlue)
 					{	// Change color to Black
@@ -582,7 +582,7 @@ namespace ValvoRa
 			}
 			catch (Exception exc)
 			{
-				SolbemexUtil.DebugMessage("UpdateComponentTreeNode > Exception caught. " + exc);
+				EqlUtil.DebugMessage("UpdateComponentTreeNode > Exception caught. " + exc);
 			}
 		}
 
@@ -596,7 +596,7 @@ namespace ValvoRa
 		//
 		private void ReadComponentList()
 		{
-			SolbemexUtil.DebugMessage("ReadComponentList > called.");
+			EqlUtil.DebugMessage("ReadComponentList > called.");
 
 			// Both lists are rebuilt from scratch, so the collection mirrors exactly the checked
 			// nodes. This includes nodes checked automatically.
@@ -606,7 +606,7 @@ namespace ValvoRa
 			foreach (TreeNode writerNode in componentTree.Nodes)
 			{
 				if (writerNode.Checked)
-					m_collection.AddWriter((SolbemexWriter) writerNode.Tag);
+					m_collection.AddWriter((EqlWriter) writerNode.Tag);
 
 				ReadComponentList(writerNode);
 			}
@@ -642,7 +642,7 @@ namespace ValvoRa
 			foreach (TreeNode compNode in parentNode.Nodes)
 			{
 				if (compNode.Checked)
-					m_collection.AddComponent((SolbemexComponent) compNode.Tag);
+					m_collection.AddComponent((EqlComponent) compNode.Tag);
 
 				ReadComponentList(compNode);
 			}

@@ -12,9 +12,9 @@ namespace ValvoRa
     public class SolbemexBackupMissingDependencyPage : SolbemexWizardPage
     {
         private SolbemexSnapIn m_snapin;
-        private SolbemexCollection m_collection;
+        private EqlCollection m_collection;
 
-        public SolbemexBackupMissingDependencyPage(SolbemexSnapIn snapin, SolbemexCollection collection)
+        public SolbemexBackupMissingDependencyPage(SolbemexSnapIn snapin, EqlCollection collection)
         {
             m_snapin = snapin;
             m_collection = collection;
@@ -26,7 +26,7 @@ namespace ValvoRa
         {
             try
             {
-                SolbemexUtil.DebugMessage("SolbemexBackupMissingDependencyPage > OnLoad ");
+                EqlUtil.DebugMessage("SolbemexBackupMissingDependencyPage > OnLoad ");
                 lblPageCaption.Text = Resources.LBL_PAGE_MISSING_COMPONENT;
                 lblExpandedDescription.Text = "";
 
@@ -39,9 +39,9 @@ namespace ValvoRa
                 int missingCount = 0;
 
                 // try to print out missing components, if there are any to print
-                foreach (SolbemexComponent component in m_collection.DependentComponentsThatAreNotIncludedInCollection)
+                foreach (EqlComponent component in m_collection.DependentComponentsThatAreNotIncludedInCollection)
                 {
-                    SolbemexUtil.DebugMessage("SolbemexBackupMissingDependencyPage > Adding Component: " + component.Label);
+                    EqlUtil.DebugMessage("SolbemexBackupMissingDependencyPage > Adding Component: " + component.Label);
                     // The test uses the count before it is incremented, so only the first
                     // component writes the header, and numbering then starts at 1.
                     if (missingCount++ == 0)
@@ -52,7 +52,7 @@ namespace ValvoRa
 
                     foreach (string volumeLabel in component.VolumeListStringWithDependencies)
                     {
-                        SolbemexUtil.DebugMessage("SolbemexBackupMissingDependencyPage > Adding           " + volumeLabel);
+                        EqlUtil.DebugMessage("SolbemexBackupMissingDependencyPage > Adding           " + volumeLabel);
                         textBoxMissingComponents.AppendText(" '" + volumeLabel + "' ");
                     }
                 }
@@ -69,14 +69,14 @@ namespace ValvoRa
                         {
                             textBoxMissingComponents.AppendText("\r\n" + Resources.LBL_MISSING_VOLUMES + "\r\n");
                         }
-                        SolbemexUtil.DebugMessage("SolbemexBackupMissingDependencyPage > Volume: " + volume.Label);
+                        EqlUtil.DebugMessage("SolbemexBackupMissingDependencyPage > Volume: " + volume.Label);
                         textBoxMissingComponents.AppendText("\r\n" + missingCount + ". Volume: " + volume.Label);
                     }
                 }
             }
             catch (System.Exception err)
             {
-                SolbemexUtil.DebugMessage("SolbemexBackupMissingDependencyPage_Load > Exception caught. " + err);
+                EqlUtil.DebugMessage("SolbemexBackupMissingDependencyPage_Load > Exception caught. " + err);
             }
 
         }

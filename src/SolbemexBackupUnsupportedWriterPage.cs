@@ -80,10 +80,10 @@ namespace ValvoRa
 
 
         private SolbemexSnapIn m_snapin = null;
-        private SolbemexCollection m_collection = null;
+        private EqlCollection m_collection = null;
 
         #region Constructors
-        public SolbemexBackupUnsupportedWriterPage(SolbemexSnapIn snapin, SolbemexCollection collection) {
+        public SolbemexBackupUnsupportedWriterPage(SolbemexSnapIn snapin, EqlCollection collection) {
             m_snapin = snapin;
             m_collection = collection;
             // Required for Windows Form Designer support
@@ -97,7 +97,7 @@ namespace ValvoRa
         #region Event Handlers
         void SolbemexBackupUnsupportedWriterPage_Load(object sender, EventArgs e) {
             try {
-                SolbemexUtil.DebugMessage("SolbemexBackupUnsupportedWriterPage > OnLoad ");
+                EqlUtil.DebugMessage("SolbemexBackupUnsupportedWriterPage > OnLoad ");
                 lblPageCaption.Text = Properties.Resources.LBL_PAGE_UNSUPPORTED_WRITERS;
                 lblExpandedDescription.Text = "";
 
@@ -113,8 +113,8 @@ namespace ValvoRa
 
                 // Each name goes on its own line; with no such writers, only the header shows and
                 // the volume section follows directly.
-                foreach (SolbemexWriter w in m_collection.DependentUnsupportedWritersThatShareVolumesIncludedInCollection) {
-                    SolbemexUtil.DebugMessage("SolbemexBackupUnsupportedWriterPage > Adding Writer: " + w.Name);
+                foreach (EqlWriter w in m_collection.DependentUnsupportedWritersThatShareVolumesIncludedInCollection) {
+                    EqlUtil.DebugMessage("SolbemexBackupUnsupportedWriterPage > Adding Writer: " + w.Name);
                     textBoxUnsupportedWriters.AppendText("\r\n" + w.Name);
                 }
 
@@ -130,7 +130,7 @@ namespace ValvoRa
             catch (Exception ex) {
                 // Any failure here is only logged, so the page still opens with whatever text was
                 // appended before the error.
-                SolbemexUtil.DebugMessage("SolbemexBackupUnsupportedWriterPage_Load > Exception caught. " + ex);
+                EqlUtil.DebugMessage("SolbemexBackupUnsupportedWriterPage_Load > Exception caught. " + ex);
             }
         }
         #endregion

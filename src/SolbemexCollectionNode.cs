@@ -9,13 +9,13 @@ namespace ValvoRa
 {
     public class SolbemexCollectionNode : SolbemexScopeNode
     {
-        public SolbemexCollection m_collection;
+        public EqlCollection m_collection;
 
         /// <summary>
         /// Loads the collection settings if they are not loaded yet. A load failure only shows a
         /// warning, so the node is still created even when its settings could not be read.
         /// </summary>
-        public SolbemexCollectionNode(SolbemexCollection collection)
+        public SolbemexCollectionNode(EqlCollection collection)
         {
             this.DataObject = collection;
 
@@ -73,7 +73,7 @@ namespace ValvoRa
         public override Object DataObject
         {
             get { return this.m_collection; }
-            set { this.m_collection = (SolbemexCollection)value; }
+            set { this.m_collection = (EqlCollection)value; }
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace ValvoRa
         /// </summary>
         protected override void OnRefresh(AsyncStatus status)
         {
-            SolbemexRequestor.CollectionsStale = true;
+            EqlRequestor.CollectionsStale = true;
             ((SolbemexSnapIn)SnapIn).ValidateTree();
         }
 
@@ -146,27 +146,27 @@ namespace ValvoRa
                     try
                     {
                         // Remove all schedule tasks referring to this collection
-                        SolbemexUtil.DebugMessage("SolbemexCollectionNode.DeleteMenuHandler > deleting schedules associated with this collection");
+                        EqlUtil.DebugMessage("SolbemexCollectionNode.DeleteMenuHandler > deleting schedules associated with this collection");
                         ((SolbemexSnapIn) SnapIn).DeleteScheduleUsingObjectID(m_collection.ObjectId);
 
                         // Remove from persistence mechanism
-                        SolbemexUtil.DebugMessage("SolbemexCollectionNode.DeleteMenuHandler > deleting collection");
+                        EqlUtil.DebugMessage("SolbemexCollectionNode.DeleteMenuHandler > deleting collection");
                         m_collection.DeleteCollection();
 
                         // Remove from map of nodes, removing from visible node tree automatically
-                        SolbemexUtil.DebugMessage("SolbemexCollectionNode.DeleteMenuHandler > deleting collection node");
+                        EqlUtil.DebugMessage("SolbemexCollectionNode.DeleteMenuHandler > deleting collection node");
                         this.RemoveNode(this);
                     }
                     catch (Exception err)
                     {
-                        SolbemexUtil.DebugMessage("SolbemexCollectionNode.DeleteMenuHandler > Exception caught. " + err);
+                        EqlUtil.DebugMessage("SolbemexCollectionNode.DeleteMenuHandler > Exception caught. " + err);
                         ShowErrorMsg(Resources.MSG_ERR_DEL_COLLECT, err);
                     }
                 }
                 finally
                 {
                     // signal other nodes that collection list needs refreshing
-                    SolbemexRequestor.CollectionsStale = true; 
+                    EqlRequestor.CollectionsStale = true; 
                     // restart the visible node validation loop
                     ((SolbemexSnapIn) SnapIn).ValidateTree();
                     Cursor.Current = Cursors.Default;

@@ -6,7 +6,7 @@ namespace ValvoRa
 {
 	public class SolbemexFormView : Microsoft.ManagementConsole.FormView
 	{
-		private SolbemexFormViewControl m_listControl = null;
+		private EqlFormViewControl m_listControl = null;
 
 		public SolbemexFormView()
 		{
@@ -21,7 +21,7 @@ namespace ValvoRa
 		{
 			base.OnInitialize (status);
 			
-			m_listControl = (SolbemexFormViewControl)Control;
+			m_listControl = (EqlFormViewControl)Control;
 			m_listControl.AddColumn(Properties.Resources.LBL_VIEW_PROPERTY,150);
 			m_listControl.AddColumn(Properties.Resources.LBL_VIEW_VALUE,300);
 			SolbemexScopeNode parentNode = (SolbemexScopeNode)this.ScopeNode;
@@ -181,7 +181,7 @@ namespace ValvoRa
             if (self == null)
                 return;
 		
-			SolbemexUtil.DebugMessage("SolbemexFormView.OnShow > OnShow called " + ((SolbemexScopeNode)this.ScopeNode).NodeID);
+			EqlUtil.DebugMessage("SolbemexFormView.OnShow > OnShow called " + ((SolbemexScopeNode)this.ScopeNode).NodeID);
 			
 			// now, has the snapin chosen to ignore this node selection
 			// because the resulting node selection results in the same node
@@ -189,7 +189,7 @@ namespace ValvoRa
 
             if (((SolbemexSnapIn)this.SnapIn).m_ignoreNextNodeSelection)
 			{
-				SolbemexUtil.DebugMessage("SolbemexFormView.OnShow > Ignored & flag was reset.");
+				EqlUtil.DebugMessage("SolbemexFormView.OnShow > Ignored & flag was reset.");
 				// we have to reset the flag - otherwise the next click won't work!
 				((SolbemexSnapIn)this.SnapIn).m_ignoreNextNodeSelection = false;
 			}
@@ -204,7 +204,7 @@ namespace ValvoRa
 			if (((SolbemexScopeNode)this.ScopeNode).NodeID.StartsWith(Properties.InternalResources.LBL_ROOT, StringComparison.CurrentCultureIgnoreCase))
 			{
 				((SolbemexSnapIn)this.SnapIn).m_activeView = this;
-				SolbemexUtil.DebugMessage("SolbemexFormView.OnShow > active view set");
+				EqlUtil.DebugMessage("SolbemexFormView.OnShow > active view set");
 			}
 		}
 	}
@@ -251,7 +251,7 @@ namespace ValvoRa
 				AddProperty(Properties.Resources.LBL_VIEW_VDS_REBUILD, parentNode.m_properties.sRebuildPriority);
 				
 				// The object and version identifiers are shown only in advanced user mode.
-				if (SolbemexSettings.s_advancedUserMode)
+				if (EqlSettings.s_advancedUserMode)
 				{
 					AddProperty(Properties.Resources.LBL_VIEW_OBJ_ID, parentNode.m_properties.id);
 					AddProperty(Properties.Resources.LBL_VIEW_VER_ID, parentNode.m_properties.guidVersionId);
@@ -259,7 +259,7 @@ namespace ValvoRa
 			}
 			catch(Exception e)
 			{
-				SolbemexUtil.DebugMessage("SolbemexVdsProviderView.Refresh > Exception caught. " + e );
+				EqlUtil.DebugMessage("SolbemexVdsProviderView.Refresh > Exception caught. " + e );
 			}
 		}
 	}
@@ -293,7 +293,7 @@ namespace ValvoRa
 			try
 			{
 				base.Refresh();
-				SolbemexVdsProviderListNode parentNode = (SolbemexVdsProviderListNode)this.ScopeNode;
+				EqlVdsProviderListNode parentNode = (EqlVdsProviderListNode)this.ScopeNode;
                 if (parentNode == null)
                 {
                     AddError(Properties.Resources.MSG_ERR_NULL_PARENT);
@@ -312,7 +312,7 @@ namespace ValvoRa
 			}
 			catch(Exception e)
 			{
-				SolbemexUtil.DebugMessage("SolbemexVdsProviderListView.Refresh > Caught exception " + e);
+				EqlUtil.DebugMessage("SolbemexVdsProviderListView.Refresh > Caught exception " + e);
 			}
 		}
 		
@@ -367,13 +367,13 @@ namespace ValvoRa
                 // than as numbers, so with a maximum of 10 a stored value of -1 or 11 displays the
                 // not-available label.
                 AddProperty(Properties.Resources.LBL_VIEW_SCHED_KEEP_COUNT, 
-                    (parentNode.m_keepCount < 0 || parentNode.m_keepCount > SolbemexSettings.s_maxKeepCount) ?
+                    (parentNode.m_keepCount < 0 || parentNode.m_keepCount > EqlSettings.s_maxKeepCount) ?
                     Properties.Resources.LBL_VIEW_NOT_AVAIL : 
                     parentNode.m_keepCount.ToString());
 
 				// If no collection can be built for the task's object ID, the scheduled target is
 				// missing, and the user is warned about it rather than shown an error.
-				SolbemexCollection collection = SolbemexRequestor.BuildCollection(parentNode.m_objectId);
+				EqlCollection collection = EqlRequestor.BuildCollection(parentNode.m_objectId);
 				if (collection == null)
 				{
 					AddWarning(Properties.Resources.MSG_WARN_MSNG_COMP+parentNode.m_objectId+Properties.Resources.MSG_WARN_MSNG_COMP_END);
@@ -381,7 +381,7 @@ namespace ValvoRa
 			}
 			catch(Exception e)
 			{
-				SolbemexUtil.DebugMessage("SolbemexScheduleView.Refresh > Exception caught. " + e );
+				EqlUtil.DebugMessage("SolbemexScheduleView.Refresh > Exception caught. " + e );
 			}
 		}
 	}
@@ -430,7 +430,7 @@ namespace ValvoRa
 			}
 			catch(Exception e)
 			{
-				SolbemexUtil.DebugMessage("SolbemexScheduleListView.Refresh > Exception caught. " + e);
+				EqlUtil.DebugMessage("SolbemexScheduleListView.Refresh > Exception caught. " + e);
 			}
 		}
 	}
@@ -439,7 +439,7 @@ namespace ValvoRa
 
     public class SolbemexOptionsGeneralPropertyPage : PropertyPage
     {
-        SolbemexOptionsGeneralPage m_generalPage = null;
+        EqlOptionsGeneralPage m_generalPage = null;
         public SolbemexScopeNode m_parentScopeNode = null;
 
 
@@ -450,7 +450,7 @@ namespace ValvoRa
 
             Title = Properties.Resources.TITLE_OPTION_GENRL_PROP;
 
-            m_generalPage = new SolbemexOptionsGeneralPage(this);
+            m_generalPage = new EqlOptionsGeneralPage(this);
             Control = m_generalPage;
         }
 
@@ -573,13 +573,13 @@ namespace ValvoRa
 				// Row labels are numbered from 1 in each group, for example App1 and App2 for the
 				// first two writers.
 				int count = 1;
-				foreach (SolbemexWriter w in parentNode.m_collection.Writers)
+				foreach (EqlWriter w in parentNode.m_collection.Writers)
 				{
 					AddProperty(Properties.Resources.LBL_VIEW_APP + count++,w.Label);
 				}
 
 				count = 1;
-				foreach (SolbemexComponent c in parentNode.m_collection.Components)
+				foreach (EqlComponent c in parentNode.m_collection.Components)
 				{
 					AddProperty(Properties.Resources.LBL_VIEW_COMP + count++,c.Label);
 				}
@@ -607,7 +607,7 @@ namespace ValvoRa
 			catch(Exception e)
 			{
 				// Only the message is logged here, so the stack trace of a load failure is lost.
-				SolbemexUtil.DebugMessage("SolbemexCollectionView.Refresh > Collection could not be loaded: " + e.Message);
+				EqlUtil.DebugMessage("SolbemexCollectionView.Refresh > Collection could not be loaded: " + e.Message);
 			}
 		}
 	}
@@ -658,7 +658,7 @@ namespace ValvoRa
 			}
 			catch(Exception e)
 			{
-				SolbemexUtil.DebugMessage("SolbemexCollectionListView.Refresh > Exception cught. " + e);
+				EqlUtil.DebugMessage("SolbemexCollectionListView.Refresh > Exception cught. " + e);
 			}
 		}
 

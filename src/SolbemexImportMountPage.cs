@@ -12,7 +12,7 @@ namespace ValvoRa
     /// One page per volume being mounted; pages share WizardBase.m_driveMap, where true means a
     /// drive letter is free and false means some page claimed it.
     /// </summary>
-    public class SolbemexImportMountPage : SolbemexWizardPageEx
+    public class SolbemexImportMountPage : EqlWizardPageEx
     {
         private IContainer components;
         private System.Windows.Forms.Label labelOriginalVolume;
@@ -180,7 +180,7 @@ namespace ValvoRa
 
         private void SolbemexImportMountPage_Load(object sender, System.EventArgs e)
         {
-            SolbemexUtil.DebugMessage("SolbemexImportMountPage_Load > called.");
+            EqlUtil.DebugMessage("SolbemexImportMountPage_Load > called.");
             m_bLoading = true;
             groupBoxVolLables.Text = Resources.TITLE_SEL_NEW_VOL_LABLES + " (" + m_nSequenceNo + " of " + m_nTotal + ")";
             labelOriginalVol.Text = m_strOriginalDriveLetter;
@@ -202,13 +202,13 @@ namespace ValvoRa
         }
         private void SolbemexImportMountPage_Enter(object sender, System.EventArgs e)
         {
-            SolbemexUtil.DebugMessage("SolbemexImportMountPage_Enter > called.");
+            EqlUtil.DebugMessage("SolbemexImportMountPage_Enter > called.");
             RefreshPage();
         }
 
         private void comboBoxVolumes_MouseDown(object sender, MouseEventArgs e)
         {
-            SolbemexUtil.DebugMessage("comboBoxVolumes_MouseDown > called");
+            EqlUtil.DebugMessage("comboBoxVolumes_MouseDown > called");
             // MouseDown precedes SelectionChangeCommitted, marking the next commit as a user
             // choice.
             m_lastCaller = caller.user;
@@ -218,20 +218,20 @@ namespace ValvoRa
         {
             if (m_lastCaller == caller.user)
             {
-                SolbemexUtil.DebugMessage("comboBoxVolumes_SelectionChangeCommitted > called. Old selection was = " + m_volLabel);
+                EqlUtil.DebugMessage("comboBoxVolumes_SelectionChangeCommitted > called. Old selection was = " + m_volLabel);
                 // Releases the previously claimed letter back to free before claiming the new one,
                 // so each page holds at most one.
                 if ((m_volLabel.Length > 0) && WizardBase.m_driveMap.Contains(m_volLabel))
                 {
-                    SolbemexUtil.DebugMessage("comboBoxVolumes_SelectionChangeCommitted > old item set to false");
+                    EqlUtil.DebugMessage("comboBoxVolumes_SelectionChangeCommitted > old item set to false");
                     WizardBase.m_driveMap[m_volLabel] = true;
                 }
                 m_volLabel = comboBoxVolumes.SelectedItem.ToString();
-                SolbemexUtil.DebugMessage("comboBoxVolumes_SelectionChangeCommitted > New selection = " + m_volLabel);
+                EqlUtil.DebugMessage("comboBoxVolumes_SelectionChangeCommitted > New selection = " + m_volLabel);
                 WizardBase.m_driveMap[m_volLabel] = false;
             }
             else
-                SolbemexUtil.DebugMessage("comboBoxVolumes_SelectionChangeCommitted > unknown caller ignored.");
+                EqlUtil.DebugMessage("comboBoxVolumes_SelectionChangeCommitted > unknown caller ignored.");
 
             // Reset after every commit so a later keyboard or programmatic change is not taken as
             // a mouse pick.
@@ -270,7 +270,7 @@ namespace ValvoRa
         /// </summary>
         private void RefreshPage()
         {
-            SolbemexUtil.DebugMessage("SolbemexImportMountPage.RefreshPage > called.");
+            EqlUtil.DebugMessage("SolbemexImportMountPage.RefreshPage > called.");
 
             // Flags programmatic changes so commit events raised while repopulating are ignored.
             m_lastCaller = caller.program;
@@ -289,12 +289,12 @@ namespace ValvoRa
                     nIndex = comboBoxVolumes.Items.Add(entry.Key.ToString());
                 }
             }
-            SolbemexUtil.DebugMessage("SolbemexImportMountPage.RefreshPage > Volume Lable = " + m_volLabel);
+            EqlUtil.DebugMessage("SolbemexImportMountPage.RefreshPage > Volume Lable = " + m_volLabel);
             if (comboBoxVolumes.Items.Count > 0)
             {
                 if (nIndex >= 0)
                 {
-                    SolbemexUtil.DebugMessage("SolbemexImportMountPage.RefreshPage > Selecting previous selection " + nIndex.ToString());
+                    EqlUtil.DebugMessage("SolbemexImportMountPage.RefreshPage > Selecting previous selection " + nIndex.ToString());
                     // The index from Add is unreliable because the combo is sorted, so the
                     // position is searched again by name.
                     nIndex = 0;
@@ -310,14 +310,14 @@ namespace ValvoRa
                 }
                 else
                 {
-                    SolbemexUtil.DebugMessage("SolbemexImportMountPage.RefreshPage > Selecting first item");
+                    EqlUtil.DebugMessage("SolbemexImportMountPage.RefreshPage > Selecting first item");
                     comboBoxVolumes.SelectedIndex = 0;
                 }
                 // Whatever ends up selected is claimed, so entering a page with no prior choice
                 // takes the first free letter.
                 m_volLabel = comboBoxVolumes.SelectedItem.ToString();
                 WizardBase.m_driveMap[m_volLabel] = false;
-                SolbemexUtil.DebugMessage("SolbemexImportMountPage.RefreshPage > selected item is " + m_volLabel);
+                EqlUtil.DebugMessage("SolbemexImportMountPage.RefreshPage > selected item is " + m_volLabel);
             }
             if (checkBoxSkipVolume.Checked)
             {

@@ -10,7 +10,7 @@ namespace ValvoRa
     /// <summary>
     /// Wizard page that shows only a warning text and never blocks the user from continuing.
     /// </summary>
-    public class SolbemexImportWarnungPage : SolbemexWizardPageEx
+    public class SolbemexImportWarnungPage : EqlWizardPageEx
     {
         private IContainer components;
         private System.Windows.Forms.Label labelImportWarningDesc;

@@ -132,7 +132,7 @@ namespace ValvoRa
 				m_dlg.CompleteDialog();
 				m_bShowing = false;
 				// Let the snapin display a dialog and wait for input from the user.
-				SolbemexSettings.s_snapIn.ShowMessage(statusText, title);
+				EqlSettings.s_snapIn.ShowMessage(statusText, title);
 			}
 		}
 

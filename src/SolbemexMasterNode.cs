@@ -19,7 +19,7 @@ namespace ValvoRa
 
             AddView(Resources.LBL_VIEW_MASTER_NODE, typeof(SolbemexMasterView));
 
-            SolbemexObject obj = SolbemexRequestor.FindObject(objectId);
+            EqlObject obj = EqlRequestor.FindObject(objectId);
             if (obj != null)
             {
                 DisplayName = obj.Label;
@@ -67,7 +67,7 @@ namespace ValvoRa
         protected override void OnRefresh(AsyncStatus status)
         {
             //refresh the shadowlist for the UI each time...
-            SolbemexRequestor.ShadowsStale = true;
+            EqlRequestor.ShadowsStale = true;
             ((SolbemexSnapIn)SnapIn).ValidateTree();
         }
 
@@ -110,7 +110,7 @@ namespace ValvoRa
             // forward index would skip the entry after each removal.
             for (int i = Children.Count - 1; i >= 0; i--)
             {
-                SolbemexShadowNode shadownode = (SolbemexShadowNode)Children[i];
+                EqlShadowNode shadownode = (EqlShadowNode)Children[i];
 
                 if (shadownode.m_shadow.DeleteShadow())
                 {
@@ -160,7 +160,7 @@ namespace ValvoRa
             Cursor.Current = Cursors.Default;
 
             //refresh the shadowlist for the UI each time...
-            SolbemexRequestor.ShadowsStale = true;
+            EqlRequestor.ShadowsStale = true;
             ((SolbemexSnapIn)SnapIn).ValidateTree();
         } //DeleteMenuHandler ends
 

@@ -9,7 +9,7 @@ namespace ValvoRa
     /// </summary>
     public class SolbemexOptionsChapPropertyPage : PropertyPage
     {
-        private SolbemexOptionsChapPage m_chapPage = null;
+        private EqlOptionsChapPage m_chapPage = null;
 
         public SolbemexScopeNode m_parentScopeNode = null;
 
@@ -18,7 +18,7 @@ namespace ValvoRa
             // Set the property page title
             m_parentScopeNode = parentScopeNode;
             Title = Properties.Resources.TITLE_OPTION_CHAP_PROP;
-            m_chapPage = new SolbemexOptionsChapPage(this);
+            m_chapPage = new EqlOptionsChapPage(this);
             this.Control = m_chapPage;
         }
 

@@ -136,7 +136,7 @@ namespace ValvoRa
             }
             catch (System.Exception ex)
             {
-                SolbemexUtil.DebugMessage("buttonTestEmail_Click > Exception caught. " + ex);
+                EqlUtil.DebugMessage("buttonTestEmail_Click > Exception caught. " + ex);
                 // The exception text is appended so the user sees why sending failed.
                 this.m_parent.m_parentScopeNode.ShowMessage(Properties.Resources.MSG_ERR_EMAIL_SENT + ex.Message, Properties.Resources.TITLE_ERR_EMAIL_SENT, MessageBoxButtons.OK, MessageBoxIcon.Stop);
             }
@@ -148,11 +148,11 @@ namespace ValvoRa
 
         public void RefreshData(SolbemexScopeNode scopeNode)
         {
-            textBoxSMTPServer.Text = SolbemexSettings.s_SMTPServer;
-            textBoxSenderAddress.Text = SolbemexSettings.s_EMailSender;
-            textBoxEmailReceipients.Text = SolbemexSettings.s_EMailRecipients;
-            textBoxSubjectLine.Text = SolbemexSettings.s_EMailSubjectLine;
-            if (SolbemexSettings.s_notifyOnFailures)
+            textBoxSMTPServer.Text = EqlSettings.s_SMTPServer;
+            textBoxSenderAddress.Text = EqlSettings.s_EMailSender;
+            textBoxEmailReceipients.Text = EqlSettings.s_EMailRecipients;
+            textBoxSubjectLine.Text = EqlSettings.s_EMailSubjectLine;
+            if (EqlSettings.s_notifyOnFailures)
             {
                 checkBoxNotifyOnFailure.Checked = true;
             }
@@ -160,7 +160,7 @@ namespace ValvoRa
             {
                 checkBoxNotifyOnFailure.Checked = false;
             }
-            if (SolbemexSettings.s_notifyOnSuccess)
+            if (EqlSettings.s_notifyOnSuccess)
             {
                 checkBoxNotifyOnSuccess.Checked = true;
             }
@@ -177,29 +177,29 @@ namespace ValvoRa
         public void UpdateData(SolbemexScopeNode scopeNode)
         {
             // Store settings in the Settings object
-            SolbemexSettings.s_SMTPServer = textBoxSMTPServer.Text;
-            SolbemexSettings.s_EMailSender = textBoxSenderAddress.Text;
-            SolbemexSettings.s_EMailRecipients = textBoxEmailReceipients.Text;
-            SolbemexSettings.s_EMailSubjectLine = textBoxSubjectLine.Text;
+            EqlSettings.s_SMTPServer = textBoxSMTPServer.Text;
+            EqlSettings.s_EMailSender = textBoxSenderAddress.Text;
+            EqlSettings.s_EMailRecipients = textBoxEmailReceipients.Text;
+            EqlSettings.s_EMailSubjectLine = textBoxSubjectLine.Text;
             if (checkBoxNotifyOnFailure.Checked)
             {
-                SolbemexSettings.s_notifyOnFailures = true;
+                EqlSettings.s_notifyOnFailures = true;
             }
             else
             {
-                SolbemexSettings.s_notifyOnFailures = false;
+                EqlSettings.s_notifyOnFailures = false;
             }
             if (checkBoxNotifyOnSuccess.Checked)
             {
-                SolbemexSettings.s_notifyOnSuccess = true;
+                EqlSettings.s_notifyOnSuccess = true;
             }
             else
             {
-                SolbemexSettings.s_notifyOnSuccess = false;
+                EqlSettings.s_notifyOnSuccess = false;
             }
 
             // Persist Settings
-            SolbemexSettings.SaveSettings();
+            EqlSettings.SaveSettings();
 
             // The settings now match the controls, so the page is clean again.
             m_parent.Dirty = false;

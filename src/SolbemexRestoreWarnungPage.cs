@@ -67,7 +67,7 @@ namespace ValvoRa
         /// </summary>
         public SolbemexRestoreWarnungPage()
         {
-            SolbemexUtil.DebugMessage("SolbemexRestoreWarningPage > CTOR called. ");
+            EqlUtil.DebugMessage("SolbemexRestoreWarningPage > CTOR called. ");
 
             InitializeComponent();
         }

@@ -5,6 +5,7 @@ using System.Runtime.InteropServices; // needed for StructLayout
 using System.Windows.Forms;
 using Microsoft.ManagementConsole;
 using Action = Microsoft.ManagementConsole.Action;
+using MTaskScheduler;
 
 namespace ValvoRa
 {
@@ -41,7 +42,7 @@ namespace ValvoRa
 			GatherTaskStatus();
 
 			AddView(Properties.Resources.LBL_VIEW_SCHED_NODE, typeof(SolbemexScheduleView));
-			SolbemexObject obj = SolbemexRequestor.FindObject(m_objectId);
+			EqlObject obj = EqlRequestor.FindObject(m_objectId);
 			// With no matching object, the generic schedule icon 37 is used.
 			if (obj != null)
 				ImageIndex = SelectedImageIndex = obj.ImageIndex;
@@ -95,7 +96,7 @@ namespace ValvoRa
 			ITask iTask = ((SolbemexSnapIn)SnapIn).m_scheduler.GetTask(m_taskName);
 			if (iTask == null)
 			{
-				SolbemexUtil.DebugMessage ("GatherTaskStatus > unable to find task named " + m_taskName);
+				EqlUtil.DebugMessage ("GatherTaskStatus > unable to find task named " + m_taskName);
 				return;
 			}
 			int iStatus;
@@ -128,30 +129,30 @@ namespace ValvoRa
 			{
 				// Can't find a way to differentiate between Task.GetExitCode error codes: never been run (-2147216630) or error trying to run (702)
 				m_lastRunResult = Properties.Resources.PARAM_SCHED_NOT_START;
-				SolbemexUtil.DebugMessage ("GatherTaskStatus > Exception caught. " + e);
+				EqlUtil.DebugMessage ("GatherTaskStatus > Exception caught. " + e);
 			}
 
 			IntPtr pParm;
 			iTask.GetParameters(out pParm);
 			// Trimmed because the parsers below read the object, schedule, comment and keep count
 			// from this argument string.
-			m_arguments = SolbemexUtil.LPWStrToString(pParm);
+			m_arguments = EqlUtil.LPWStrToString(pParm);
 			m_arguments = m_arguments.Trim();
 
-			m_objectId = SolbemexRequestor.ParseObjectID (m_arguments);
-			m_scheduleId = SolbemexRequestor.ParseScheduleID (m_arguments);	
-			m_comment = SolbemexRequestor.ParseComment (m_arguments);
-		    m_keepCount = SolbemexRequestor.ParseKeepCount (m_arguments);
+			m_objectId = EqlRequestor.ParseObjectID (m_arguments);
+			m_scheduleId = EqlRequestor.ParseScheduleID (m_arguments);	
+			m_comment = EqlRequestor.ParseComment (m_arguments);
+		    m_keepCount = EqlRequestor.ParseKeepCount (m_arguments);
 
 			try
 			{
 				IntPtr pwszTrigger;
 				iTask.GetTriggerString(0, out pwszTrigger);
-				m_strSchedule = SolbemexUtil.LPWStrToString(pwszTrigger);
+				m_strSchedule = EqlUtil.LPWStrToString(pwszTrigger);
 			}
 			catch (Exception e)
 			{
-				SolbemexUtil.DebugMessage ("GetTaskStatus > Exception caught while trying to get trigger string. " + e);
+				EqlUtil.DebugMessage ("GetTaskStatus > Exception caught while trying to get trigger string. " + e);
 				// The exception text is shown in place of the schedule so the failure can be seen
 				// in the view.
 				m_strSchedule = e.ToString();
@@ -159,7 +160,8 @@ namespace ValvoRa
 
 			// Releases the COM task object here; this is skipped when the task is not found,
 			// because nothing was obtained.
-			System.Runtime.InteropServices.Marshal.ReleaseComObject(iTask);		
+			if (System.Runtime.InteropServices.Marshal.IsComObject(iTask))
+				System.Runtime.InteropServices.Marshal.ReleaseComObject(iTask);		
 		}
 
 		/// <summary>
@@ -182,7 +184,7 @@ namespace ValvoRa
 				Cursor.Current = Cursors.Default;
 				// Running a task can add shadow copies, so cached shadows and tasks are marked
 				// stale before the tree is rebuilt, whether or not the run worked.
-				SolbemexRequestor.ShadowsStale = true;
+				EqlRequestor.ShadowsStale = true;
 				((SolbemexSnapIn)this.SnapIn).m_scheduler.TasksStale = true;
 				((SolbemexSnapIn)this.SnapIn).ValidateTree();	// update based on the task schedule
 			}
@@ -225,7 +227,7 @@ namespace ValvoRa
 			}
 			catch (Exception e)
 			{
-				SolbemexUtil.DebugMessage ("DeleteScheduleNode > Exception caught. " + e);
+				EqlUtil.DebugMessage ("DeleteScheduleNode > Exception caught. " + e);
 				ShowErrorMsg (Properties.Resources.MSG_ERR_DEL_SCHED, e);
 				return false;
 			}

@@ -1,9 +1,10 @@
 using System;
 using System.Windows.Forms;
+using MTaskScheduler;
 
 namespace ValvoRa
 {
-    public partial class SolbemexScheduleTaskAdvancePage : SolbemexWizardPageEx
+    public partial class SolbemexScheduleTaskAdvancePage : EqlWizardPageEx
     {
         private bool m_bLoading;
 
@@ -32,7 +33,7 @@ namespace ValvoRa
 
         private void RefreshPage()
         {
-            SolbemexTaskTriggerInfo advInfo = WizardBase.m_taskTriggerInfo;
+            EqlTaskTriggerInfo advInfo = WizardBase.m_taskTriggerInfo;
 
             dateTimePickerStartDate.Value = advInfo.BeginDate;
 
@@ -212,7 +213,7 @@ namespace ValvoRa
 
                 // The next and previous pages are set before any check can fail. Because of this,
                 // Back still goes to the right page when the current input is invalid.
-                WizardBase.NextPage = SolbemexWizardBaseEx.PageIndex.ShadowOptions;
+                WizardBase.NextPage = EqlWizardBaseEx.PageIndex.ShadowOptions;
 
                 // Set the previous page depending on the task trigger
                 switch (WizardBase.m_taskTriggerInfo.Type)
@@ -220,18 +221,18 @@ namespace ValvoRa
                     case TaskTriggerType.TIME_TRIGGER_ONCE:
                     case TaskTriggerType.TIME_TRIGGER_DAILY:
                     case TaskTriggerType.EVENT_TRIGGER_ON_IDLE:
-                        WizardBase.PreviousPage = SolbemexWizardBaseEx.PageIndex.Daily;
+                        WizardBase.PreviousPage = EqlWizardBaseEx.PageIndex.Daily;
                         break;
                     case TaskTriggerType.TIME_TRIGGER_WEEKLY:
-                        WizardBase.PreviousPage = SolbemexWizardBaseEx.PageIndex.Weekly;
+                        WizardBase.PreviousPage = EqlWizardBaseEx.PageIndex.Weekly;
                         break;
                     case TaskTriggerType.TIME_TRIGGER_MONTHLYDATE:
                     case TaskTriggerType.TIME_TRIGGER_MONTHLYDOW:
-                        WizardBase.PreviousPage = SolbemexWizardBaseEx.PageIndex.Monthly;
+                        WizardBase.PreviousPage = EqlWizardBaseEx.PageIndex.Monthly;
                         break;
                     case TaskTriggerType.EVENT_TRIGGER_AT_SYSTEMSTART:
                     case TaskTriggerType.EVENT_TRIGGER_AT_LOGON:
-                        WizardBase.PreviousPage = SolbemexWizardBaseEx.PageIndex.FrequencyPage;
+                        WizardBase.PreviousPage = EqlWizardBaseEx.PageIndex.FrequencyPage;
                         break;
                 }
 

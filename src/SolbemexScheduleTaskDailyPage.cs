@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
+using MTaskScheduler;
 
 namespace ValvoRa
 {
@@ -9,7 +10,7 @@ namespace ValvoRa
 	/// Wizard page for daily, weekday or every-N-days schedules; one-time triggers keep only the
 	/// start date and time fields.
 	/// </summary>
-	public class SolbemexScheduleTaskDailyPage : SolbemexWizardPageEx
+	public class SolbemexScheduleTaskDailyPage : EqlWizardPageEx
 	{
 		private System.Windows.Forms.DateTimePicker dateTimePickerTime;
 		private System.Windows.Forms.DateTimePicker dateTimePickerDate;
@@ -234,7 +235,7 @@ namespace ValvoRa
 
 		void RefreshPage()
 		{
-			SolbemexTaskTriggerInfo triggerInfo=WizardBase.m_taskTriggerInfo;
+			EqlTaskTriggerInfo triggerInfo=WizardBase.m_taskTriggerInfo;
 
 			// All recurrence controls are shown first because a one-time trigger on an earlier
 			// visit may have hidden them.
@@ -330,8 +331,8 @@ namespace ValvoRa
 
 				// The getter also sets navigation and writes the controls into the shared trigger
 				// info, so each CheckWizardStatus call saves the page.
-				WizardBase.PreviousPage=SolbemexWizardBaseEx.PageIndex.FrequencyPage;
-				WizardBase.NextPage=SolbemexWizardBaseEx.PageIndex.Advance;
+				WizardBase.PreviousPage=EqlWizardBaseEx.PageIndex.FrequencyPage;
+				WizardBase.NextPage=EqlWizardBaseEx.PageIndex.Advance;
 			
 
 				WizardBase.m_taskTriggerInfo.StartTime=dateTimePickerTime.Value;

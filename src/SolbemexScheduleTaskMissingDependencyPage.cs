@@ -6,11 +6,11 @@ using System.Windows.Forms;
 
 namespace ValvoRa
 {
-    public partial class SolbemexScheduleTaskMissingDependencyPage : SolbemexWizardPageEx
+    public partial class SolbemexScheduleTaskMissingDependencyPage : EqlWizardPageEx
     {
-        SolbemexCollection m_collection;
+        EqlCollection m_collection;
 
-        public SolbemexScheduleTaskMissingDependencyPage(SolbemexCollection collection)
+        public SolbemexScheduleTaskMissingDependencyPage(EqlCollection collection)
         {
             m_collection = collection;
             InitializeComponent();
@@ -21,7 +21,7 @@ namespace ValvoRa
         {
             try
             {
-                SolbemexUtil.DebugMessage("SolbemexScheduleTaskMissingDependencyPage_Load > OnLoad ");
+                EqlUtil.DebugMessage("SolbemexScheduleTaskMissingDependencyPage_Load > OnLoad ");
 
                 lblPageCaption.Text = Properties.Resources.LBL_PAGE_MISSING_COMPONENT;
                 labelTitle.Text = Properties.Resources.LBL_TORN_WARNING;
@@ -35,9 +35,9 @@ namespace ValvoRa
                 // The counter starts at 0, so the first item writes the header, and the first line
                 // then reads "1. Component ...".
                 IList list = m_collection.DependentComponentsThatAreNotIncludedInCollection;
-                foreach (SolbemexComponent component in list)
+                foreach (EqlComponent component in list)
                 {
-                    SolbemexUtil.DebugMessage("SolbemexScheduleTaskMissingDependencyPage_Load > Adding Component: " + component.Label);
+                    EqlUtil.DebugMessage("SolbemexScheduleTaskMissingDependencyPage_Load > Adding Component: " + component.Label);
                     if (k++ == 0)
                     {
                         textBoxMissingComponents.AppendText(Properties.Resources.LBL_MISSING_COMPONENTS + "\r\n");
@@ -48,7 +48,7 @@ namespace ValvoRa
                     // Each volume the component depends on is appended in quotes on the same line.
                     foreach (string volumeString in component.VolumeListStringWithDependencies)
                     {
-                        SolbemexUtil.DebugMessage("SolbemexScheduleTaskMissingDependencyPage_Load > Adding           " + volumeString );
+                        EqlUtil.DebugMessage("SolbemexScheduleTaskMissingDependencyPage_Load > Adding           " + volumeString );
                         textBoxMissingComponents.AppendText(" '" + volumeString + "' ");
                     }
                 }
@@ -64,7 +64,7 @@ namespace ValvoRa
                         {
                             textBoxMissingComponents.AppendText("\r\n" + Properties.Resources.LBL_MISSING_VOLUMES + "\r\n");
                         }
-                        SolbemexUtil.DebugMessage("SolbemexScheduleTaskMissingDependencyPage_Load > Volume: " + volume.Label);
+                        EqlUtil.DebugMessage("SolbemexScheduleTaskMissingDependencyPage_Load > Volume: " + volume.Label);
                         textBoxMissingComponents.AppendText(
                             "\r\n" + k + ". Volume: " + volume.Label);
                     }
@@ -72,7 +72,7 @@ namespace ValvoRa
             }
             catch (Exception ce)
             {
-                SolbemexUtil.DebugMessage("SolbemexScheduleTaskMissingDependencyPage_Load > Exception caught. " + ce);
+                EqlUtil.DebugMessage("SolbemexScheduleTaskMissingDependencyPage_Load > Exception caught. " + ce);
             }
         }
 
@@ -88,7 +88,7 @@ namespace ValvoRa
         {
             get
             {
-                WizardBase.NextPage = SolbemexWizardBaseEx.PageIndex.FrequencyPage;
+                WizardBase.NextPage = EqlWizardBaseEx.PageIndex.FrequencyPage;
                 return true;
             }
         }

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 using Microsoft.ManagementConsole;
+using MTaskScheduler;
 
 namespace ValvoRa
 {
@@ -12,7 +13,7 @@ namespace ValvoRa
     /// Wizard page that reads and writes the monthly trigger in WizardBase.m_taskTriggerInfo. The
     /// trigger is either a day of the month or an nth weekday, together with a set of months.
     /// </summary>
-    public class SolbemexScheduleTaskMonthlyPage : SolbemexWizardPageEx
+    public class SolbemexScheduleTaskMonthlyPage : EqlWizardPageEx
     {
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.Label label1;
@@ -368,7 +369,7 @@ namespace ValvoRa
         /// </summary>
         private void RefreshPage()
         {
-            SolbemexTaskTriggerInfo db = WizardBase.m_taskTriggerInfo;
+            EqlTaskTriggerInfo db = WizardBase.m_taskTriggerInfo;
             dateTimePickerStartTime.Value = db.StartTime;
             MonthsOfTheYear mot = 0;
             if (db.Type == TaskTriggerType.TIME_TRIGGER_MONTHLYDOW)
@@ -435,7 +436,7 @@ namespace ValvoRa
 
                 // Only the first index returned is shown. An empty mask or an index outside 1..31
                 // shows day 1. Any other days in the mask are not written back on save.
-                int[] i = SolbemexTaskTriggerInfo.MaskToIndices(System.Convert.ToInt32(md.Days));
+                int[] i = EqlTaskTriggerInfo.MaskToIndices(System.Convert.ToInt32(md.Days));
 
                 if (i != null && i.Length > 0
                     && i[0] > 0 && i[0] <= (int)numericUpDownDay.Maximum)
@@ -662,8 +663,8 @@ namespace ValvoRa
             {
 
                 // Navigation is set before the loading check, so it also applies during Load.
-                WizardBase.PreviousPage = SolbemexWizardBaseEx.PageIndex.FrequencyPage;
-                WizardBase.NextPage = SolbemexWizardBaseEx.PageIndex.Advance;
+                WizardBase.PreviousPage = EqlWizardBaseEx.PageIndex.FrequencyPage;
+                WizardBase.NextPage = EqlWizardBaseEx.PageIndex.Advance;
 
                 // During Load the page is reported valid without checking or saving anything.
                 if (m_bLoading)
@@ -734,7 +735,7 @@ namespace ValvoRa
                     md.Months = (ushort)mothMask;
                     // Only the single chosen day goes into the mask. For example, day 15 is stored
                     // as IndicesToMask of { 15 }.
-                    md.Days = (uint)SolbemexTaskTriggerInfo.IndicesToMask(new int[] { System.Convert.ToInt32(this.numericUpDownDay.Value) });
+                    md.Days = (uint)EqlTaskTriggerInfo.IndicesToMask(new int[] { System.Convert.ToInt32(this.numericUpDownDay.Value) });
 
                     WizardBase.m_taskTriggerInfo.Type = TaskTriggerType.TIME_TRIGGER_MONTHLYDATE;
                     // The picker shows only the time, but its Value keeps the date part loaded

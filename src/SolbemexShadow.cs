@@ -11,7 +11,7 @@ using System.Xml;
 
 namespace ValvoRa
 {
-    public class SolbemexShadow : SolbemexObject
+    public class SolbemexShadow : EqlObject
     {
         // state
         public bool m_loaded = false;
@@ -31,7 +31,7 @@ namespace ValvoRa
         public bool m_selectComponents;
         public Interop.SolbemexVssApi._VSS_BACKUP_TYPE m_backupType;
         public Interop.SolbemexVssApi._VSS_SHADOW_TYPE m_shadowType = Interop.SolbemexVssApi._VSS_SHADOW_TYPE.VSS_CT_COPY;
-        public Interop.SolbemexVssApi._SOLBEMEX_VSS_SNAPSHOT_TYPE m_snapshotType;
+        public Interop.SolbemexVssApi._EQL_VSS_SNAPSHOT_TYPE m_snapshotType;
         public bool m_partialFileSupport;
         public string m_originatingMachine;
         public bool m_consistent = false;
@@ -61,7 +61,7 @@ namespace ValvoRa
 
             if (m_documentPath != null)
             {
-                string documentText = SolbemexUtil.ReadDocument(documentPath);
+                string documentText = EqlUtil.ReadDocument(documentPath);
                 ParseBackupDocument(documentText);
 
                 try
@@ -75,7 +75,7 @@ namespace ValvoRa
                 }
                 catch (System.Exception e)
                 {
-                    SolbemexUtil.DebugMessage("SolbemexShadow > Exception caught. " + e);
+                    EqlUtil.DebugMessage("SolbemexShadow > Exception caught. " + e);
                 }
             }
 
@@ -124,14 +124,14 @@ namespace ValvoRa
                 // Replica and clone types are checked before the shadow type, so a replica with
                 // type VSS_CT_TRANSPORTABLE still shows the replica icon. A path ending in
                 // ".imported" chooses the imported icon.
-                if (m_snapshotType == Interop.SolbemexVssApi._SOLBEMEX_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_CLONE)
+                if (m_snapshotType == Interop.SolbemexVssApi._EQL_VSS_SNAPSHOT_TYPE.VSS_SNAPSHOT_TYPE_CLONE)
                 {
                     if (m_documentPath != null && m_documentPath.EndsWith(".imported"))
                         return 36;
                     else
                         return 65;
                 }
-                else if (m_snapshotType == Interop.SolbemexVssApi._SOLBEMEX_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
+                else if (m_snapshotType == Interop.SolbemexVssApi._EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
                 {
                     if (m_documentPath != null && m_documentPath.EndsWith(".imported"))
                         return 40;
@@ -202,7 +202,7 @@ namespace ValvoRa
                 {
                     foreach (Guid writerId in m_writers)
                     {
-                        if (SolbemexRequestor.IsSQLWriter(writerId) == true)
+                        if (EqlRequestor.IsSQLWriter(writerId) == true)
                         {
                             isSQLShadow = true;
                             break;
@@ -214,7 +214,7 @@ namespace ValvoRa
             }
             catch (System.Exception e)
             {
-                SolbemexUtil.DebugMessage("IsSQLShadow > Exception caught. " + e);
+                EqlUtil.DebugMessage("IsSQLShadow > Exception caught. " + e);
                 return false;
             }
         }
@@ -230,7 +230,7 @@ namespace ValvoRa
                     foreach (Guid writerId in m_writers)
                     {
                         if ((writerId.Equals(Guid.Empty) == false) &&
-                            (writerId.Equals(SolbemexRequestor.SQL2000Writer) == true))
+                            (writerId.Equals(EqlRequestor.SQL2000Writer) == true))
                         {
                             isSQL2000Shadow = true;
                             break;
@@ -242,7 +242,7 @@ namespace ValvoRa
             }
             catch (System.Exception e)
             {
-                SolbemexUtil.DebugMessage("IsSQL2000Shadow > Exception caught. " + e);
+                EqlUtil.DebugMessage("IsSQL2000Shadow > Exception caught. " + e);
                 return false;
             }
         }
@@ -258,7 +258,7 @@ namespace ValvoRa
                     foreach (Guid writerId in m_writers)
                     {
                         if ((writerId.Equals(Guid.Empty) == false) &&
-                            (writerId.Equals(SolbemexRequestor.SQL2005Writer) == true))
+                            (writerId.Equals(EqlRequestor.SQL2005Writer) == true))
                         {
                             isSQL2005Shadow = true;
                             break;
@@ -270,7 +270,7 @@ namespace ValvoRa
             }
             catch (System.Exception e)
             {
-                SolbemexUtil.DebugMessage("IsSQL2005Shadow > Exception caught. " + e);
+                EqlUtil.DebugMessage("IsSQL2005Shadow > Exception caught. " + e);
                 return false;
             }
         }
@@ -283,7 +283,7 @@ namespace ValvoRa
             {
                 if (snap.m_properties.m_SnapshotId.Equals(snapshotId) == true)
                 {
-                    SolbemexUtil.DebugMessage("FindSnapshotInternal > Found same shadow copy. " +
+                    EqlUtil.DebugMessage("FindSnapshotInternal > Found same shadow copy. " +
                                             snap.m_properties.m_SnapshotId.ToString());
                     snapshot = snap;
                     break;
@@ -343,12 +343,12 @@ namespace ValvoRa
             {
                 if (snap.ObjectId.Equals(snapshot.ObjectId))
                 {
-                    SolbemexUtil.DebugMessage("AddSnapshot > Duplicate snapshot exists. " + snapshot.ObjectId);
+                    EqlUtil.DebugMessage("AddSnapshot > Duplicate snapshot exists. " + snapshot.ObjectId);
                     addSnapshot = false;
                     if (snap.m_properties.m_pwszSnapshotDeviceObject == null &&
                         snapshot.m_properties.m_pwszSnapshotDeviceObject != null)
                     {
-                        SolbemexUtil.DebugMessage("AddSnapshot > Replacing old snapshot with new one");
+                        EqlUtil.DebugMessage("AddSnapshot > Replacing old snapshot with new one");
                         m_snapshots.Remove(snap);
                         m_snapshots.Add(snapshot);
 
@@ -357,13 +357,13 @@ namespace ValvoRa
                         // lowered, so m_importedSnaps can be higher than the real number.
                         if (snapshot.m_imported == true && snap.m_imported == false)
                         {
-                            SolbemexUtil.DebugMessage("AddSnapshot > Updating import count");
+                            EqlUtil.DebugMessage("AddSnapshot > Updating import count");
                             m_importedSnaps++;
                         }
 
                         if (snapshot.m_exposed == true && snap.m_exposed == false)
                         {
-                            SolbemexUtil.DebugMessage("AddSnapshot > Updating expose count.");
+                            EqlUtil.DebugMessage("AddSnapshot > Updating expose count.");
                             m_exposedSnaps++;
                         }
                         break;
@@ -388,9 +388,9 @@ namespace ValvoRa
 
             // Once the set is a replica it stays a replica, and it forces the snapshot to match.
             // In any other case the snapshot's type becomes the set's type.
-            if (m_snapshotType == Interop.SolbemexVssApi._SOLBEMEX_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
+            if (m_snapshotType == Interop.SolbemexVssApi._EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
             {
-                snapshot.m_snapshotType = Interop.SolbemexVssApi._SOLBEMEX_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA;
+                snapshot.m_snapshotType = Interop.SolbemexVssApi._EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA;
             }
             else
             {
@@ -408,8 +408,8 @@ namespace ValvoRa
             XmlTextReader backupDocument = new XmlTextReader(sr);
             backupDocument.WhitespaceHandling = WhitespaceHandling.None;
             backupDocument.XmlResolver = null;
-            byte[] srcID = new byte[SolbemexSettings.s_Page83ArraySize];
-            byte[] dstID = new byte[SolbemexSettings.s_Page83ArraySize];
+            byte[] srcID = new byte[EqlSettings.s_Page83ArraySize];
+            byte[] dstID = new byte[EqlSettings.s_Page83ArraySize];
             int bytesRead;
 
             m_components.Clear();
@@ -430,23 +430,23 @@ namespace ValvoRa
                     switch (backupDocument.Name)
                     {
                         case "BACKUP_COMPONENTS":
-                            m_bootableSystemState = SolbemexUtil.ReadXmlAttribute(backupDocument,
+                            m_bootableSystemState = EqlUtil.ReadXmlAttribute(backupDocument,
                                 "bootableSystemStateBackup", true);
-                            m_selectComponents = SolbemexUtil.ReadXmlAttribute(backupDocument,
+                            m_selectComponents = EqlUtil.ReadXmlAttribute(backupDocument,
                                 "selectComponents", true);
                             {
                                 String backupTypeIn = backupDocument.GetAttribute("backupType");
                                 if (backupTypeIn == null)
                                 {
-                                    m_backupType = SolbemexSettings.s_defaultBackupType;
+                                    m_backupType = EqlSettings.s_defaultBackupType;
                                 }
                                 else
                                 {
-                                    m_backupType = SOLBEMEX_VSS_BACKUP_TYPE_INFO.GetVSSBackupType(backupTypeIn);
+                                    m_backupType = EQL_VSS_BACKUP_TYPE_INFO.GetVSSBackupType(backupTypeIn);
                                 }
                             }
-                            m_partialFileSupport = SolbemexUtil.ReadXmlAttribute(backupDocument,
-                                "partialFileSupport", SolbemexSettings.s_defaultPartialFileSupport);
+                            m_partialFileSupport = EqlUtil.ReadXmlAttribute(backupDocument,
+                                "partialFileSupport", EqlSettings.s_defaultPartialFileSupport);
                             break;
                         case "SNAPSHOT_SET_DESCRIPTION":
                             {
@@ -475,7 +475,7 @@ namespace ValvoRa
                         case "COMPONENT":
                             {
                                 string componentName = backupDocument.GetAttribute("componentName");
-                                SolbemexComponent comp = SolbemexRequestor.FindComponent(componentName);
+                                EqlComponent comp = EqlRequestor.FindComponent(componentName);
                                 if (comp != null)
                                 {
                                     m_components.Add(comp);
@@ -513,9 +513,9 @@ namespace ValvoRa
                                 if (this.FindSnapshotInternal(snapProperties.m_SnapshotId) == null)
                                 {
                                     SolbemexSnapshot snapshot = new SolbemexSnapshot(snapProperties);
-                                    if (m_snapshotType == Interop.SolbemexVssApi._SOLBEMEX_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
+                                    if (m_snapshotType == Interop.SolbemexVssApi._EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
                                     {
-                                        snapshot.m_snapshotType = Interop.SolbemexVssApi._SOLBEMEX_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA;
+                                        snapshot.m_snapshotType = Interop.SolbemexVssApi._EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA;
                                     }
 
                                     this.AddSnapshot(snapshot);
@@ -570,7 +570,7 @@ namespace ValvoRa
                         // A replica comment that comes before the snapshot descriptions makes
                         // every later snapshot a replica as well, through the checks in
                         // SNAPSHOT_DESCRIPTION and AddSnapshot.
-                        m_snapshotType = Interop.SolbemexVssApi._SOLBEMEX_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA;
+                        m_snapshotType = Interop.SolbemexVssApi._EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA;
                     }
                     else if (backupDocument.Value.Contains(ValvoRa.Properties.InternalResources.TAG_WRITER_METADATA_BEGIN))
                     {
@@ -589,12 +589,12 @@ namespace ValvoRa
                         }
                         catch (System.Exception e)
                         {
-                            SolbemexUtil.DebugMessage("ParseBackupDoc > Unable to parse writer metadata info. Exception: " + e);
+                            EqlUtil.DebugMessage("ParseBackupDoc > Unable to parse writer metadata info. Exception: " + e);
                         }
                     }
                     else if (backupDocument.Value.Contains(ValvoRa.Properties.InternalResources.TAG_VSS_VOL_MAPPING_BEGIN))
                     {
-                        SolbemexVolMapping volMapping = new SolbemexVolMapping(backupDocument.Value);
+                        EqlVolMapping volMapping = new EqlVolMapping(backupDocument.Value);
                         m_volMappings.Add(volMapping);
                     }
                     else if (backupDocument.Value.Contains(ValvoRa.Properties.InternalResources.TAG_DOC_INFO_BEGIN))
@@ -604,7 +604,7 @@ namespace ValvoRa
                     }
                     else
                     {
-                        SolbemexUtil.DebugMessage("ParseBackupDoc > Comment node ignored : " + backupDocument.Value);
+                        EqlUtil.DebugMessage("ParseBackupDoc > Comment node ignored : " + backupDocument.Value);
                     }
                 }
             }
@@ -623,7 +623,7 @@ namespace ValvoRa
                 {
                     WMComponent wmComponent = (WMComponent)m_writerComponents[i];
                     bool bComponentValid = false;
-                    foreach (SolbemexComponent comp in m_components)
+                    foreach (EqlComponent comp in m_components)
                     {
                         if (comp.m_name.Equals(wmComponent.m_strName,StringComparison.OrdinalIgnoreCase) == true)
                         {
@@ -653,14 +653,14 @@ namespace ValvoRa
             }
             catch (System.Exception e)
             {
-                SolbemexUtil.DebugMessage("ParseBackupDoc > Exception caugh with removing extra components." + e);
+                EqlUtil.DebugMessage("ParseBackupDoc > Exception caugh with removing extra components." + e);
             }
         }
 
         //
         // This function is to find out if the snapshot is invalid.
         //
-        public bool IsInvalidSnapshot(ref Interop.SolbemexVssApi.SOLBEMEX_SNAPSHOT_STATUS snapStatus)
+        public bool IsInvalidSnapshot(ref Interop.SolbemexVssApi.EQL_SNAPSHOT_STATUS snapStatus)
         {
             bool isInvalidSnapshot = false;
 
@@ -669,16 +669,16 @@ namespace ValvoRa
                 // Parses the document lazily when it has not been loaded yet.
                 if (this.Loaded == false && m_documentPath != null)
                 {
-                    SolbemexUtil.DebugMessage("IsValidSnapshot > Parsing backup document");
-                    string documentText = SolbemexUtil.ReadDocument(m_documentPath);
+                    EqlUtil.DebugMessage("IsValidSnapshot > Parsing backup document");
+                    string documentText = EqlUtil.ReadDocument(m_documentPath);
                     this.ParseBackupDocument(documentText);
                 }
 
                 if (m_devices == null || m_volumeCount <= 0)
                 {
-                    SolbemexUtil.DebugMessage("IsValidSnapshot > No devices in the backup document " +
+                    EqlUtil.DebugMessage("IsValidSnapshot > No devices in the backup document " +
                         ((m_documentPath == null) ? "<path is missing>" : m_documentPath));
-                    snapStatus = Interop.SolbemexVssApi.SOLBEMEX_SNAPSHOT_STATUS.SOLBEMEX_SNAPSHOT_STATUS_NOT_LOADED;
+                    snapStatus = Interop.SolbemexVssApi.EQL_SNAPSHOT_STATUS.SOLBEMEX_SNAPSHOT_STATUS_NOT_LOADED;
                     return true;
                 }
 
@@ -690,16 +690,16 @@ namespace ValvoRa
                     byte[] snapID = m_devices.GetSnapID(count);
                     uint iuVolSize = Convert.ToUInt32(volID.Length);
                     uint iuSnapSize = Convert.ToUInt32(snapID.Length);
-                    Interop.SolbemexVssApi.SOLBEMEX_SNAPSHOT_STATUS status = SolbemexRequestor.s_vssBackup.SnapshotCheck(volID, iuVolSize, snapID, iuSnapSize);
-                    if ((status == Interop.SolbemexVssApi.SOLBEMEX_SNAPSHOT_STATUS.SOLBEMEX_SNAPSHOT_STATUS_NOT_LOADED) ||
-                        (status == Interop.SolbemexVssApi.SOLBEMEX_SNAPSHOT_STATUS.SOLBEMEX_SNAPSHOT_STATUS_NOT_AVAILABLE) ||
-                        (status == Interop.SolbemexVssApi.SOLBEMEX_SNAPSHOT_STATUS.SOLBEMEX_SNAPSHOT_STATUS_DELETED))
+                    Interop.SolbemexVssApi.EQL_SNAPSHOT_STATUS status = EqlRequestor.s_vssBackup.SnapshotCheck(volID, iuVolSize, snapID, iuSnapSize);
+                    if ((status == Interop.SolbemexVssApi.EQL_SNAPSHOT_STATUS.SOLBEMEX_SNAPSHOT_STATUS_NOT_LOADED) ||
+                        (status == Interop.SolbemexVssApi.EQL_SNAPSHOT_STATUS.SOLBEMEX_SNAPSHOT_STATUS_NOT_AVAILABLE) ||
+                        (status == Interop.SolbemexVssApi.EQL_SNAPSHOT_STATUS.SOLBEMEX_SNAPSHOT_STATUS_DELETED))
                     {
                         snapshotAvailable = false;
                     }
 
                     snapStatus = status;
-                    SolbemexUtil.DebugMessage("IsValidSnapshot > Status " + status+ " - " +
+                    EqlUtil.DebugMessage("IsValidSnapshot > Status " + status+ " - " +
                         ((m_documentPath == null) ? "<path is missing>" : m_documentPath));
                 }
 
@@ -708,20 +708,20 @@ namespace ValvoRa
                     return false;
                 }
 
-                SolbemexUtil.DebugMessage("IsValidSnapshot > Invalid backup document. ");
+                EqlUtil.DebugMessage("IsValidSnapshot > Invalid backup document. ");
                 return true;
             }
             catch (System.Exception e)
             {
-                SolbemexUtil.DebugMessage("IsValidSnapshot > Exception caught. " + e.ToString());
-                snapStatus = Interop.SolbemexVssApi.SOLBEMEX_SNAPSHOT_STATUS.SOLBEMEX_SNAPSHOT_STATUS_NOT_LOADED;
+                EqlUtil.DebugMessage("IsValidSnapshot > Exception caught. " + e.ToString());
+                snapStatus = Interop.SolbemexVssApi.EQL_SNAPSHOT_STATUS.SOLBEMEX_SNAPSHOT_STATUS_NOT_LOADED;
             }
             return isInvalidSnapshot;
         }
 
         public void ImportShadow(bool bShowUI)
         {
-            SolbemexUtil.DebugMessage("ImportShadow > Called.");
+            EqlUtil.DebugMessage("ImportShadow > Called.");
             // The loop runs again after the user enters credentials in the CHAP dialog and presses
             // OK. It ends on success, on a cancel (the original exception is rethrown), or when
             // there is no failed group (0x80042308 is thrown).
@@ -737,7 +737,7 @@ namespace ValvoRa
                 // The last failed group and snapshot values are cleared before each attempt. If
                 // they are present after an ExternalException, they were written by this attempt,
                 // and that is what drives the CHAP prompt.
-                RegistryKey rootKey = Registry.LocalMachine.CreateSubKey(SolbemexSettings.s_chapRegistryKey);
+                RegistryKey rootKey = Registry.LocalMachine.CreateSubKey(EqlSettings.s_chapRegistryKey);
                 //
                 // Delete the key to avoid the popup from previous failed operation. 
                 //
@@ -748,7 +748,7 @@ namespace ValvoRa
                 {
                     if (bShowUI == true)
                     {
-                        if (m_snapshotType == Interop.SolbemexVssApi._SOLBEMEX_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
+                        if (m_snapshotType == Interop.SolbemexVssApi._EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
                         {
                             waitDialog.Operation = ValvoRa.Properties.Resources.MSG_PROMOTE_REPLICA + this.Label + ValvoRa.Properties.Resources.MSG_PROGRS_DOTS_END;
                         }
@@ -760,20 +760,20 @@ namespace ValvoRa
 
                     string commentNodes = m_commentNodesString;
 
-                    string documentText = SolbemexRequestor.ImportShadow(this, m_documentPath);
+                    string documentText = EqlRequestor.ImportShadow(this, m_documentPath);
                     // The saved comments are put back in front of the imported text before
                     // parsing, so that replica state and metadata survive the import.
                     documentText = documentText.Insert(0, commentNodes);
 
-                    SolbemexUtil.DebugMessage("ImportShadow > Parsing backup document text.");
+                    EqlUtil.DebugMessage("ImportShadow > Parsing backup document text.");
                     ParseBackupDocument(documentText);
 
-                    SolbemexUtil.DebugMessage("ImportShadow > Deleting backup doc " + m_documentPath);
+                    EqlUtil.DebugMessage("ImportShadow > Deleting backup doc " + m_documentPath);
                     // The old document is deleted before the new path is written. If writing fails
                     // after this, the set has no document on disk.
                     File.Delete(m_documentPath);
 
-                    string dirName = SolbemexSettings.s_backupDocumentFolder + @"\" + this.m_objectId;
+                    string dirName = EqlSettings.s_backupDocumentFolder + @"\" + this.m_objectId;
                     // Imported documents are stored under the object ID folder and named by the
                     // set ID with the ".imported" suffix that ImageIndex checks.
                     m_documentPath = dirName + @"\" + m_snapshotSetId.ToString() + ".imported";
@@ -786,13 +786,13 @@ namespace ValvoRa
                     }
                     else
                     {
-                        SolbemexUtil.WriteDocument(m_documentPath, documentText);
+                        EqlUtil.WriteDocument(m_documentPath, documentText);
                     }
-                    SolbemexUtil.DebugMessage("ImportShadow > New imported document saved as " + m_documentPath);
+                    EqlUtil.DebugMessage("ImportShadow > New imported document saved as " + m_documentPath);
 
                     if (bShowUI == true)
                     {
-                        if (m_snapshotType == Interop.SolbemexVssApi._SOLBEMEX_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
+                        if (m_snapshotType == Interop.SolbemexVssApi._EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
                         {
                             waitDialog.Operation = ValvoRa.Properties.Resources.MSG_ATTACH_REPLICA_SUCC;
                         }
@@ -815,33 +815,33 @@ namespace ValvoRa
 
                     if (lastFailedGrp == null || lastFailedGrp.Length <= 0)
                     {
-                        SolbemexUtil.DebugMessage("ImportShadow > Exception " + e.Source + " " + e.ToString());
+                        EqlUtil.DebugMessage("ImportShadow > Exception " + e.Source + " " + e.ToString());
                         throw new ExternalException(ValvoRa.Properties.Resources.MSG_ERR_ISCSI_TARGET,
                                 unchecked((int)0x80042308));
                     }
 
-                    SolbemexUtil.DebugMessage("ImportShadow > Exception caught. Failed to login." + e.ToString());
+                    EqlUtil.DebugMessage("ImportShadow > Exception caught. Failed to login." + e.ToString());
 
                     string failedLoginNode;
                     if (rootKey.GetValue(ValvoRa.Properties.InternalResources.REG_VAL_LAST_FAILD_SNAP) != null)
                     {
-                        failedLoginNode = SolbemexSettings.s_snapshotsKey;
+                        failedLoginNode = EqlSettings.s_snapshotsKey;
                     }
                     else
                     {
-                        failedLoginNode = SolbemexSettings.s_managementKey;
+                        failedLoginNode = EqlSettings.s_managementKey;
                     }
 
-                    SolbemexChapDialog chapDialog = new SolbemexChapDialog(lastFailedGrp, failedLoginNode);
+                    EqlChapDialog chapDialog = new EqlChapDialog(lastFailedGrp, failedLoginNode);
 
-                    DialogResult diaResult = SolbemexSettings.s_snapIn.Console.ShowDialog(chapDialog);
+                    DialogResult diaResult = EqlSettings.s_snapIn.Console.ShowDialog(chapDialog);
                     if (diaResult != DialogResult.OK)
                     {
-                        SolbemexUtil.DebugMessage("ImportShadow > Exception caught " + e.ToString());
+                        EqlUtil.DebugMessage("ImportShadow > Exception caught " + e.ToString());
                         throw e;
                     }
 
-                    SolbemexUtil.DebugMessage("ImportShadow > Ignoring exception" + e.ToString());
+                    EqlUtil.DebugMessage("ImportShadow > Ignoring exception" + e.ToString());
 
                     continue;
                 }
@@ -849,7 +849,7 @@ namespace ValvoRa
             }
         }
 
-        public bool RestoreFromShadow(SolbemexShadowNode parent)
+        public bool RestoreFromShadow(EqlShadowNode parent)
         {
             bool wizardApplyLogs = false;
 
@@ -861,14 +861,14 @@ namespace ValvoRa
             if (IsSQLShadow() == true)
             {
                 sqlRestore = true;
-                if (SolbemexRequestor.IsSQLWriterPresent() == false)
+                if (EqlRequestor.IsSQLWriterPresent() == false)
                 {
                     parent.ShowMessage(ValvoRa.Properties.Resources.MSG_SQL_VSS_WRITER_NOT_FOUND,
                                         ValvoRa.Properties.Resources.MSG_ERR_SQL_WRTR);
                     return false;
                 }
 
-                Object image = SolbemexUtil.FindImage(ValvoRa.Properties.InternalResources.LINK_BACKUP_48LOGO);
+                Object image = EqlUtil.FindImage(ValvoRa.Properties.InternalResources.LINK_BACKUP_48LOGO);
 
                 SolbemexBackupWizard wizard = new SolbemexBackupWizard(
                     ValvoRa.Properties.Resources.MSG_WIZ_RESTORE_DB_COPY, image);
@@ -878,7 +878,7 @@ namespace ValvoRa
                 wizard.ShowDialog();
                 if (wizard.CachedDialogResult != DialogResult.OK)
                 {
-                    SolbemexUtil.DebugMessage("RestoreFromShadow > User cancelled.");
+                    EqlUtil.DebugMessage("RestoreFromShadow > User cancelled.");
                     return false;
                 }
                 wizardApplyLogs = rrPage.m_bApplyLogs;
@@ -894,7 +894,7 @@ namespace ValvoRa
 
             try
             {
-                SolbemexRequestor.DoRestore(this, parent, m_documentPath, waitDialog, wizardApplyLogs);
+                EqlRequestor.DoRestore(this, parent, m_documentPath, waitDialog, wizardApplyLogs);
                 if (sqlRestore == true)
                 {
                     waitDialog.Operation = ValvoRa.Properties.Resources.MSG_REFRESH_DB_MGMT_GUI;
@@ -914,12 +914,12 @@ namespace ValvoRa
             }
         }
 
-        public bool RestoreComponent(SolbemexShadowNode parent, string componentName)
+        public bool RestoreComponent(EqlShadowNode parent, string componentName)
         {
             //
             // Check if the writer is present.
             //
-            if (SolbemexRequestor.IsSQLWriterPresent() == false)
+            if (EqlRequestor.IsSQLWriterPresent() == false)
             {
                 parent.ShowMessage(ValvoRa.Properties.Resources.MSG_SQL_VSS_WRITER_NOT_FOUND,
                                     ValvoRa.Properties.Resources.MSG_ERR_SQL_WRTR);
@@ -967,16 +967,16 @@ namespace ValvoRa
             //
             ArrayList componentsOnSnap = new ArrayList();
 
-            foreach (SolbemexWriter writer in SolbemexRequestor.WritersReportedByVSS)
+            foreach (EqlWriter writer in EqlRequestor.WritersReportedByVSS)
             {
-                foreach (SolbemexComponent component in writer.m_components)
+                foreach (EqlComponent component in writer.m_components)
                 {
                     foreach (string volumeName in component.m_volumeNameList)
                     {
                         SolbemexSnapshot snapshot = this.FindVolumeSnapshot(volumeName);
                         if (snapshot != null)
                         {
-                            SolbemexUtil.DebugMessage("RestoreComponent > Rollback restore of shadow volumes will affect component " +
+                            EqlUtil.DebugMessage("RestoreComponent > Rollback restore of shadow volumes will affect component " +
                                                     component.Name);
                             componentsOnSnap.Add(component);
                             break;
@@ -985,14 +985,14 @@ namespace ValvoRa
                 }
             }
 
-            SolbemexUtil.DebugMessage("RestoreComponent > Number of components currently residing on shadow volumes: " + componentsOnSnap.Count);
+            EqlUtil.DebugMessage("RestoreComponent > Number of components currently residing on shadow volumes: " + componentsOnSnap.Count);
 
             // A copy restore is used when the set is already imported or when more than one live
             // component sits on the set's volumes. In that case an in-place rollback would affect
             // the other components too.
             bool copyRestore = (this.Imported == true || componentsOnSnap.Count > 1) ? true : false;
 
-            Object image = SolbemexUtil.FindImage(ValvoRa.Properties.InternalResources.LINK_BACKUP_48LOGO);
+            Object image = EqlUtil.FindImage(ValvoRa.Properties.InternalResources.LINK_BACKUP_48LOGO);
 
             SolbemexBackupWizard wizard = new SolbemexBackupWizard(ValvoRa.Properties.Resources.MSG_WIZ_RESTORE_DB_COPY, image);
             SolbemexRestoreRecoveryPage rrPage = new SolbemexRestoreRecoveryPage(m_backupType, componentName, copyRestore);
@@ -1001,7 +1001,7 @@ namespace ValvoRa
             wizard.ShowDialog();
             if (wizard.CachedDialogResult != DialogResult.OK)
             {
-                SolbemexUtil.DebugMessage("RestoreComponent > User cancelled.");
+                EqlUtil.DebugMessage("RestoreComponent > User cancelled.");
                 return false;
             }
 
@@ -1013,11 +1013,11 @@ namespace ValvoRa
             {
                 if (copyRestore == true)
                 {
-                    SolbemexRequestor.DoCopyRestore(this, componentName, waitDialog, applyLogs);
+                    EqlRequestor.DoCopyRestore(this, componentName, waitDialog, applyLogs);
                 }
                 else
                 {
-                    SolbemexRequestor.DoRestore(this, parent, m_documentPath, waitDialog, applyLogs);
+                    EqlRequestor.DoRestore(this, parent, m_documentPath, waitDialog, applyLogs);
                 }
                 waitDialog.Operation = ValvoRa.Properties.Resources.MSG_REST_COMPL_SUCC;
                 waitDialog.WaitForUser();
@@ -1031,7 +1031,7 @@ namespace ValvoRa
                 e.Source = waitDialog.Operation;
                 waitDialog.Close();
                 parent.ShowErrorMsg(ValvoRa.Properties.Resources.MSG_ERR_REST_FAILED, e);
-                SolbemexUtil.DebugMessage("RestoreComponent > Exception Caught. " + e);
+                EqlUtil.DebugMessage("RestoreComponent > Exception Caught. " + e);
                 return false;
             }
             finally
@@ -1045,7 +1045,7 @@ namespace ValvoRa
             string title;
             string message;
 
-            if (m_snapshotType == Interop.SolbemexVssApi._SOLBEMEX_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
+            if (m_snapshotType == Interop.SolbemexVssApi._EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
             {
                 title = ValvoRa.Properties.Resources.TITLE_DEMOTING_REPLICA;
                 message = ValvoRa.Properties.Resources.MSG_DEMOTING_REPLICA +
@@ -1067,14 +1067,14 @@ namespace ValvoRa
             // result.
             if (this.Imported == true)
             {
-                SolbemexUtil.DebugMessage("DeleteShadow > Deleting shadow copy using vss, snapID="
+                EqlUtil.DebugMessage("DeleteShadow > Deleting shadow copy using vss, snapID="
                                         + m_snapshotSetId);
-                SolbemexRequestor.DeleteShadow(m_snapshotSetId);
+                EqlRequestor.DeleteShadow(m_snapshotSetId);
                 deleted = true;
             }
-            else if (m_snapshotType == Interop.SolbemexVssApi._SOLBEMEX_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
+            else if (m_snapshotType == Interop.SolbemexVssApi._EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
             {
-                SolbemexUtil.DebugMessage("DeleteShadow > nothing to do for the replica, document will be deleted.");
+                EqlUtil.DebugMessage("DeleteShadow > nothing to do for the replica, document will be deleted.");
                 deleted = true;
             }
             else
@@ -1082,7 +1082,7 @@ namespace ValvoRa
                 //
                 // Emergency last resort in case the snappshot was not imported.
                 // 
-                SolbemexUtil.DebugMessage("DeleteShadow > Deleting shadow copy directly.");
+                EqlUtil.DebugMessage("DeleteShadow > Deleting shadow copy directly.");
                 int iuHr = 0;
                 for (int devInd = 0; devInd < m_devices.GetDeviceIDCnt(); devInd++)
                 {
@@ -1090,7 +1090,7 @@ namespace ValvoRa
                     byte[] dstVolID = m_devices.GetSnapID(devInd);
                     uint iuVolSize = Convert.ToUInt32(srcVolID.Length);
                     uint iuSnapSize = Convert.ToUInt32(dstVolID.Length);
-                    iuHr += SolbemexRequestor.s_vssBackup.DeleteSnapshotDirect(srcVolID, iuVolSize, dstVolID, iuSnapSize);
+                    iuHr += EqlRequestor.s_vssBackup.DeleteSnapshotDirect(srcVolID, iuVolSize, dstVolID, iuSnapSize);
                     if (iuHr > 0)
                         break;
                 }
@@ -1107,7 +1107,7 @@ namespace ValvoRa
                 this.RemoveRegistryKey();
                 if (m_documentPath != null && File.Exists(m_documentPath) == true)
                 {
-                    SolbemexUtil.DebugMessage("DeleteShadow > Deleting local backup document " + m_documentPath);
+                    EqlUtil.DebugMessage("DeleteShadow > Deleting local backup document " + m_documentPath);
                     File.Delete(m_documentPath);
                 }
             }
@@ -1132,13 +1132,13 @@ namespace ValvoRa
                         this.Label + ValvoRa.Properties.Resources.MSG_PROGRS_DOTS_END;
                 }
 
-                SolbemexUtil.DebugMessage("BreakShadow > breaking shadow copy set " + this.Label + " ID=" + this.m_snapshotSetId);
-                SolbemexRequestor.BreakShadow(m_snapshotSetId);
+                EqlUtil.DebugMessage("BreakShadow > breaking shadow copy set " + this.Label + " ID=" + this.m_snapshotSetId);
+                EqlRequestor.BreakShadow(m_snapshotSetId);
                 this.RemoveRegistryKey();
 
                 if (m_documentPath != null && File.Exists(this.m_documentPath) == true)
                 {
-                    SolbemexUtil.DebugMessage("BreakShadow > backup document deleted. " + m_documentPath);
+                    EqlUtil.DebugMessage("BreakShadow > backup document deleted. " + m_documentPath);
                     File.Delete(m_documentPath);
                 }
             }
@@ -1148,7 +1148,7 @@ namespace ValvoRa
                 {
                     ee.Source = waitDialog.Operation;
                 }
-                SolbemexUtil.DebugMessage("BreakShadow > Exception caught " + ee.ToString() );
+                EqlUtil.DebugMessage("BreakShadow > Exception caught " + ee.ToString() );
                 // 0x80042308 is swallowed, so a set that is already gone still counts as broken.
                 // Note that the registry and document cleanup above is skipped in that case.
                 if (ee.ErrorCode != unchecked((int)0x80042308))
@@ -1176,11 +1176,11 @@ namespace ValvoRa
                 uint iuSnapSize = Convert.ToUInt32(dstVolID.Length);
                 try
                 {
-                    SolbemexRequestor.s_vssBackup.RemoveBackupType(dstVolID, iuSnapSize);
+                    EqlRequestor.s_vssBackup.RemoveBackupType(dstVolID, iuSnapSize);
                 }
                 catch (ExternalException ee)
                 {
-                    SolbemexUtil.DebugMessage("RemoveRegistryKey > Exception caught " + ee.ToString());
+                    EqlUtil.DebugMessage("RemoveRegistryKey > Exception caught " + ee.ToString());
                 }
             }
         }
@@ -1191,12 +1191,12 @@ namespace ValvoRa
         /// </summary>
         public void StoreRegistryKey()
         {
-            SolbemexUtil.DebugMessage("Storing backup type " + m_snapshotType + " in registry");
+            EqlUtil.DebugMessage("Storing backup type " + m_snapshotType + " in registry");
             for (int devInd = 0; devInd < m_devices.GetDeviceIDCnt(); devInd++)
             {
                 byte[] dstVolID = m_devices.GetSnapID(devInd);
                 uint iuSnapSize = Convert.ToUInt32(dstVolID.Length);
-                SolbemexRequestor.s_vssBackup.StoreBackupType(dstVolID, iuSnapSize, m_snapshotType);
+                EqlRequestor.s_vssBackup.StoreBackupType(dstVolID, iuSnapSize, m_snapshotType);
             }
         }
 

@@ -100,7 +100,7 @@ namespace ValvoRa
 
             dlg.Filter = InternalResources.PARAM_BCKP_FILTER;
             dlg.Title = Resources.TITLE_BACKP_FILTER;
-            dlg.InitialDirectory = SolbemexSettings.s_backupDocumentFolder;
+            dlg.InitialDirectory = EqlSettings.s_backupDocumentFolder;
 
             // The dialog reopens only after an exception; every other path leaves the loop with
             // break, so a failed import lets the user pick another file.
@@ -114,11 +114,11 @@ namespace ValvoRa
                                                 null,
                                                 dlg.FileName);
 
-                    if (SolbemexUtil.IsSnapshotCompatible(shadow))
+                    if (EqlUtil.IsSnapshotCompatible(shadow))
                     {
                      
                         // make sure document is a valid
-                        Interop.SolbemexVssApi.SOLBEMEX_SNAPSHOT_STATUS status = 0;
+                        Interop.SolbemexVssApi.EQL_SNAPSHOT_STATUS status = 0;
                         // An invalid snapshot is rejected before anything is copied into the
                         // backup folder.
                         if (shadow.IsInvalidSnapshot(ref status))
@@ -132,7 +132,7 @@ namespace ValvoRa
 
                         // Check overwrite.
                         // copy backup document to default backup location
-                        string destFolderPath = SolbemexSettings.s_backupDocumentFolder + "\\" + shadow.m_objectId;
+                        string destFolderPath = EqlSettings.s_backupDocumentFolder + "\\" + shadow.m_objectId;
 
                         // folder the selected document was taken from
                         int offset = shadow.m_documentPath.LastIndexOf("\\");
@@ -165,7 +165,7 @@ namespace ValvoRa
                     }
                     else
                     {
-                        SolbemexUtil.DebugMessage("AttachExternalCopy > Cannot attach the requested backup document due to an invalid format (Created by an unsupported writer) or incompatible version");
+                        EqlUtil.DebugMessage("AttachExternalCopy > Cannot attach the requested backup document due to an invalid format (Created by an unsupported writer) or incompatible version");
 
                         ShowMessage(Resources.MSG_ATTACH_INVALID_DOC,
                                     Resources.TITLE_APPLICATION,
@@ -184,7 +184,7 @@ namespace ValvoRa
                 {
                     // tell all clien apps (e.g., scheduling svc) to refresh the list of shadows
                  
-                    SolbemexRequestor.ShadowsStale = true;
+                    EqlRequestor.ShadowsStale = true;
                     ((SolbemexSnapIn)SnapIn).ValidateTree();
                     Cursor.Current = Cursors.Default; 
                 } 
@@ -211,7 +211,7 @@ namespace ValvoRa
                 }
                 catch (System.Exception e)
                 {
-                    SolbemexUtil.DebugMessage("ValidateMenuHandler > Exception Caught. " + e.ToString());   
+                    EqlUtil.DebugMessage("ValidateMenuHandler > Exception Caught. " + e.ToString());   
                 }
                 finally
                 {
@@ -259,7 +259,7 @@ namespace ValvoRa
         /// </summary>
         public void CreateChildren(bool forceRepoll, bool bValidate, bool bShowValidationMsg)
         {
-            SolbemexUtil.DebugMessage("ShadowListNode.CreateChildren > forceRepoll = " + ((forceRepoll)? "true":"false"));
+            EqlUtil.DebugMessage("ShadowListNode.CreateChildren > forceRepoll = " + ((forceRepoll)? "true":"false"));
 
             SolbemexWaitDialog dlg = null;
 
@@ -268,7 +268,7 @@ namespace ValvoRa
                 if (forceRepoll)
                 {
                     // tell all clien apps (e.g., scheduling svc) to refresh the list of shadows
-                    SolbemexRequestor.ShadowsStale = true;
+                    EqlRequestor.ShadowsStale = true;
                 }
 
                 if (bValidate)
@@ -281,7 +281,7 @@ namespace ValvoRa
 
                 // Read before the old nodes are removed, so a failure here leaves the existing
                 // tree in place.
-                ArrayList aShadows = SolbemexRequestor.Shadows;
+                ArrayList aShadows = EqlRequestor.Shadows;
 
                 // dlg is only created when bValidate is set, so every use of it is guarded the
                 // same way.
@@ -309,7 +309,7 @@ namespace ValvoRa
                             aShadows.Count);
                     }
 
-                    if (SolbemexUtil.IsSnapshotCompatible(shadow))
+                    if (EqlUtil.IsSnapshotCompatible(shadow))
                     {
                         AddShadowNode(shadow, bValidate);
                     }
@@ -324,17 +324,17 @@ namespace ValvoRa
                         obsolete_documents_path+="\r\n\r\n";
                         obsolete_documents_path+=shadow.m_documentPath ;
                         }
-                        SolbemexUtil.DebugMessage("Old version of smart copy ignored. " + shadow.m_documentPath);
+                        EqlUtil.DebugMessage("Old version of smart copy ignored. " + shadow.m_documentPath);
                     }
                 }
                 // The warning is logged once per process: the static flag stays set for every
                 // later rebuild.
-                if (obsolete_docs > 0 && !SolbemexSettings.s_old_docs_reported_in_event_log)
+                if (obsolete_docs > 0 && !EqlSettings.s_old_docs_reported_in_event_log)
                 {
                     string description=Resources.MSG_OLD_DOCS_IGNORED + obsolete_documents_path;
-                    SolbemexUtil.LogEvent(description,
-                        EventLogEntryType.Warning, SolbemexSettings.EVENT_ID_OLD_DOCS_IGNORED);
-                    SolbemexSettings.s_old_docs_reported_in_event_log = true;
+                    EqlUtil.LogEvent(description,
+                        EventLogEntryType.Warning, EqlSettings.EVENT_ID_OLD_DOCS_IGNORED);
+                    EqlSettings.s_old_docs_reported_in_event_log = true;
                 }
 
                 if (bValidate)
@@ -380,15 +380,15 @@ namespace ValvoRa
 
                 // Clearing the notify key after rebuilding stops the timer from triggering another
                 // refresh for changes already picked up.
-                SolbemexRequestor.SetNotifyRegistryKey(false);
+                EqlRequestor.SetNotifyRegistryKey(false);
                 OnDataChanged(new EventArgs());          
             }
             catch (System.Exception e)
             {
-                SolbemexUtil.DebugMessage("SolbemexShadowListNode.CreateChildren > Could not retrieve list of shadow copies. " + e);
+                EqlUtil.DebugMessage("SolbemexShadowListNode.CreateChildren > Could not retrieve list of shadow copies. " + e);
                 // Runs launched by the scheduler show no message box, so no window waits for a
                 // user who is not there.
-                if (!SolbemexRequestor.s_launchedByScheduler)
+                if (!EqlRequestor.s_launchedByScheduler)
                 {
                     MessageBox.Show(Resources.MSG_ERR_GET_COPY_LIST + e,
                         Resources.TITLE_APPLICATION, 
@@ -434,7 +434,7 @@ namespace ValvoRa
                 return false;
             }
 
-            foreach (SolbemexShadowNode shadow in masterNode.Children)
+            foreach (EqlShadowNode shadow in masterNode.Children)
             {
                 if (child.m_documentPath!=null && shadow.m_shadow.m_documentPath!=null && child.m_documentPath.Equals(shadow.m_shadow.m_documentPath))
                 {
@@ -455,14 +455,14 @@ namespace ValvoRa
             try
             {
                 // tell all client apps (e.g., scheduling svc) to refresh the list of shadows
-                SolbemexRequestor.ShadowsStale = true;
-                ArrayList shadows = SolbemexRequestor.Shadows;
+                EqlRequestor.ShadowsStale = true;
+                ArrayList shadows = EqlRequestor.Shadows;
 
                 foreach (SolbemexShadow shadow in shadows)
                 {
-                    if (!ChildExists(shadow) && SolbemexUtil.IsSnapshotCompatible(shadow))
+                    if (!ChildExists(shadow) && EqlUtil.IsSnapshotCompatible(shadow))
                     {
-                        SolbemexUtil.DebugMessage("AddRemoveChildren >  Adding Shadow " + shadow.Name); 
+                        EqlUtil.DebugMessage("AddRemoveChildren >  Adding Shadow " + shadow.Name); 
                         AddShadowNode(shadow, false);
                     }
                 }
@@ -477,10 +477,10 @@ namespace ValvoRa
 
                     for (int k = 0; k < nCount; k++)
                     {
-                        SolbemexShadowNode node = (SolbemexShadowNode)master.Children[j];
+                        EqlShadowNode node = (EqlShadowNode)master.Children[j];
                         if (node.m_shadow.m_documentPath != null && !File.Exists(node.m_shadow.m_documentPath))
                         {
-                            SolbemexUtil.DebugMessage("AddRemoveChildren >  Removing Shadow " + node.DisplayName); 
+                            EqlUtil.DebugMessage("AddRemoveChildren >  Removing Shadow " + node.DisplayName); 
                             node.RemoveView();
                             master.Children.Remove(node);
                             master.RefreshView();
@@ -490,18 +490,18 @@ namespace ValvoRa
                 }
 
                 // Reset here because the list fetched above is now current.
-                SolbemexRequestor.ShadowsStale = false;
+                EqlRequestor.ShadowsStale = false;
 
                 //write and reset the notify key to false
-                SolbemexRequestor.SetNotifyRegistryKey(false);
+                EqlRequestor.SetNotifyRegistryKey(false);
 
                 OnDataChanged(new EventArgs());
             }
             catch (System.Exception e)
             {
-                SolbemexUtil.DebugMessage("AddRemoveChildren > Could not retrieve list of shadow copies. " + e);
+                EqlUtil.DebugMessage("AddRemoveChildren > Could not retrieve list of shadow copies. " + e);
 
-                if (!SolbemexRequestor.s_launchedByScheduler)
+                if (!EqlRequestor.s_launchedByScheduler)
                 {
                     MessageBox.Show(Resources.MSG_ERR_GET_COPY_LIST + e,
                         Resources.TITLE_APPLICATION,
@@ -528,13 +528,13 @@ namespace ValvoRa
                     if (masterNode != null && masterNode.GetType() == typeof(SolbemexMasterNode))
                     {
                         // Remove all master child nodes first
-                        SolbemexUtil.DebugMessage("Removing children of master node " + masterNode.DisplayName); 
+                        EqlUtil.DebugMessage("Removing children of master node " + masterNode.DisplayName); 
                         int nMasterChildCount = masterNode.Children.Count;
 
                         for (int j = 0; j < nMasterChildCount; j++)
                         {
-                            SolbemexShadowNode shadowNode = (SolbemexShadowNode)masterNode.Children[0];
-                            if (shadowNode != null && shadowNode.GetType() == typeof(SolbemexShadowNode))
+                            EqlShadowNode shadowNode = (EqlShadowNode)masterNode.Children[0];
+                            if (shadowNode != null && shadowNode.GetType() == typeof(EqlShadowNode))
                             {
                                 shadowNode.RemoveView();
                                 masterNode.Children.Remove(shadowNode);   
@@ -550,7 +550,7 @@ namespace ValvoRa
             }
             catch (System.Exception e) 
             {
-                SolbemexUtil.DebugMessage("RemoveChildren > Exception caught. " + e);
+                EqlUtil.DebugMessage("RemoveChildren > Exception caught. " + e);
             }
         }
 
@@ -559,7 +559,7 @@ namespace ValvoRa
             try
             {
                 // check if the shadow copy is valid
-                Interop.SolbemexVssApi.SOLBEMEX_SNAPSHOT_STATUS status = 0; 
+                Interop.SolbemexVssApi.EQL_SNAPSHOT_STATUS status = 0; 
                 // Without bValidate every copy goes under its source group, and IsInvalidSnapshot
                 // is not called.
                 if (bValidate && shadow.IsInvalidSnapshot(ref status))
@@ -585,12 +585,12 @@ namespace ValvoRa
                         // Mark the snapshots as unknown
                         foreach (SolbemexSnapshot snapshot in shadow.m_snapshots)
                         {
-                            SolbemexUtil.DebugMessage("Marking snapshots unknown");
+                            EqlUtil.DebugMessage("Marking snapshots unknown");
                             snapshot.m_unknown = true;
                         }
 
                         // insert the unknown shadow copy into the unknown master node
-                        masterNode.AddChildNode(new SolbemexShadowNode(shadow, masterNode.NodeID));
+                        masterNode.AddChildNode(new EqlShadowNode(shadow, masterNode.NodeID));
                         masterNode.RefreshView();
                     }
                     else
@@ -610,12 +610,12 @@ namespace ValvoRa
                         // Mark the snapshots as damaged
                         foreach (SolbemexSnapshot snapshot in shadow.m_snapshots)
                         {
-                            SolbemexUtil.DebugMessage("Marking snapshot broken");
+                            EqlUtil.DebugMessage("Marking snapshot broken");
                             snapshot.m_broken = true;
                         }
 
                         // insert the broken shadow copy into the broken master node
-                        masterNode.AddChildNode(new SolbemexShadowNode(shadow, masterNode.NodeID));
+                        masterNode.AddChildNode(new EqlShadowNode(shadow, masterNode.NodeID));
                         masterNode.RefreshView();
                     }
                 }
@@ -632,13 +632,13 @@ namespace ValvoRa
                     }
 
                     // insert the shadow copy into the master node
-                    masterNode.AddChildNode(new SolbemexShadowNode(shadow, masterNode.NodeID));
+                    masterNode.AddChildNode(new EqlShadowNode(shadow, masterNode.NodeID));
                     masterNode.RefreshView();
                 }
             }
             catch (System.Exception e)
             {
-                SolbemexUtil.DebugMessage("SolbemexShadowListNode.AddShadowNode > Exception caught. " + e);
+                EqlUtil.DebugMessage("SolbemexShadowListNode.AddShadowNode > Exception caught. " + e);
             }
         }
 
@@ -670,30 +670,30 @@ namespace ValvoRa
 
             try
             {
-                key = Registry.LocalMachine.CreateSubKey(SolbemexSettings.s_settingsRegistryKey);
+                key = Registry.LocalMachine.CreateSubKey(EqlSettings.s_settingsRegistryKey);
                 // A missing value counts as 0, meaning no change.
-                bRefreshChildren = ((int)key.GetValue(SolbemexSettings.s_shadowChangeNotificationKey, 0)) == 0 ? false : true;
+                bRefreshChildren = ((int)key.GetValue(EqlSettings.s_shadowChangeNotificationKey, 0)) == 0 ? false : true;
 
                 if (bRefreshChildren)
                 {
                     // The flag is reset before refreshing, so a change signalled during the
                     // refresh triggers another one on a later tick.
-                    key.SetValue(SolbemexSettings.s_shadowChangeNotificationKey, 0);
+                    key.SetValue(EqlSettings.s_shadowChangeNotificationKey, 0);
                 }
                 key.Close();
 
                 if (bRefreshChildren)
                 {
-                    SolbemexUtil.DebugMessage("SolbemexShadowListNode.timer_Tick > Refreshing shadow nodes."); 
+                    EqlUtil.DebugMessage("SolbemexShadowListNode.timer_Tick > Refreshing shadow nodes."); 
                     AddRemoveChildren();
 
                     // Refresh scheduled shadows to reflect changes in schedule
-                    ((SolbemexRootNode) ((SolbemexSnapIn)SnapIn).RootNode).m_schedulesNode.RefreshChildren();
+                    ((EqlRootNode) ((SolbemexSnapIn)SnapIn).RootNode).m_schedulesNode.RefreshChildren();
                 }
             }
             catch (System.Exception exception)
             {
-                SolbemexUtil.DebugMessage("SolbemexShadowListNode.timer_Tick > Exception caught. " + exception);
+                EqlUtil.DebugMessage("SolbemexShadowListNode.timer_Tick > Exception caught. " + exception);
             }
         }
     }

@@ -32,14 +32,29 @@ namespace ValvoRa
     public class SolbemexSnapIn : SnapIn
     {
         /// <summary>
+        /// Image indexes (into ICONS) of volume nodes and volume actions.
+        /// </summary>
+        public enum ImageIndexes
+        {
+            imgShadowSet = (int)ICONS.diamondfolder16,
+            imgShadowTask = (int)ICONS.schedule16,
+            imgUnmount = (int)ICONS.netdriveoffline16,
+            imgReadWrite = (int)ICONS.unlock16,
+            imgReadOnly = (int)ICONS.lock16,
+            imgBaseVolume = (int)ICONS.solbemex_base_vol,
+            imgMountedSnapshot = (int)ICONS.solbemex_snap_pending_imported,
+            imgMountedSnapshotDnR = (int)ICONS.drive_snap_imp32,
+        }
+
+        /// <summary>
         /// Stays null when the scheduler cannot be created, so check m_bSchedulerPresent before
         /// using it.
         /// </summary>
-        public SolbemexScheduler m_scheduler = null;
+        public EqlScheduler m_scheduler = null;
         public SolbemexFormView m_activeView = null;
         public bool m_ignoreNextNodeSelection = false;
         
-        // Deterimes if the SolbemexScheduler is supported (win 2003 sp1+ only)
+        // Deterimes if the EqlScheduler is supported (win 2003 sp1+ only)
         public bool m_bSchedulerPresent = true;
         private bool m_bDuplicateInstance = false;
 
@@ -56,7 +71,7 @@ namespace ValvoRa
 
         public SolbemexSnapIn()
         {
-            SolbemexUtil.DebugMessage("SolbemexSnapIn > Started");
+            EqlUtil.DebugMessage("SolbemexSnapIn > Started");
 
             // Determine if the Snap-in instance has already been
             // launched in another MMC process.
@@ -69,7 +84,7 @@ namespace ValvoRa
                 if (hWindow != null
                     && !hWindow.Equals(IntPtr.Zero))
                 {
-                    SolbemexUtil.DebugMessage("SolbemexSnapIn > another instance is already running.");
+                    EqlUtil.DebugMessage("SolbemexSnapIn > another instance is already running.");
                     m_bDuplicateInstance = true;
                     LoadImages();
                     SolbemexScopeNode rootNode = new SolbemexDuplicateInstance();
@@ -80,12 +95,12 @@ namespace ValvoRa
             catch (Exception e)
             {
                 // A failed lookup is only logged, and startup continues as a normal instance.
-                SolbemexUtil.DebugMessage("SolbemexSnapIn > Exception caught. " + e);
+                EqlUtil.DebugMessage("SolbemexSnapIn > Exception caught. " + e);
             }
 
             // Set before the scheduler and root node are constructed, so it is already assigned
             // while they are built.
-            SolbemexSettings.s_snapIn = this;
+            EqlSettings.s_snapIn = this;
 
             // Icons must be loaded before nodes are created, because nodes refer to them by image
             // index.
@@ -95,13 +110,13 @@ namespace ValvoRa
             {
                 // Any failure here turns off every scheduler feature. ValidateTree and the
                 // schedule lookups check m_bSchedulerPresent.
-                m_scheduler = new SolbemexScheduler(this);
+                m_scheduler = new EqlScheduler(this);
             }
             catch 
             {
                 m_bSchedulerPresent = false;
             }
-            SolbemexRootNode rootnode = new SolbemexRootNode();
+            EqlRootNode rootnode = new EqlRootNode();
             this.RootNode = rootnode;
 
             m_selectTimer.Tick += new EventHandler(SelectNodeTimer);
@@ -136,7 +151,7 @@ namespace ValvoRa
             if ((Int32)regSetting.GetValue(Properties.InternalResources.REG_SETTING_VALIDATE_START, 1) != 0)
             {
                 // User wants to validate on-start, but is there anything to validate?
-                SolbemexRootNode rootNode = (SolbemexRootNode)this.RootNode;
+                EqlRootNode rootNode = (EqlRootNode)this.RootNode;
                 // The user is asked only when copies exist to check.
                 if (rootNode.m_shadowsNode.Children.Count > 0)
                 {
@@ -153,7 +168,7 @@ namespace ValvoRa
                         }
                         catch (Exception e)
                         {
-                            SolbemexUtil.DebugMessage("ValidateMenuHandler > Exception Caught. " + e.ToString());
+                            EqlUtil.DebugMessage("ValidateMenuHandler > Exception Caught. " + e.ToString());
                         }
                         finally
                         {
@@ -195,7 +210,7 @@ namespace ValvoRa
             }
             catch (Exception ce)
             {
-                SolbemexUtil.DebugMessage("LoadImages > Exception Caught." + ce.ToString());
+                EqlUtil.DebugMessage("LoadImages > Exception Caught." + ce.ToString());
             }
 		}
 
@@ -212,20 +227,20 @@ namespace ValvoRa
                     Properties.Resources.TITLE_APPLICATION,
                     Properties.Resources.MSG_UPDATING_CHILDREN, 5);
 
-            SolbemexUtil.DebugMessage("SolbemexSnapIn.ValidateTree > Called.");
+            EqlUtil.DebugMessage("SolbemexSnapIn.ValidateTree > Called.");
 
-            // Why don't we call SolbemexRequestor.ClearStaleFlags() in the beginning of this function?
+            // Why don't we call EqlRequestor.ClearStaleFlags() in the beginning of this function?
             // sadly, we cannot, because already-in-progress refreshes (asynch UI processing) might be
             // delayed and their staleness needs to be persisted for next-time-around. This is the best
             // approach for now -- most of the time, it will do the correct thing and update the UI right away.
 
-            bool writersStale = SolbemexRequestor.WritersStale;
-            bool volumesStale = SolbemexRequestor.VolumesStale;
-            bool shadowsStale = SolbemexRequestor.ShadowsStale;
-            bool collectionsStale = SolbemexRequestor.CollectionsStale;
+            bool writersStale = EqlRequestor.WritersStale;
+            bool volumesStale = EqlRequestor.VolumesStale;
+            bool shadowsStale = EqlRequestor.ShadowsStale;
+            bool collectionsStale = EqlRequestor.CollectionsStale;
             // Raised before any children are rebuilt. This method never clears it.
             m_ignoreNextNodeSelection = true;
-            SolbemexRootNode rootNode = (SolbemexRootNode)this.RootNode;
+            EqlRootNode rootNode = (EqlRootNode)this.RootNode;
 
             waitDlg.UpdateProgress(1, Properties.Resources.MSG_REFRESH_1);
             if (volumesStale)
@@ -267,14 +282,14 @@ namespace ValvoRa
         {
             try
             {
-                SolbemexUtil.DebugMessage("SelectNodeTimer > called.");
+                EqlUtil.DebugMessage("SelectNodeTimer > called.");
                 // Stopped first, so each Start gives exactly one selection attempt.
                 m_selectTimer.Stop();
 
                 // Without an active view nothing is selected, and the stored id is kept.
                 if (m_activeView == null)
                 {
-                    SolbemexUtil.DebugMessage("SelectNodeTimer > active view is null");
+                    EqlUtil.DebugMessage("SelectNodeTimer > active view is null");
                     return;
                 }
 
@@ -284,31 +299,31 @@ namespace ValvoRa
                     // We know this snapin will always have RootNode as SolbemexScopeNode.
                     SolbemexScopeNode rootNode = (SolbemexScopeNode)this.RootNode;
 
-                    SolbemexUtil.DebugMessage("SelectNodeTimer > looking for " + m_selectedNodeObjectID);
+                    EqlUtil.DebugMessage("SelectNodeTimer > looking for " + m_selectedNodeObjectID);
                     // Searches the whole tree from the root for the stored object id.
                     SolbemexScopeNode toFind = rootNode.FindMatchingNodeRecursive(rootNode, m_selectedNodeObjectID);
                     if (toFind != null)
                     {
-                        SolbemexUtil.DebugMessage("SelectNodeTimer > Found matchine node, selecting it.");
+                        EqlUtil.DebugMessage("SelectNodeTimer > Found matchine node, selecting it.");
                         m_activeView.SelectScopeNode(toFind);
                     }
                     else
                     {
-                        SolbemexUtil.DebugMessage("SelectNodeTimer > Matchine node not found");
+                        EqlUtil.DebugMessage("SelectNodeTimer > Matchine node not found");
                     }
                 }
                 else
                 {
-                    SolbemexUtil.DebugMessage("SelectNodeTimer > selected node is null");
+                    EqlUtil.DebugMessage("SelectNodeTimer > selected node is null");
                 }
             }
             catch (Exception ce)
             {
-                SolbemexUtil.DebugMessage("SelectNodeTimer > Exception caught. " + ce);
+                EqlUtil.DebugMessage("SelectNodeTimer > Exception caught. " + ce);
             }
             finally
             {
-                SolbemexUtil.DebugMessage("SelectNodeTimer > Done.");
+                EqlUtil.DebugMessage("SelectNodeTimer > Done.");
             }
         }
 
@@ -319,7 +334,7 @@ namespace ValvoRa
             {
                 return "";
             }
-            return ((SolbemexRootNode)this.RootNode).GetScheduleNameFromScheduleID(scheduleID);
+            return ((EqlRootNode)this.RootNode).GetScheduleNameFromScheduleID(scheduleID);
         }
 
         public bool DeleteScheduleUsingObjectID(string ObjectID)
@@ -328,24 +343,24 @@ namespace ValvoRa
             {
                 return false;
             }
-            return ((SolbemexRootNode)this.RootNode).DeleteScheduleUsingObjectID(ObjectID);
+            return ((EqlRootNode)this.RootNode).DeleteScheduleUsingObjectID(ObjectID);
         }
 
         public void ShowMessage(string message)
         {
-            ((SolbemexRootNode)this.RootNode).ShowMessage(message);
+            ((EqlRootNode)this.RootNode).ShowMessage(message);
         }
 
         public void ShowMessage(string message, string caption)
         {
-            ((SolbemexRootNode)this.RootNode).ShowMessage(message, caption);
+            ((EqlRootNode)this.RootNode).ShowMessage(message, caption);
         }
         public System.Windows.Forms.DialogResult ShowMessage(
             string message,
             string caption,
             System.Windows.Forms.MessageBoxButtons buttons)
         {
-            return ((SolbemexRootNode)this.RootNode).ShowMessage(message, caption, buttons);
+            return ((EqlRootNode)this.RootNode).ShowMessage(message, caption, buttons);
         }
 
         public System.Windows.Forms.DialogResult ShowMessage(
@@ -354,22 +369,22 @@ namespace ValvoRa
             System.Windows.Forms.MessageBoxButtons buttons,
             System.Windows.Forms.MessageBoxIcon icon)
         {
-            return ((SolbemexRootNode)this.RootNode).ShowMessage(message, caption, buttons, icon);
+            return ((EqlRootNode)this.RootNode).ShowMessage(message, caption, buttons, icon);
         }
 
         public void ShowErrorMsg(string msg)
         {
-            ((SolbemexRootNode)this.RootNode).ShowErrorMsg(msg);
+            ((EqlRootNode)this.RootNode).ShowErrorMsg(msg);
         }
 
         public void ShowErrorMsg(Exception ex)
         {
-            ((SolbemexRootNode)this.RootNode).ShowErrorMsg(ex);
+            ((EqlRootNode)this.RootNode).ShowErrorMsg(ex);
         }
 
         public void ShowErrorMsg(string text, Exception ex)
         {
-            ((SolbemexRootNode)this.RootNode).ShowErrorMsg(text, ex);
+            ((EqlRootNode)this.RootNode).ShowErrorMsg(text, ex);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using Microsoft.ManagementConsole;
+using Interop.SolbemexVssApi;
 
 
 namespace ValvoRa
@@ -41,7 +42,7 @@ namespace ValvoRa
                 }
 
                 base.AddProperty(Properties.Resources.LBL_VIEW_COPY_CREATED, sn.m_snapshot.m_timestamp);
-                base.AddProperty(Properties.Resources.LBL_VIEW_COPY_TYPE, SolbemexRequestor.DumpShadowType(sn.m_snapshot.m_shadowType));
+                base.AddProperty(Properties.Resources.LBL_VIEW_COPY_TYPE, EqlRequestor.DumpShadowType(sn.m_snapshot.m_shadowType));
                 base.AddProperty(Properties.Resources.LBL_VIEW_APP_CONSISTENT, sn.m_snapshot.m_consistent ? "yes" : "no");
                 base.AddProperty(Properties.Resources.LBL_VIEW_ORIG_VOL, sn.m_snapshot.OriginalVolume);
                 base.AddProperty(Properties.Resources.LBL_VIEW_ORIG_SYS, sn.m_snapshot.m_properties.m_pwszOriginatingMachine);
@@ -55,7 +56,7 @@ namespace ValvoRa
                 base.AddFlags(typeof(_VSS_VOLUME_SNAPSHOT_ATTRIBUTES), (uint)sn.m_snapshot.m_properties.m_lSnapshotAttributes);
 
                 // The set, copy and provider IDs are shown only in advanced user mode.
-                if (SolbemexSettings.s_advancedUserMode)
+                if (EqlSettings.s_advancedUserMode)
                 {
                     base.AddProperty(Properties.Resources.LBL_VIEW_COPY_SET_ID, sn.m_snapshot.m_properties.m_SnapshotSetId);
                     base.AddProperty(Properties.Resources.LBL_VIEW_COPY_ID, sn.m_snapshot.m_properties.m_SnapshotId);
@@ -69,7 +70,7 @@ namespace ValvoRa
             {
                 // Any failure is only logged. Rows added before the exception stay visible, so the
                 // view can show part of the list.
-                SolbemexUtil.DebugMessage("SolbemexSnapshotView.Refresh > Exception caught. " + e);
+                EqlUtil.DebugMessage("SolbemexSnapshotView.Refresh > Exception caught. " + e);
             }
         }
     }

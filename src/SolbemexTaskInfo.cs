@@ -22,18 +22,18 @@ namespace ValvoRa
             {
                 m_snapIn = snapIn;
 
-                SolbemexUtil.DebugMessage("SolbemexTaskInfo > calling task.GetParams");
+                EqlUtil.DebugMessage("SolbemexTaskInfo > calling task.GetParams");
 
                 m_task = new Task(task, taskName);
 
-                SolbemexUtil.DebugMessage("SolbemexTaskInfo > Parameters: " + Parameters + " Trigger count: " + m_task.Triggers.Count);
+                EqlUtil.DebugMessage("SolbemexTaskInfo > Parameters: " + Parameters + " Trigger count: " + m_task.Triggers.Count);
 
                 // Only the first trigger is kept. Any others are dropped when SaveTask clears the
                 // collection.
                 foreach (Trigger trig in m_task.Triggers)
                 {
                     m_trigger = trig;
-                    SolbemexUtil.DebugMessage("TaskTriggerType = " + m_trigger.taskTrigger.Type);
+                    EqlUtil.DebugMessage("TaskTriggerType = " + m_trigger.taskTrigger.Type);
                     break;
                 }
 
@@ -52,12 +52,12 @@ namespace ValvoRa
                     m_trigger = new DailyTrigger (Hour, Minute, 1);
                 }
 
-                SolbemexUtil.DebugMessage("SolbemexTaskInfo > Done");
+                EqlUtil.DebugMessage("SolbemexTaskInfo > Done");
             }
             catch (Exception ex)
             {
                 // Failures are only logged, so the object may exist without a task or trigger.
-                SolbemexUtil.DebugMessage("SolbemexTaskInfo > Exception caught. " + ex);
+                EqlUtil.DebugMessage("SolbemexTaskInfo > Exception caught. " + ex);
             }
         }
 
@@ -77,32 +77,32 @@ namespace ValvoRa
         {
             try
             {
-                SolbemexUtil.DebugMessage("SaveTask > Show properties of old task");
+                EqlUtil.DebugMessage("SaveTask > Show properties of old task");
 
                 ShowProperties();
 
-                SolbemexUtil.DebugMessage("SaveTask > removing old triggers from the task");
+                EqlUtil.DebugMessage("SaveTask > removing old triggers from the task");
 
                 // Clearing before adding leaves the job with exactly one trigger.
                 m_task.Triggers.Clear();
 
-                SolbemexUtil.DebugMessage("SaveTask > adding new triggers in the task");
+                EqlUtil.DebugMessage("SaveTask > adding new triggers in the task");
                 
                 m_task.Triggers.Add(m_trigger);
 
-                SolbemexUtil.DebugMessage("SaveTask > Show properties of new task");
+                EqlUtil.DebugMessage("SaveTask > Show properties of new task");
 
                 // Unguarded property reads here can throw, and that aborts the save before Save
                 // runs.
                 ShowProperties();
 
-                SolbemexUtil.DebugMessage("SaveTask > Parameters: " + Parameters);
+                EqlUtil.DebugMessage("SaveTask > Parameters: " + Parameters);
 
-                SolbemexUtil.DebugMessage("SaveTask > saving the task");
+                EqlUtil.DebugMessage("SaveTask > saving the task");
 
                 m_task.Save();
 
-                SolbemexUtil.DebugMessage("SaveTask > done.");
+                EqlUtil.DebugMessage("SaveTask > done.");
 
                 return true;
             }
@@ -119,49 +119,49 @@ namespace ValvoRa
 
         public void ShowProperties()
         {
-            SolbemexUtil.DebugMessage(m_task.Name);
+            EqlUtil.DebugMessage(m_task.Name);
 
             // Reading the account can throw, so it is guarded to let the rest of the log still
             // print.
             try
             {
-                SolbemexUtil.DebugMessage("  Acct- {"   +  m_task.AccountName + "}");
+                EqlUtil.DebugMessage("  Acct- {"   +  m_task.AccountName + "}");
             }
             catch (Exception ex)
             {
-                SolbemexUtil.DebugMessage("  Acct- Exception: " + ex.Message);
+                EqlUtil.DebugMessage("  Acct- Exception: " + ex.Message);
             }
 
-            SolbemexUtil.DebugMessage("  App- {"   +  m_task.ApplicationName + "}");
-            SolbemexUtil.DebugMessage("  Parms- {"  +  m_task.Parameters + "}");
-            SolbemexUtil.DebugMessage("  Comment- {"   +  m_task.Comment + "}");
-            SolbemexUtil.DebugMessage("  Creator- {"   +  m_task.Creator + "}");
+            EqlUtil.DebugMessage("  App- {"   +  m_task.ApplicationName + "}");
+            EqlUtil.DebugMessage("  Parms- {"  +  m_task.Parameters + "}");
+            EqlUtil.DebugMessage("  Comment- {"   +  m_task.Comment + "}");
+            EqlUtil.DebugMessage("  Creator- {"   +  m_task.Creator + "}");
 
             try
             {
-                SolbemexUtil.DebugMessage("  ExitCode- " + m_task.ExitCode);
+                EqlUtil.DebugMessage("  ExitCode- " + m_task.ExitCode);
             }
             catch (Exception ex)
             {
-                SolbemexUtil.DebugMessage("  ExitCode- Exception: " + ex.Message);
+                EqlUtil.DebugMessage("  ExitCode- Exception: " + ex.Message);
             }
 
             if (m_task.Hidden == true)
             {
-                SolbemexUtil.DebugMessage("  Hidden");
+                EqlUtil.DebugMessage("  Hidden");
             }
 
-            SolbemexUtil.DebugMessage("  Flags- "   +  m_task.Flags);
-            SolbemexUtil.DebugMessage("  IdleWaitDeadline- "   + m_task.IdleWaitDeadlineMinutes);
-            SolbemexUtil.DebugMessage("  IdleWait- "   +  m_task.IdleWaitMinutes);
-            SolbemexUtil.DebugMessage("  MaxRunTime- "   + m_task.MaxRunTime);
-            SolbemexUtil.DebugMessage("  LastRun- "  +  m_task.MostRecentRunTime);
-            SolbemexUtil.DebugMessage("  NextRun- "  +  m_task.NextRunTime);
-            SolbemexUtil.DebugMessage("  Priority- "  +  m_task.Priority);
-            SolbemexUtil.DebugMessage("  Status- "   +  m_task.Status.ToString() );
-            SolbemexUtil.DebugMessage("  WorkingDir- "   +  m_task.WorkingDirectory);
-            SolbemexUtil.DebugMessage("  Trigger- " + m_trigger.ToString());
-            SolbemexUtil.DebugMessage("  TriggerType- " + m_trigger.taskTrigger.Type);
+            EqlUtil.DebugMessage("  Flags- "   +  m_task.Flags);
+            EqlUtil.DebugMessage("  IdleWaitDeadline- "   + m_task.IdleWaitDeadlineMinutes);
+            EqlUtil.DebugMessage("  IdleWait- "   +  m_task.IdleWaitMinutes);
+            EqlUtil.DebugMessage("  MaxRunTime- "   + m_task.MaxRunTime);
+            EqlUtil.DebugMessage("  LastRun- "  +  m_task.MostRecentRunTime);
+            EqlUtil.DebugMessage("  NextRun- "  +  m_task.NextRunTime);
+            EqlUtil.DebugMessage("  Priority- "  +  m_task.Priority);
+            EqlUtil.DebugMessage("  Status- "   +  m_task.Status.ToString() );
+            EqlUtil.DebugMessage("  WorkingDir- "   +  m_task.WorkingDirectory);
+            EqlUtil.DebugMessage("  Trigger- " + m_trigger.ToString());
+            EqlUtil.DebugMessage("  TriggerType- " + m_trigger.taskTrigger.Type);
        
         }
     }

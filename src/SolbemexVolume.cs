@@ -14,7 +14,7 @@ namespace ValvoRa
 	/// Encapsulates the locally visible storage volumes (mounted and mount points)
 	/// </summary>
 	// ===========================================================================================================
-	public class SolbemexVolume : SolbemexObject
+	public class SolbemexVolume : EqlObject
 	{
 		//Members
 		public string					m_mount;					///< Mount point or drive letter
@@ -29,7 +29,7 @@ namespace ValvoRa
 		public bool						m_isMountedSnapshot;		///< Is a mounted snapshot
 		public bool						m_isReadOnly;				///< Is read-only, for mounted snapshots
 
-		public SOLBEMEX_VOLUME_SUPPORT		m_volType;					///< Is Get Volume Support from the PSA
+		public EQL_VOLUME_SUPPORT		m_volType;					///< Is Get Volume Support from the PSA
 		public Guid						m_vdsId;					///< VDS DRIVE Object ID for serivces
 		public int						m_imageIndex;				///< Image index for icon
 		public ArrayList				m_mountPoints;				///< Mount Points for this volume 
@@ -77,8 +77,8 @@ namespace ValvoRa
 			this.m_fileSystem = fileSystem.ToString();
 
 			// Get the type of the volume
-			this.m_volType = SolbemexRequestor.GetVolumeType(this.m_volumeName, SolbemexSettings.s_defaultProviderId, m_deviceInfo.LegacyName, ref this.m_volumeNameOnPSA);
-			this.m_vdsId = SolbemexVdsService.GetVdsDriveGuid(mount);
+			this.m_volType = EqlRequestor.GetVolumeType(this.m_volumeName, EqlSettings.s_defaultProviderId, m_deviceInfo.LegacyName, ref this.m_volumeNameOnPSA);
+			this.m_vdsId = EqlVdsService.GetVdsDriveGuid(mount);
 
 			// Get the read-only attribute from the flags
 			this.m_isReadOnly = (this.m_fileSystemFlags & (uint)WinBase.FILE_READ_ONLY_VOLUME) != 0;
@@ -92,7 +92,7 @@ namespace ValvoRa
 			{
 				// The trailing backslash is stripped from the volume name before the snapshot
 				// lookup.
-				SolbemexSnapshot snapshot = SolbemexRequestor.FindSnapshot(this.m_volumeName.TrimEnd(new char[] {'\\'}));
+				SolbemexSnapshot snapshot = EqlRequestor.FindSnapshot(this.m_volumeName.TrimEnd(new char[] {'\\'}));
 				if (snapshot != null)
 				{
 					this.m_isMountedSnapshot = true;
@@ -203,7 +203,7 @@ namespace ValvoRa
 		/// </summary>
 		/// ------------------------------------------------------------------------
 		public bool SupportsAnyTypeOfShadowCopy 
-		{ get { return SolbemexRequestor.IsAnyTypeOfShadowSupported(m_volType); } }
+		{ get { return EqlRequestor.IsAnyTypeOfShadowSupported(m_volType); } }
 
 		/// ------------------------------------------------------------------------
 		/// <summary>
@@ -211,7 +211,7 @@ namespace ValvoRa
 		/// </summary>
 		/// ------------------------------------------------------------------------
 		public bool SupportsDifferential
-		{ get { return SolbemexRequestor.IsDifferentialSupported(m_volType); } }
+		{ get { return EqlRequestor.IsDifferentialSupported(m_volType); } }
 
 		/// ------------------------------------------------------------------------
 		/// <summary>
@@ -219,7 +219,7 @@ namespace ValvoRa
 		/// </summary>
 		/// ------------------------------------------------------------------------
 		public bool SupportsClone 
-		{ get { return SolbemexRequestor.IsCloneSupported(m_volType); } }
+		{ get { return EqlRequestor.IsCloneSupported(m_volType); } }
 
 		/// ------------------------------------------------------------------------
 		/// <summary>
@@ -227,7 +227,7 @@ namespace ValvoRa
 		/// </summary>
 		/// ------------------------------------------------------------------------
 		public bool SupportsReplica
-		{ get { return SolbemexRequestor.IsReplicaSupported(m_volType); } }
+		{ get { return EqlRequestor.IsReplicaSupported(m_volType); } }
 
 		/// ------------------------------------------------------------------------
 		/// <summary>
@@ -235,7 +235,7 @@ namespace ValvoRa
 		/// </summary>
 		/// ------------------------------------------------------------------------
 		public bool IsBaseVolume
-		{ get { return SolbemexRequestor.IsBaseVolume(m_volType); } }
+		{ get { return EqlRequestor.IsBaseVolume(m_volType); } }
 
 		/// ------------------------------------------------------------------------
 		/// <summary>
@@ -243,7 +243,7 @@ namespace ValvoRa
 		/// </summary>
 		/// ------------------------------------------------------------------------
 		public bool IsSnapShotVolume
-		{ get { return SolbemexRequestor.IsSnapshotVolume(m_volType); } }
+		{ get { return EqlRequestor.IsSnapshotVolume(m_volType); } }
 
 		/// ------------------------------------------------------------------------
 		/// <summary>
@@ -251,6 +251,6 @@ namespace ValvoRa
 		/// </summary>
 		/// ------------------------------------------------------------------------
 		public bool IsReplica
-		{ get { return SolbemexRequestor.IsReplica(m_volType); } }
+		{ get { return EqlRequestor.IsReplica(m_volType); } }
 	}
 }

@@ -68,7 +68,7 @@ namespace ValvoRa
             }
             catch (Exception e)
             {
-                SolbemexUtil.DebugMessage("SolbemexVolumeListView.Refresh > Exception caught. " + e);
+                EqlUtil.DebugMessage("SolbemexVolumeListView.Refresh > Exception caught. " + e);
             }
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 
 using Microsoft.ManagementConsole;
+using Action = Microsoft.ManagementConsole.Action;
 using Interop.SolbemexVssApi;
 
 
@@ -172,7 +173,7 @@ namespace ValvoRa
 				}
 				catch (Exception ex)
 				{
-					SolbemexUtil.DebugMessage("SolbemexVolumeNode.CreateChildren > Exception caught. " + ex);
+					EqlUtil.DebugMessage("SolbemexVolumeNode.CreateChildren > Exception caught. " + ex);
 				}
 			}
 		}
@@ -181,7 +182,7 @@ namespace ValvoRa
 		{
 			// The collection is keyed by the volume's object ID, the volume name with backslashes
 			// and question marks trimmed.
-			SolbemexCollection volume_set =  new SolbemexCollection(this.m_volume.ObjectId, false); 
+			EqlCollection volume_set =  new EqlCollection(this.m_volume.ObjectId, false); 
 
 			// Add ourselves and all child volumes
 			volume_set.AddVolume(this.m_volume);
@@ -231,7 +232,7 @@ namespace ValvoRa
 
 				// Check if it is a iSCSI snapshot, then we can delete the snapshot in the delete box. Tell user to delete
 				// individual snapshtos for volume copies.
-				bool bIsSnapshot = (this.m_volume.m_volType == SOLBEMEX_VOLUME_SUPPORT.SOLBEMEX_SNAPSHOT_VOLUME_SUPPORTS_ALL);
+				bool bIsSnapshot = (this.m_volume.m_volType == EQL_VOLUME_SUPPORT.VSS_VS_SNAPSHOT_CLONE);
 				SolbemexLogoffDialog logoffDlg = new SolbemexLogoffDialog(serverAddr, bIsSnapshot);
 				DialogResult dr = this.SnapIn.Console.ShowDialog(logoffDlg);
 
@@ -247,16 +248,16 @@ namespace ValvoRa
 				// For now always do the legacy version, user has different logoffs of volume copies
 				if (logoffDlg.m_bDeleteShadow)
 				{
-					SolbemexUtil.DebugMessage("UnmountLogoffMenuHandler > Logging off & deleting snapshot from the PSA for " + this.m_volume.m_deviceInfo.LegacyName);
-					rc= SolbemexRequestor.s_vssBackup.DeleteSnapshotUsingLegacyName(this.m_volume.m_deviceInfo.LegacyName);
+					EqlUtil.DebugMessage("UnmountLogoffMenuHandler > Logging off & deleting snapshot from the PSA for " + this.m_volume.m_deviceInfo.LegacyName);
+					rc= EqlRequestor.s_vssBackup.DeleteSnapshotUsingLegacyName(this.m_volume.m_deviceInfo.LegacyName);
 				}
 				else
 				{
-					SolbemexUtil.DebugMessage("UnmountLogoffMenuHandler > Logging off iSCSI initiator from the volume " + this.m_volume.m_mount);
-					rc = SolbemexRequestor.s_vssBackup.doLogoutUsingLegacyName(this.m_volume.m_deviceInfo.LegacyName);
+					EqlUtil.DebugMessage("UnmountLogoffMenuHandler > Logging off iSCSI initiator from the volume " + this.m_volume.m_mount);
+					rc = EqlRequestor.s_vssBackup.doLogoutUsingLegacyName(this.m_volume.m_deviceInfo.LegacyName);
 				}
 
-				SolbemexUtil.DebugMessage("UnmountLogoffMenuHandler > delete snapshot returned. " + rc);
+				EqlUtil.DebugMessage("UnmountLogoffMenuHandler > delete snapshot returned. " + rc);
 				// The wait dialog closes before any result message so that the message is not
 				// hidden behind it.
 				wd.Close();
@@ -265,20 +266,20 @@ namespace ValvoRa
 				// writers are all out of date, so all are marked stale before the tree is rebuilt.
 				if (rc == 0)
 				{
-					SolbemexUtil.DebugMessage("VolumeNode Unmount & Logoff > Settign device info stale");
+					EqlUtil.DebugMessage("VolumeNode Unmount & Logoff > Settign device info stale");
 
 					// The devce info for this volume is no longer valid -- mounted with iSCSI target
 					SolbemexWMI.s_deviceInfoStale = true;
 
 					// Force updates this is like deleting a snapshot
-					SolbemexRequestor.VolumesStale = true;
-					SolbemexRequestor.ShadowsStale = true;
-					SolbemexRequestor.WritersStale = true;
+					EqlRequestor.VolumesStale = true;
+					EqlRequestor.ShadowsStale = true;
+					EqlRequestor.WritersStale = true;
 					((SolbemexSnapIn)this.SnapIn).ValidateTree();
 				}
 				else
 				{
-					ShowMessage(ValvoRa.Properties.Resources.MSG_ERR_LOG_OFF + SolbemexUtil.GetErrorMsg(rc), ValvoRa.Properties.Resources.TITLE_UNMOUNT_LOGOFF,
+					ShowMessage(ValvoRa.Properties.Resources.MSG_ERR_LOG_OFF + EqlUtil.GetErrorMsg(rc), ValvoRa.Properties.Resources.TITLE_UNMOUNT_LOGOFF,
 						MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				}
 			}
@@ -320,7 +321,7 @@ namespace ValvoRa
 				// Break the mounted snapshot first, if this is one
 				if (this.m_volume.m_isMountedSnapshot)
 				{
-					SolbemexShadow judgeShadow = SolbemexRequestor.FindShadow(this.m_volume.m_mountedSnapshotSetId, true);
+					SolbemexShadow judgeShadow = EqlRequestor.FindShadow(this.m_volume.m_mountedSnapshotSetId, true);
 					if (judgeShadow != null)
 					{
 						judgeShadow.BreakShadow(true);
@@ -328,17 +329,17 @@ namespace ValvoRa
 				}
 
 				// Now set the volume back to noraml
-                Guid diskObjId = SolbemexVdsService.GetVdsDriveGuid(this.m_volume.m_mount);
+                Guid diskObjId = EqlVdsService.GetVdsDriveGuid(this.m_volume.m_mount);
 
                 if (diskObjId != Guid.Empty)
                 {
                     // Set it back to writable and mark the state as off
-                    SolbemexVdsService.MakeVolumeWritable(diskObjId, true);
+                    EqlVdsService.MakeVolumeWritable(diskObjId, true);
 
-                    SolbemexUtil.DebugMessage("SolbemexVolumeNode.WritableMenuHandler > Setting volumes stale");
-                    SolbemexRequestor.VolumesStale = true;
-                    SolbemexRequestor.ShadowsStale = true;
-                    SolbemexRequestor.WritersStale = true;
+                    EqlUtil.DebugMessage("SolbemexVolumeNode.WritableMenuHandler > Setting volumes stale");
+                    EqlRequestor.VolumesStale = true;
+                    EqlRequestor.ShadowsStale = true;
+                    EqlRequestor.WritersStale = true;
                     ((SolbemexSnapIn)this.SnapIn).ValidateTree();
                 }
                 else
@@ -369,11 +370,11 @@ namespace ValvoRa
 
 			try
 			{
-                Guid diskObjId = SolbemexVdsService.GetVdsDriveGuid(this.m_volume.m_mount);
+                Guid diskObjId = EqlVdsService.GetVdsDriveGuid(this.m_volume.m_mount);
 
                 if (diskObjId != Guid.Empty)
                 {
-                    SolbemexVdsService.MakeVolumeWritable(diskObjId, false);
+                    EqlVdsService.MakeVolumeWritable(diskObjId, false);
                 }
                 else
                 {

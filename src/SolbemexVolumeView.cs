@@ -80,7 +80,7 @@ namespace ValvoRa
             }
             catch (Exception e)
             {
-                SolbemexUtil.DebugMessage("SolbemexVolumeView.Refresh > Exception caught. " + e);
+                EqlUtil.DebugMessage("SolbemexVolumeView.Refresh > Exception caught. " + e);
             }
         }
     }

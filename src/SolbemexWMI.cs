@@ -61,7 +61,7 @@ namespace ValvoRa
 		}
 		catch(Exception e)
 		{
-			SolbemexUtil.DebugMessage("SolbemexWMI.Win32_Volume > Exception caught. " + e);
+			EqlUtil.DebugMessage("SolbemexWMI.Win32_Volume > Exception caught. " + e);
 		}
 	}
 
@@ -112,7 +112,7 @@ public class Win32_DiskDrive
 		}
 		catch(Exception e)
 		{
-			SolbemexUtil.DebugMessage("SolbemexWMI.Win32_DiskDrive > Exception caught. " + e);
+			EqlUtil.DebugMessage("SolbemexWMI.Win32_DiskDrive > Exception caught. " + e);
 		}
 	}
 } // end class Win32_DiskDrive
@@ -146,7 +146,7 @@ public class Win32_PhysicalMedia
 		}
 		catch(Exception e)
 		{
-			SolbemexUtil.DebugMessage("SolbemexWMI.Win32_PhysicalMedia > Exception caught. " + e);
+			EqlUtil.DebugMessage("SolbemexWMI.Win32_PhysicalMedia > Exception caught. " + e);
 
 		}
 	}
@@ -179,7 +179,7 @@ public class Win32_DiskPartition
 		}
 		catch(Exception e)
 		{
-			SolbemexUtil.DebugMessage("SolbemexWMI.Win32_DiskPartition > Exception caught. " + e);
+			EqlUtil.DebugMessage("SolbemexWMI.Win32_DiskPartition > Exception caught. " + e);
 
 		}
 	}
@@ -217,7 +217,7 @@ public class Win32_LogicalDisk
 		}
 		catch(Exception e)
 		{
-			SolbemexUtil.DebugMessage("SolbemexWMI.Win32_LogicalDisk > Exception caught. " + e);
+			EqlUtil.DebugMessage("SolbemexWMI.Win32_LogicalDisk > Exception caught. " + e);
 
 		}
 	}
@@ -406,7 +406,7 @@ public static class SolbemexWMI
 				// a partial list.
 				s_deviceInfoStale =false;
 
-				SolbemexUtil.DebugMessage("SolbemexWMI > reseting state to normal ");
+				EqlUtil.DebugMessage("SolbemexWMI > reseting state to normal ");
 			}
 
 			// Drop the trailing backslash before comparing
@@ -420,14 +420,14 @@ public static class SolbemexWMI
 
 			// no match found!!
 			// Let us atleast log this and return a dummy
-			SolbemexUtil.DebugMessage("GetDeviceInfo > Matching device info not found for the volume. '" + volumeLabel + "'");
+			EqlUtil.DebugMessage("GetDeviceInfo > Matching device info not found for the volume. '" + volumeLabel + "'");
 			// The comparison ignores case and uses the current culture, so "c:" matches "C:".
 			info = new SolbemexDeviceInfo();
 			return info;
 		}
 		catch(Exception e)
 		{
-			SolbemexUtil.DebugMessage("GetDeviceInfo > Exception caught. " + e);
+			EqlUtil.DebugMessage("GetDeviceInfo > Exception caught. " + e);
 		}
 
 		// Dummy return
@@ -440,7 +440,7 @@ public static class SolbemexWMI
 	{	
 		try
 		{
-			SolbemexUtil.DebugMessage("BuildDeviceInfo > Called.");
+			EqlUtil.DebugMessage("BuildDeviceInfo > Called.");
 
 			// clear the array
 			if(s_deviceInfoArray  == null)			
@@ -516,16 +516,16 @@ public static class SolbemexWMI
 						// individual component, the search is happening in one single place
 						// and this keeps it less complicated for us
 						s_deviceInfoArray.Add( dInfo );
-						SolbemexUtil.DebugMessage("BuildDeviceInfo > Found " + dInfo);
+						EqlUtil.DebugMessage("BuildDeviceInfo > Found " + dInfo);
 					}
 				}				
 			}	
 			// We are done
-			SolbemexUtil.DebugMessage("BuildDeviceInfo > Done.");
+			EqlUtil.DebugMessage("BuildDeviceInfo > Done.");
 		}
 		catch(Exception e)
 		{
-			SolbemexUtil.DebugMessage("BuildDeviceInfo > Exception caught. " + e);
+			EqlUtil.DebugMessage("BuildDeviceInfo > Exception caught. " + e);
 		}
 	} // end BuildDevicInfo 
 
@@ -558,7 +558,7 @@ public static class SolbemexWMI
 		}
 		catch(Exception e)
 		{
-			SolbemexUtil.DebugMessage("BuildVolInfo > Exception caught. " + e);
+			EqlUtil.DebugMessage("BuildVolInfo > Exception caught. " + e);
 		}
 	} // end BuildVolInfo 
 } 

@@ -73,11 +73,11 @@ namespace ValvoRa
 		/// </summary>
 		public static void ShowWizard(string title, Bitmap logo, SolbemexWizardPage[] pages, WizardAction wizardAction)
 		{
-			SolbemexUtil.DebugMessage("WizardsBase::showWizard");
+			EqlUtil.DebugMessage("WizardsBase::showWizard");
 
 			// The wizard runs on its own thread, so ShowWizard returns right away and wizardAction
 			// is called from that thread.
-			SolbemexWizardThread wt = new SolbemexWizardThread(pages, wizardAction, title, logo);
+			EqlWizardThread wt = new EqlWizardThread(pages, wizardAction, title, logo);
 
 			ThreadStart thr = new ThreadStart(wt.Run);
 			Thread t = new Thread(thr);

@@ -32,11 +32,11 @@ namespace ValvoRa
             try
             {
                 base.Refresh();
-                SolbemexWriterListNode parent = (SolbemexWriterListNode)ScopeNode;
+                EqlWriterListNode parent = (EqlWriterListNode)ScopeNode;
 
                 if (parent == null)
                 {
-                    SolbemexUtil.DebugMessage("SolbemexWriterListView.Refresh > Parent object is null");
+                    EqlUtil.DebugMessage("SolbemexWriterListView.Refresh > Parent object is null");
                     return;
                 }
 
@@ -62,7 +62,7 @@ namespace ValvoRa
             }
             catch (Exception ex)
             {
-                SolbemexUtil.DebugMessage("SolbemexWriterListView.Refresh > Exception caught. " + ex);
+                EqlUtil.DebugMessage("SolbemexWriterListView.Refresh > Exception caught. " + ex);
             }
         }
     }

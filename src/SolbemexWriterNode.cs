@@ -16,7 +16,7 @@ namespace ValvoRa
 	public class SolbemexWriterNode : SolbemexScopeNode
 	{
 
-		public SolbemexWriter m_writer;
+		public EqlWriter m_writer;
 
 		/**
 		 * Construct a new SolbemexWriterNode.
@@ -24,9 +24,9 @@ namespace ValvoRa
 		 *@param writer  in writer object parameter pointer to writer object.
 		 * 
 		 **/
-		public SolbemexWriterNode( SolbemexWriter writer ) : base()
+		public SolbemexWriterNode( EqlWriter writer ) : base()
 		{
-			// The setter casts, so anything assigned here must be a SolbemexWriter or the cast
+			// The setter casts, so anything assigned here must be a EqlWriter or the cast
 			// throws InvalidCastException.
 			DataObject = writer;
 			DisplayName = writer.m_displayName;
@@ -57,7 +57,7 @@ namespace ValvoRa
 		public override object DataObject
 		{
 			get { return( m_writer ); }
-			set { m_writer = (SolbemexWriter) value; }
+			set { m_writer = (EqlWriter) value; }
 		}
 
 		/**
@@ -81,11 +81,11 @@ namespace ValvoRa
 		 **/
 		protected override void OnRefresh(AsyncStatus status)
 		{
-			// Invalidate the volumes and fields cached in SolbemexRequestor
-			SolbemexRequestor.WritersStale = true;
+			// Invalidate the volumes and fields cached in EqlRequestor
+			EqlRequestor.WritersStale = true;
 			// Both flags are set before ValidateTree so that the tree is rebuilt from fresh writer
 			// and volume data rather than from the cached copies.
-			SolbemexRequestor.VolumesStale = true;
+			EqlRequestor.VolumesStale = true;
 
 			( (SolbemexSnapIn) SnapIn ).ValidateTree( );
 
@@ -109,7 +109,7 @@ namespace ValvoRa
 			// Add the components
 			SolbemexScopeNode parentNode;
 
-			foreach( SolbemexComponent component in m_writer.m_components )
+			foreach( EqlComponent component in m_writer.m_components )
 			{
 				// Each component has its own try, so one bad logical path is logged and skipped
 				// while the remaining components are still added.
@@ -159,7 +159,7 @@ namespace ValvoRa
 				}
 				catch( Exception e )
 				{
-					SolbemexUtil.DebugMessage( "SolbemexWriterNode.CreateChildren > Exception caught. " + e );
+					EqlUtil.DebugMessage( "SolbemexWriterNode.CreateChildren > Exception caught. " + e );
 				}
 
 			}

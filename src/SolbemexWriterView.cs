@@ -3,6 +3,7 @@ using System.Runtime.InteropServices;
 using Microsoft.ManagementConsole;
 using ValvoRa.Properties;
 using System.Windows.Forms;
+using Interop.SolbemexVssApi;
 
 namespace ValvoRa
 {
@@ -55,7 +56,7 @@ namespace ValvoRa
             }
             catch (Exception ex)
             {
-                SolbemexUtil.DebugMessage("SolbemexWriterView.Refresh > Exception caught. " + ex);
+                EqlUtil.DebugMessage("SolbemexWriterView.Refresh > Exception caught. " + ex);
             }
         }
     }

@@ -7,14 +7,12 @@ using System.ServiceProcess;
 using Microsoft.ManagementConsole;
 using System.Resources;
 using System.IO;
-using EqlCommLayer;
-using SchedCommLayer;
 
 namespace ValvoRa {
 	/// <summary>
-	/// Contains all the <see cref="EqlWriterNode"/> nodes.
+	/// Contains all the <see cref="SolbemexWriterNode"/> nodes.
 	/// </summary>
-	public class EqlWriterListNode : EqlScopeNode{
+	public class EqlWriterListNode : SolbemexScopeNode{
 		
 		#region Variables
 		public ArrayList	m_warningList;
@@ -30,7 +28,7 @@ namespace ValvoRa {
 			EnabledStandardVerbs = StandardVerbs.Refresh;
 			
 			AddView(Properties.Resources.LBL_VIEW_WRITER_LIST,
-				typeof(EqlWriterListView));
+				typeof(SolbemexWriterListView));
 			
 			CreateChildren(true);
 		}
@@ -48,7 +46,7 @@ namespace ValvoRa {
 
 			// Refreshing usually does a reselect of the same node. We need to
 			// ignore this so the task pad window does not flicker.
-			((EqlSnapIn)SnapIn).m_ignoreNextNodeSelection = true;
+			((SolbemexSnapIn)SnapIn).m_ignoreNextNodeSelection = true;
 			CreateChildren(true);
 			base.OnRefresh(status);
 		}
@@ -78,7 +76,7 @@ namespace ValvoRa {
 					try {
 						// The framework might return "empty" writers.
 						if (! l_writer.m_hideWriter) {
-							AddChildNode(new EqlWriterNode(l_writer));
+							AddChildNode(new SolbemexWriterNode(l_writer));
 						}
 					} catch (Exception e) {
 						EqlUtil.DebugMessage("EqlWriterListNode.CreateChildren > Exception caught. " + e);
@@ -121,7 +119,7 @@ namespace ValvoRa {
 	/// <summary>
 	/// Displays the load errors of the root node.
 	/// </summary>
-	public class EqlRootView : EqlFormView {
+	public class EqlRootView : SolbemexFormView {
 
 		public EqlRootView() {}
 
@@ -153,7 +151,7 @@ namespace ValvoRa {
                     AddError(l_parent.m_loadError);
                 }
 
-                if (! ((EqlSnapIn) l_parent.SnapIn).m_bSchedulerPresent) {
+                if (! ((SolbemexSnapIn) l_parent.SnapIn).m_bSchedulerPresent) {
                     AddError(Properties.Resources.MSG_ERR_LOAD_SYS_SCHED);
                 }
 			} catch (Exception e) {
@@ -165,7 +163,7 @@ namespace ValvoRa {
 	/// <summary>
 	/// Wizard page for volume name mapping. Purely for restores.
 	/// </summary>
-	public partial class EqlRestoreVolMappingPage : EqlWizardPage {
+	public partial class EqlRestoreVolMappingPage : SolbemexWizardPage {
 		public ArrayList m_volList;
 		private System.Windows.Forms.Label labelVol1;
 		private System.Windows.Forms.ComboBox comboBoxVol1;
@@ -297,7 +295,7 @@ namespace ValvoRa {
 
 					int l_index = listBoxOrgVolumes.SelectedIndex;
 					if (l_index < 0) {
-						EqlWizardPage l_parent = (EqlWizardPage) Parent;
+						SolbemexWizardPage l_parent = (SolbemexWizardPage) Parent;
 						l_parent.m_parentNode.ShowMessage(Properties.Resources.MSG_ERR_SELECT_ORIG_VOL);
 						return;
 					}

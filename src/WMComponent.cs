@@ -1,6 +1,6 @@
 using System;
 using ValvoRa.Properties;
-using Interop.EqlVssApi;
+using Interop.SolbemexVssApi;
 using System.Collections;
 using System.IO;
 
@@ -147,7 +147,7 @@ namespace ValvoRa
         /// Appends to the lists in wmc without clearing them, so passing an object that was already
         /// filled duplicates its entries.
         /// </summary>
-        public static void Create(ref CEqlVssEWMClass vssMD, uint index, ref WMComponent wmc)
+        public static void Create(ref CSolbemexVssEWMClass vssMD, uint index, ref WMComponent wmc)
         {
             string logPath = "";
 
@@ -269,7 +269,7 @@ namespace ValvoRa
 
         }
 
-        public static void ShowProps(EqlFormView listView, WMComponent wmc, string strPrefix)
+        public static void ShowProps(SolbemexFormView listView, WMComponent wmc, string strPrefix)
         {
             if (wmc == null)
             {
