@@ -32,6 +32,10 @@ namespace ValvoRa
             // Refreshing usually does a reselect of the same node, which is ignored so the view
             // does not flicker.
             ((SolbemexSnapIn)SnapIn).m_ignoreNextNodeSelection = true;
+            // The devices (WMI) and VDS ids of the volumes are read again too, so volumes
+            // mounted since show theirs.
+            SolbemexWMI.s_deviceInfoStale = true;
+            EqlVdsService.AccessPathsStale = true;
             CreateChildren(true);
             base.OnRefresh(status);
         }

@@ -398,6 +398,8 @@ namespace Interop.SolbemexVssApi
             r.ExposedRemotely = remote != 0;
             SnapRecord.SaveAll(records);
             Store.AddMountPoint(mount, r.SurfacedName);
+            // An exposed shadow copy is read-only until the host makes it writable (VDS).
+            Store.SetReadOnly(r.SurfacedName, true);
             Store.AddDevice(mount, r.Legacy);
             Store.Materialize(Store.DataDir(r.Id), mount);
         }
@@ -638,7 +640,10 @@ namespace Interop.SolbemexVssApi
             return 1;
         }
 
-        /// <summary>The host logs off a volume: its device lines go, kept aside for the next login.</summary>
+        /// <summary>
+        /// The host logs off a volume: its device lines go, and its folder mount point with them
+        /// (the disk leaves the host), kept aside for the next login.
+        /// </summary>
         static void Logout(ArrayVolume volume)
         {
             if (volume.Mount == null)
@@ -653,10 +658,17 @@ namespace Interop.SolbemexVssApi
             }
             devices.RemoveAll(d => Store.Same(d[0], volume.Mount));
             Store.Write(Store.Shared("devices"), devices);
+            List<string[]> mounts = Store.Read(Store.Shared("mountpoints"));
+            string[] folder = mounts.Find(m => Store.Same(m[0], volume.Mount));
+            if (folder != null)
+            {
+                mounts.Remove(folder);
+                Store.Write(Store.Shared("mountpoints"), mounts);
+            }
             List<string[]> loggedOut = Store.Read(Store.Vss("loggedout"));
             foreach (string[] d in gone)
             {
-                loggedOut.Add(new string[] { volume.Name, d[0], Store.Cell(d, 1) });
+                loggedOut.Add(new string[] { volume.Name, d[0], Store.Cell(d, 1), folder != null ? Store.Cell(folder, 1) : "" });
             }
             Store.Write(Store.Vss("loggedout"), loggedOut);
         }
@@ -680,6 +692,10 @@ namespace Interop.SolbemexVssApi
                 foreach (string[] r in back)
                 {
                     Store.AddDevice(Store.Cell(r, 1), Store.Cell(r, 2));
+                    if (Store.Cell(r, 3).Length > 0)
+                    {
+                        Store.AddMountPoint(Store.Cell(r, 1), Store.Cell(r, 3));
+                    }
                 }
                 loggedOut.RemoveAll(r => r[0] == volume.Name);
                 Store.Write(Store.Vss("loggedout"), loggedOut);
@@ -726,6 +742,7 @@ namespace Interop.SolbemexVssApi
             if (c.Mount.Length > 0)
             {
                 Store.AddMountPoint(c.Mount, c.GuidName);
+                Store.SetReadOnly(c.GuidName, !c.ReadWrite);
                 Store.AddDevice(c.Mount, c.Legacy);
                 Store.Materialize(Store.DataDir(c.Id), c.Mount);
             }
@@ -752,8 +769,9 @@ namespace Interop.SolbemexVssApi
                 CloneRecord.SaveAll(clones);
                 return 0;
             }
+            // A snapshot broken off its set is still a snapshot on the array.
             List<SnapRecord> records = SnapRecord.All();
-            SnapRecord r = records.Find(x => x.Live && String.Equals(x.Legacy, legacyName, StringComparison.OrdinalIgnoreCase));
+            SnapRecord r = records.Find(x => (x.Live || x.State == "broken") && String.Equals(x.Legacy, legacyName, StringComparison.OrdinalIgnoreCase));
             if (r != null)
             {
                 Delete(r);
@@ -782,7 +800,7 @@ namespace Interop.SolbemexVssApi
                 return 0;
             }
             List<SnapRecord> records = SnapRecord.All();
-            SnapRecord r = records.Find(x => x.Live && String.Equals(x.Legacy, legacyName, StringComparison.OrdinalIgnoreCase));
+            SnapRecord r = records.Find(x => (x.Live || x.State == "broken") && String.Equals(x.Legacy, legacyName, StringComparison.OrdinalIgnoreCase));
             if (r != null)
             {
                 Unsurface(r);

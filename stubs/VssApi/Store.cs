@@ -209,6 +209,18 @@ namespace Interop.SolbemexVssApi
             return removed;
         }
 
+        /// <summary>Adds a volume to, or drops it from, the shared list of read-only volumes.</summary>
+        internal static void SetReadOnly(string volumeGuidName, bool readOnly)
+        {
+            List<string[]> rows = Read(Shared("readonly"));
+            rows.RemoveAll(r => Same(r[0], volumeGuidName));
+            if (readOnly)
+            {
+                rows.Add(new string[] { volumeGuidName });
+            }
+            Write(Shared("readonly"), rows);
+        }
+
         internal static void AddMountPoint(string mount, string volumeGuidName)
         {
             List<string[]> rows = Read(Shared("mountpoints"));

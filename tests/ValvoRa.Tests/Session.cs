@@ -276,6 +276,8 @@ namespace ValvoRa.Tests
                 {
                     Host.Form.Close();
                     Host.Form.Dispose();
+                    // Lets Mono destroy the X windows now; FindWindow would still see them.
+                    Application.DoEvents();
                 }
             });
             try { Directory.Delete(Dir, true); } catch (IOException) { }
