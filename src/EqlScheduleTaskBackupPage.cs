@@ -190,10 +190,9 @@ namespace ValvoRa
 		public EqlScheduleTaskBackupPage(EqlCollection collection, bool bNewSchedule)
 		{
 			m_collection = collection;
-			// Kept apart from m_collection so that WizardPageValid can still name the collection
-			// in its message when m_collection is null. The collection argument itself is
-			// dereferenced here, so it must not be null.
-			m_objectID = collection.m_collectionName;
+			// Kept apart from m_collection for the message WizardPageValid shows when the
+			// collection is null (its target is gone).
+			m_objectID = (collection != null) ? collection.m_collectionName : "";
 			m_bNewSchedule = bNewSchedule;
 			InitializeComponent();
 		}

@@ -314,7 +314,7 @@ namespace ValvoRa
             bool bMissingBitmaps = false;
             // The dependency page is added only when something is missing, and the frequency page
             // is told so it can route Back to it.
-            if (missingDependencies.AreThereMissingDependencies)
+            if (missingDependencies != null && missingDependencies.AreThereMissingDependencies)
             {
                 wizard.AddWizardPage(pageMissingDependencies, EqlWizardBaseEx.PageIndex.MissingDependencyPage);
                 bMissingBitmaps = true;
@@ -386,6 +386,7 @@ namespace ValvoRa
                                 "\"" + scheduleID + "\" " +
                                 InternalResources.PARAM_OBJECT_ID +
                                 "\"" + objectID + "\" " + 
+                                InternalResources.PARAM_COMMENT + pageTaskFrequency.Comment + InternalResources.PARAM_COMMENT_END_TAG + " " +
                                 pageTaskBackup.BackupArguments;
                     ntaskInfo.m_trigger.taskTrigger = wizard.m_taskTriggerInfo.TaskTrigger;
                     ntaskInfo.SaveTask();

@@ -298,6 +298,7 @@ namespace ValvoRa
 
                 // Trigger info is written only after every check has passed, so a page that fails
                 // validation leaves the earlier settings unchanged.
+                WizardBase.m_taskTriggerInfo.BeginDate = dateTimePickerStartDate.Value;
                 if (checkBoxEndDate.Checked)
                 {
                     WizardBase.m_taskTriggerInfo.EndDate = dateTimePickerEndDate.Value;
