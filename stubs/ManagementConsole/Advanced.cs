@@ -59,6 +59,7 @@ namespace Microsoft.ManagementConsole.Advanced
         private Label m_label;
         private ProgressBar m_progress;
         private DateTime m_shownAt;
+        private TimeSpan m_displayDelay;
 
         public WaitDialog()
         {
@@ -90,7 +91,22 @@ namespace Microsoft.ManagementConsole.Advanced
             set { lock (m_lock) { m_workProcessed = value; } UpdateForm(); }
         }
 
-        public TimeSpan DisplayDelay { get; set; }
+        /// <summary>
+        /// With no delay the dialog shows at once, before ShowDialog's thread gets to run.
+        /// </summary>
+        public TimeSpan DisplayDelay
+        {
+            get { return m_displayDelay; }
+            set
+            {
+                m_displayDelay = value;
+                if (value == TimeSpan.Zero && Thread.CurrentThread == m_ownerThread)
+                {
+                    lock (m_lock) { m_showRequested = true; }
+                    UpdateForm();
+                }
+            }
+        }
 
         public TimeSpan MinimumDisplayTime { get; set; }
 

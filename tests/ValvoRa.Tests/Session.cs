@@ -114,7 +114,8 @@ namespace ValvoRa.Tests
         {
             Ui(() =>
             {
-                EqlSettings.LoadSettings();
+                // The built-in settings first, then the registry's, as in a new process.
+                typeof(EqlSettings).TypeInitializer.Invoke(null, null);
                 EqlRequestor.WritersStale = EqlRequestor.VolumesStale = EqlRequestor.CollectionsStale = true;
                 EqlRequestor.ShadowsStale = EqlRequestor.ShadowProvidersStale = true;
                 EqlVdsService.AccessPathsStale = EqlVdsService.VdsProvidersStale = true;
