@@ -275,8 +275,8 @@ namespace ValvoRa
       {
          string choice = (string)action.Tag;
          // Tags have the form "Verb" or "Verb Name". Only arr[0] picks the handler, and arr[1]
-         // exists only for RestoreComponent tags.
-         string[] arr = choice.Split(' ');
+         // (the whole name, spaces included) exists only for RestoreComponent tags.
+         string[] arr = choice.Split(new char[] { ' ' }, 2);
 
          switch (arr[0])
          {
@@ -803,6 +803,7 @@ namespace ValvoRa
                   // The mapping page edits m_volMappings by reference, and the new-DB pages read
                   // it through ctlRstrVolMapPage.
                   EqlRestoreVolMappingPage ctlRstrVolMapPage = new EqlRestoreVolMappingPage(ref ((SolbemexShadow)m_shadow).m_volMappings);
+                  ctlRstrVolMapPage.m_parentNode = this;
 
                   ctlWizard.AddWizardPage(ctlWarnungPage);
                   ctlWizard.AddWizardPage(ctlRstrVolMapPage);
@@ -813,6 +814,7 @@ namespace ValvoRa
                      // There is one page per writer component. The page order sets the order in
                      // which databases are attached later.
                      EqlRestoreNewDBPage ctlRstNewDBPage = new EqlRestoreNewDBPage(comp, sqlSvr, ref ctlRstrVolMapPage);
+                     ctlRstNewDBPage.m_parentNode = this;
 
                      alRstNewDBPages.Add(ctlRstNewDBPage);
 

@@ -295,7 +295,7 @@ namespace ValvoRa {
 
 					int l_index = listBoxOrgVolumes.SelectedIndex;
 					if (l_index < 0) {
-						SolbemexWizardPage l_parent = (SolbemexWizardPage) Parent;
+						SolbemexWizardPage l_parent = this;
 						l_parent.m_parentNode.ShowMessage(Properties.Resources.MSG_ERR_SELECT_ORIG_VOL);
 						return;
 					}
