@@ -146,9 +146,7 @@ namespace ValvoRa
                     {
                         // Swaps the volume root for the restored volume's root, e.g.
                         // "D:\Data\x.mdf" with "D:\" mapped to "G:\" gives "G:\Data\x.mdf".
-                        // String.Replace swaps every occurrence of the root text, not only the
-                        // leading one.
-                        m_newFileList.Add(file.Replace(vol, volume.m_newVolLable));
+                        m_newFileList.Add(volume.m_newVolLable + file.Substring(vol.Length));
                         bFound = true;
                         break;
                     }

@@ -150,7 +150,7 @@ namespace ValvoRa
                   foreach (WMComponent wmc in shadow.m_writerComponents)
                   {
                      // The leading space separates the tag from the component name. OnAction
-                     // splits on spaces and passes the second token on as the component name.
+                     // splits at the first space and passes the rest on as the component name.
                      string compName = " " + wmc.m_strName;
 
                      // need to change the capablity depending on the writer type
@@ -708,7 +708,7 @@ namespace ValvoRa
 
          try
          {
-            // componentName is the single token after the tag, as split in OnAction.
+            // componentName is the rest of the tag after the first space, as split in OnAction.
             bIncrementSnapSetID = m_shadow.RestoreComponent(this, componentName);
          }
          catch (Exception ex)

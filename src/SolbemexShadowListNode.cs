@@ -135,9 +135,7 @@ namespace ValvoRa
                         string destFolderPath = EqlSettings.s_backupDocumentFolder + "\\" + shadow.m_objectId;
 
                         // folder the selected document was taken from
-                        int offset = shadow.m_documentPath.LastIndexOf("\\");
-                        // Assumes the path contains a backslash; with none, LastIndexOf returns -1
-                        // and Substring throws, which the catch below reports.
+                        int offset = shadow.m_documentPath.LastIndexOf(Path.DirectorySeparatorChar);
                         string installPath = shadow.m_documentPath.Substring(0, offset);
 
                         // Prompt when a .bcd for this snapshot set already exists, or when an

@@ -101,6 +101,27 @@ namespace ValvoRa.Tests
         static readonly string[] List = { "Smart Copies" };
 
         [Fact]
+        public void ImportAttachesADocumentAndAsksBeforeOverwriting()
+        {
+            using (Session s = new Session().Start())
+            {
+                string[] set = Copy(s);
+                string doc = Docs(s).Single(), moved = Path.Combine(s.Dir, "export.bcd");
+                File.Move(doc, moved);
+                s.Select<object>(List);
+                s.Verb(StandardVerbs.Refresh);
+                Assert.Empty(s.Children(List));
+
+                Do(s, List, "ImportShadow", Pick(moved));
+                Assert.Equal(new[] { set[2] }, s.Children("Smart Copies", "/"));
+                Assert.Equal(Path.ChangeExtension(doc, ".bcd"), Docs(s).Single());
+
+                Do(s, List, "ImportShadow", Pick(moved), "No");
+                Saw(s, Resources.MSG_OVERWRITE_IMPORT);
+            }
+        }
+
+        [Fact]
         public void ImportRefusesGoneSnapshotsAndNonXml()
         {
             using (Session s = new Session().Start())
@@ -115,6 +136,54 @@ namespace ValvoRa.Tests
                 Saw(s, Resources.MSG_ERR_INVALID_ATTACH);
                 Saw(s, Resources.MSG_ERR_IMPORT_COPY);
                 Assert.Empty(Docs(s));
+            }
+        }
+
+        [Fact]
+        public void VerifyFilesDeletedCopiesUnderBroken()
+        {
+            using (Session s = new Session().Start())
+            {
+                Do(s, List, "Validate", "OK");
+                Saw(s, Resources.MSG_VALIDATE_NO_BCKPS);
+                Func<object> verified = () => Registry.LocalMachine.CreateSubKey(InternalResources.REG_ASM).GetValue(InternalResources.REG_LAST_VALID);
+                Assert.Null(verified());
+
+                Copy(s);
+                DeleteOnArray(s);
+                Copy(s);
+                Do(s, List, "Validate", "OK");
+                Saw(s, Resources.NODE_BROKEN);
+                Assert.Equal(new[] { "/", Resources.NODE_BROKEN }, s.Children(List).OrderBy(n => n));
+                Assert.Single(s.Children("Smart Copies", Resources.NODE_BROKEN));
+                Assert.NotNull(verified());
+            }
+        }
+
+        [Fact]
+        public void ChangesSignalledInTheRegistryArePickedUp()
+        {
+            using (Session s = new Session().Start())
+            {
+                string[] first = Copy(s), second = Copy(s);
+                string[] docs = Docs(s).OrderBy(File.GetLastWriteTime).ToArray();
+                string away = Path.Combine(s.Dir, "away");
+                File.Move(docs[1], away);
+                s.Select<object>(List);
+                s.Verb(StandardVerbs.Refresh);
+                Assert.Equal(new[] { first[2] }, s.Children("Smart Copies", "/"));
+
+                // A scheduled run elsewhere adds one copy, removes the other and raises the flag
+                // (again while consoles of earlier tests, whose timers still run, take it first).
+                File.Move(away, docs[1]);
+                File.Delete(docs[0]);
+                for (int i = 0; i < 40 && s.Children("Smart Copies", "/").Contains(first[2]); i++)
+                {
+                    s.Settings.SetValue(InternalResources.REG_SETTING_CHNGD, 1);
+                    Pump(250);
+                }
+                Assert.Equal(new[] { second[2] }, s.Children("Smart Copies", "/"));
+                Assert.Equal(0, s.Settings.GetValue(InternalResources.REG_SETTING_CHNGD));
             }
         }
 
@@ -210,6 +279,20 @@ namespace ValvoRa.Tests
                 Saw(s, Resources.MSG_REST_COMPL_SUCC);
                 Assert.Equal("sales data\n", s.Read("data/sales.mdf"));
                 Assert.Equal("hr changed\n", s.Read("data/hr.mdf"));
+            }
+        }
+
+        [Fact]
+        public void RestoreAsNewDatabaseAttachesItThroughSql()
+        {
+            using (Session s = WithWriter("component\tSalesDB\tlocalhost", "db\t~/sales.mdf"))
+            {
+                string[] set = Copy(s);
+                // "localhost" does not name this machine, so the page asks whether it is local.
+                Do(s, set, "RestoreAsNewDB", Resources.LBL_BUTTON_NEXT, Resources.LBL_BUTTON_NEXT, Box("Yes"), Resources.LBL_BUTTON_FINISH, "OK");
+                Saw(s, Resources.MSG_MAKE_SURE_DB_IS_LOCAL);
+                Saw(s, Resources.MSG_ATTACH_DB_SUCC);
+                Assert.StartsWith("SalesDB_new\tREAD_WRITE", s.Read("sql/MSSQLSERVER/databases"));
             }
         }
 
