@@ -280,6 +280,10 @@ namespace ValvoRa.Tests
                     // Lets Mono destroy the X windows now; FindWindow would still see them.
                     Application.DoEvents();
                 }
+                // libgdiplus frees fonts on the finalizer thread and is not thread-safe: let it
+                // run now, while this thread makes no drawing calls.
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
             });
             try { Directory.Delete(Dir, true); } catch (IOException) { }
         }
