@@ -450,10 +450,14 @@ namespace Interop.SolbemexVssApi
             {
                 throw Store.Error(Store.VSS_E_OBJECT_NOT_FOUND, "Snapshot set " + snapshotSetId + " is not on this host.");
             }
-            // The snapshots become volumes of their own; they stay mounted where they are.
+            // The snapshots become volumes of their own; they stay mounted where they are. A
+            // replica stays a promoted replica on the array until it is demoted (CleanupReplica).
             foreach (SnapRecord r in set)
             {
-                r.State = "broken";
+                if (r.Kind != "replica")
+                {
+                    r.State = "broken";
+                }
                 r.Imported = false;
             }
             SnapRecord.SaveAll(records);

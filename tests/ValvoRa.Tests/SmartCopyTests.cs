@@ -297,6 +297,34 @@ namespace ValvoRa.Tests
         }
 
         [Fact]
+        public void ReplicasMountAndDemoteOrCloneAsNewDatabase()
+        {
+            Session s = new Session();
+            s.Write("vss/array", "/\tvol-root\tgroup1\treplicated");
+            s.Write("vss/writers", "writer\tSqlServerWriter\ta65faa63-5ea8-4ebc-9dbd-a0c4db26912a\tUSERDATA",
+                "component\tSalesDB\tlocalhost", "db\t" + Path.Combine(s.Dir, "data/sales.mdf"));
+            s.Settings.SetValue(InternalResources.REG_SETTING_SNAPTYP, (int)_EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA);
+            using (s.Start())
+            {
+                Do(s, Copy(s), "ImportAndMountShadow", Resources.LBL_BUTTON_NEXT, Resources.LBL_BUTTON_FINISH);
+                Assert.Contains("\treplica\tvol-root\tgroup1\t", s.Read("vss/snapshots"));
+                Assert.Contains("\tpromoted\t", s.Read("vss/snapshots"));
+                string[] set = { "Smart Copies", "/", s.Children("Smart Copies", "/").Single() };
+                Do(s, set, "DemoteReplica", "Yes");
+                Saw(s, Resources.MSG_UNMOUNT_REPLICA);
+                Assert.Null(s.Node(set));
+                Assert.DoesNotContain("\tpromoted\t", s.Read("vss/snapshots"));
+
+                // Cloning breaks the set first; the replica is still cloned and demoted after that.
+                Do(s, Copy(s), "RestoreReplicaAsNewDB", Resources.LBL_BUTTON_NEXT, Resources.LBL_BUTTON_NEXT, Box("Yes"), Resources.LBL_BUTTON_FINISH, "OK");
+                Saw(s, Resources.MSG_ATTACH_DB_SUCC);
+                Assert.StartsWith("SalesDB_new\tREAD_WRITE", s.Read("sql/MSSQLSERVER/databases"));
+                Assert.Contains("-clone-", s.Read("vss/clones"));
+                Assert.DoesNotContain("\tpromoted\t", s.Read("vss/snapshots"));
+            }
+        }
+
+        [Fact]
         public void ViewDocumentShowsAndSavesIt()
         {
             using (Session s = new Session().Start())
