@@ -256,13 +256,18 @@ namespace ValvoRa.Tests
             }
         }
 
-        /// <summary>A session whose SQL writer has these lines; "~" stands for the data folder.</summary>
-        static Session WithWriter(params string[] lines)
+        /// <summary>A session, not yet started, whose SQL writer has these lines; "~" stands for the data folder.</summary>
+        static Session Writer(params string[] lines)
         {
             Session s = new Session();
             s.Write("vss/writers", new[] { "writer\tSqlServerWriter\ta65faa63-5ea8-4ebc-9dbd-a0c4db26912a\tUSERDATA" }
                 .Concat(lines.Select(l => l.Replace("~", Path.Combine(s.Dir, "data")))).ToArray());
-            return s.Start();
+            return s;
+        }
+
+        static Session WithWriter(params string[] lines)
+        {
+            return Writer(lines).Start();
         }
 
         [Fact]
@@ -299,10 +304,8 @@ namespace ValvoRa.Tests
         [Fact]
         public void ReplicasMountAndDemoteOrCloneAsNewDatabase()
         {
-            Session s = new Session();
+            Session s = Writer("component\tSalesDB\tlocalhost", "db\t~/sales.mdf");
             s.Write("vss/array", "/\tvol-root\tgroup1\treplicated");
-            s.Write("vss/writers", "writer\tSqlServerWriter\ta65faa63-5ea8-4ebc-9dbd-a0c4db26912a\tUSERDATA",
-                "component\tSalesDB\tlocalhost", "db\t" + Path.Combine(s.Dir, "data/sales.mdf"));
             s.Settings.SetValue(InternalResources.REG_SETTING_SNAPTYP, (int)_EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA);
             using (s.Start())
             {
