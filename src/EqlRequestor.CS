@@ -2088,7 +2088,8 @@ namespace ValvoRa
 
                 foreach (SolbemexVolume mountPoint in volume.m_mountPoints)
                 {
-                    if (mountPoint.m_volumeName.ToLower().Equals(volumeName))
+                    if (mountPoint.m_volumeName.ToLower().Equals(volumeName) ||
+                            mountPoint.m_mount.ToLower().Equals(volumeName))
                     {
                         return mountPoint;
                     }

@@ -78,6 +78,20 @@ namespace ValvoRa.Tests
             }
         }
 
+        /// <summary>A component whose files lie on a volume mounted in a folder is found on that volume.</summary>
+        [Fact]
+        public void ComponentOnFolderMountedVolumeHasItsHostVolume()
+        {
+            using (Session s = new Session())
+            {
+                ArrayVolumeInFolder(s);
+                s.Write("vss/writers", s.Read("vss/writers") + "component\tOrders\tHOST1\\SQL\ndb\t" + Path.Combine(s.Dir, "mnt", "orders.mdf") + "\n");
+                s.Start().Select<object>("Applications", "SqlServerWriter", "HOST1", "SQL", "Orders");
+                Assert.Contains(Text("LBL_VIEW_HOST_VOL") + "-1 | ", s.ViewText());
+                Assert.DoesNotContain(Text("MSG_WARN_NOT_FND_ON_SYS"), s.ViewText());
+            }
+        }
+
         [Fact]
         public void CreateSmartCopyOfVolume()
         {
