@@ -68,10 +68,9 @@ namespace ValvoRa
         {
             try
             {
-                // The length must be strictly less than the source array, so an ID that fills the
-                // whole buffer is rejected. For example, a length of 16 with a 16-byte buffer
-                // returns false.
-                if (deviceIDArr != null && volIndex < deviceIDArr.Length && volIDLen < volID.Length)
+                // The length may be at most the source array's, so an ID that fills the whole
+                // buffer is kept too.
+                if (deviceIDArr != null && volIndex < deviceIDArr.Length && volIDLen <= volID.Length)
                 {
                     // Only the first volIDLen bytes are kept, and the cursor moves only when the
                     // copy succeeds.
@@ -94,8 +93,8 @@ namespace ValvoRa
         {
             try
             {
-                // Same strict length rule and separate cursor as SetNextVolID.
-                if (deviceIDArr != null && snapIndex < deviceIDArr.Length && snapIDLen < snapID.Length)
+                // Same length rule and separate cursor as SetNextVolID.
+                if (deviceIDArr != null && snapIndex < deviceIDArr.Length && snapIDLen <= snapID.Length)
                 {
                     deviceIDArr[snapIndex].snapID = new byte[snapIDLen];
                     Array.Copy(snapID, deviceIDArr[snapIndex].snapID, snapIDLen);

@@ -151,6 +151,8 @@ namespace ValvoRa
 		public void SaveSettings(string path)
 		{
 			XmlTextWriter xmlWriter = new XmlTextWriter (path, System.Text.Encoding.UTF8);
+			try
+			{
 			xmlWriter.Formatting = Formatting.Indented;
 			xmlWriter.WriteStartDocument();
 			xmlWriter.WriteStartElement("COLLECTION");
@@ -198,7 +200,11 @@ namespace ValvoRa
 			xmlWriter.WriteEndElement();
 			xmlWriter.WriteEndDocument();
 			xmlWriter.Flush();
-			xmlWriter.Close();
+			}
+			finally
+			{
+				xmlWriter.Close();
+			}
 
 		}
 

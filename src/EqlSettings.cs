@@ -283,7 +283,7 @@ namespace ValvoRa
                         );
                 s_notifyOnFailures
                     = ((int)MarkerKey.GetValue(
-                            Properties.InternalResources.REG_SETTING_MAIL_FAIL, 0
+                            Properties.InternalResources.REG_SETTING_MAIL_FAIL, 1
                         )
                             != 0 ? true : false
                         );

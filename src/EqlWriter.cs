@@ -126,11 +126,11 @@ namespace ValvoRa
 			}
 			catch(Exception ex)
 			{
-				// Any failure leaves the writer partly built. Fields set before the throw keep
-				// their values, and m_components may be null. A message box is shown as well, even
-				// though this is a constructor.
+				// A partly built writer is not handed out: the failure goes on to the caller. A
+				// message box is shown as well, even though this is a constructor.
 				EqlUtil.DebugMessage("EqlWriter.CTOR > Exception caught. " + ex);
 				System.Windows.Forms.MessageBox.Show(global::ValvoRa.Properties.Resources.MSG_ERR_EXCEPTION + ex);
+				throw;
 			}
 		}
 

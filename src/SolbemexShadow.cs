@@ -691,6 +691,9 @@ namespace ValvoRa
                     uint iuVolSize = Convert.ToUInt32(volID.Length);
                     uint iuSnapSize = Convert.ToUInt32(snapID.Length);
                     Interop.SolbemexVssApi.EQL_SNAPSHOT_STATUS status = EqlRequestor.s_vssBackup.SnapshotCheck(volID, iuVolSize, snapID, iuSnapSize);
+                    // Once a device is unavailable, its status is the one reported.
+                    if (snapshotAvailable == true)
+                        snapStatus = status;
                     if ((status == Interop.SolbemexVssApi.EQL_SNAPSHOT_STATUS.SOLBEMEX_SNAPSHOT_STATUS_NOT_LOADED) ||
                         (status == Interop.SolbemexVssApi.EQL_SNAPSHOT_STATUS.SOLBEMEX_SNAPSHOT_STATUS_NOT_AVAILABLE) ||
                         (status == Interop.SolbemexVssApi.EQL_SNAPSHOT_STATUS.SOLBEMEX_SNAPSHOT_STATUS_DELETED))
@@ -698,7 +701,6 @@ namespace ValvoRa
                         snapshotAvailable = false;
                     }
 
-                    snapStatus = status;
                     EqlUtil.DebugMessage("IsValidSnapshot > Status " + status+ " - " +
                         ((m_documentPath == null) ? "<path is missing>" : m_documentPath));
                 }
@@ -715,6 +717,7 @@ namespace ValvoRa
             {
                 EqlUtil.DebugMessage("IsValidSnapshot > Exception caught. " + e.ToString());
                 snapStatus = Interop.SolbemexVssApi.EQL_SNAPSHOT_STATUS.SOLBEMEX_SNAPSHOT_STATUS_NOT_LOADED;
+                isInvalidSnapshot = true;
             }
             return isInvalidSnapshot;
         }
@@ -844,6 +847,14 @@ namespace ValvoRa
                     EqlUtil.DebugMessage("ImportShadow > Ignoring exception" + e.ToString());
 
                     continue;
+                }
+                finally
+                {
+                    rootKey.Close();
+                    if (waitDialog != null)
+                    {
+                        waitDialog.Close();
+                    }
                 }
                 break;
             }

@@ -106,7 +106,7 @@ namespace ValvoRa
             if (this.m_isMountedSnapshot)
             {
                 // A mounted snapshot that is also a base volume gets its own icon; every other
-                // mounted snapshot and every non-base volume uses the mounted-snapshot icon.
+                // mounted snapshot uses the mounted-snapshot icon.
                 if (this.IsBaseVolume)
                     this.m_imageIndex = (int)SolbemexSnapIn.ImageIndexes.imgMountedSnapshotDnR;
                 else
@@ -117,7 +117,7 @@ namespace ValvoRa
                 if (this.IsBaseVolume)
                     this.m_imageIndex = (int)SolbemexSnapIn.ImageIndexes.imgBaseVolume;
                 else
-                    this.m_imageIndex = (int)SolbemexSnapIn.ImageIndexes.imgMountedSnapshot;
+                    this.m_imageIndex = (int)ICONS.solbemex_base_vol_disabled;
             }
 
 			// Pick up sub-mounts for physical volume only

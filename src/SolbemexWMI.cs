@@ -401,10 +401,10 @@ public static class SolbemexWMI
 			{
 				// The cache is rebuilt when marked stale or empty; a system with no disks
 				// therefore rebuilds on every call.
-				BuildDeviceInfo();
-				// The stale flag is cleared even when BuildDeviceInfo caught an exception and left
-				// a partial list.
+				// The stale flag is cleared first: BuildDeviceInfo sets it again when it caught an
+				// exception and left a partial list.
 				s_deviceInfoStale =false;
+				BuildDeviceInfo();
 
 				EqlUtil.DebugMessage("SolbemexWMI > reseting state to normal ");
 			}
@@ -526,6 +526,7 @@ public static class SolbemexWMI
 		catch(Exception e)
 		{
 			EqlUtil.DebugMessage("BuildDeviceInfo > Exception caught. " + e);
+			s_deviceInfoStale = true;
 		}
 	} // end BuildDevicInfo 
 
