@@ -51,7 +51,7 @@ namespace ValvoRa {
 
             try {
 
-                if (m_listView.SelectedItems == null) {
+                if (m_listView.SelectedItems.Count == 0) {
                     MessageBox.Show(Properties.Resources.MSG_ERR_COPY_CLIPBOARD);
                 }
                 else {
@@ -114,7 +114,7 @@ namespace ValvoRa {
                         item_selected = true;
                     }
 
-                    m_eqlFormView.ShowContextMenu(PointToScreen(e.Location), item_selected);
+                    m_eqlFormView.ShowContextMenu(m_listView.PointToScreen(e.Location), item_selected);
                 }
             }
             catch (Exception ex) {

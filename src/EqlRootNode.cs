@@ -273,9 +273,8 @@ namespace ValvoRa
                         string name = child.m_taskName;
 						if (name.StartsWith(Properties.InternalResources.TASK_PREFIX))
 						{
-							// Replace removes every occurrence of the prefix, not just the leading
-							// one.
-							name = name.Replace(Properties.InternalResources.TASK_PREFIX, "");
+							// Only the leading prefix goes.
+							name = name.Substring(Properties.InternalResources.TASK_PREFIX.Length);
 						}
 						return name;
 			        }
@@ -290,8 +289,8 @@ namespace ValvoRa
         }
 
         /// <summary>
-        /// Deletes every schedule whose object id matches, ignoring case. Returns true only if at
-        /// least one deletion succeeded.
+        /// Deletes every schedule whose object id matches, ignoring case, up to the first delete
+        /// that fails. Returns true only if at least one deletion succeeded.
         /// </summary>
         public bool DeleteScheduleUsingObjectID( string ObjectID )
         {
@@ -308,7 +307,7 @@ namespace ValvoRa
                 int nbDeleted = 0;
                 bool match = true;
                 // Deleting may change Children while it is being enumerated, so the scan starts
-                // over after each match and stops after a full pass with no match.
+                // over after each delete and stops after a full pass with no match.
                 while (match && m_schedulesNode.Children.Count > 0 )
                 {
                     match = false;
@@ -320,10 +319,10 @@ namespace ValvoRa
                             {
                                 nbDeleted++;
                                 EqlUtil.DebugMessage("EqlRootNode.DeleteScheduleUsingObjectID > Schedule successfully deleted for " + ObjectID);
+                                match = true; // restart the foreach collection loop
                             }
-                            // A match counts even if the delete fails, so a node that keeps
-                            // failing to delete restarts the scan again.
-                            match = true; // restart the foreach collection loop
+                            // A failed delete ends the scan: the rebuilt tree would match the
+                            // same schedule again.
                             break;
                         }
                     }

@@ -1040,11 +1040,14 @@ namespace ValvoRa
                               // The exit code is not read. Success is judged only from the output
                               // file.
                               p.WaitForExit();
+                              p.Close();
 
                               // Read the output file to determine if success or failure.
-                              StreamReader sr = new StreamReader(outFile);
-                              string strResult = sr.ReadToEnd();
-                              sr.Close();
+                              string strResult;
+                              using (StreamReader sr = new StreamReader(outFile))
+                              {
+                                 strResult = sr.ReadToEnd();
+                              }
 
                               EqlUtil.DebugMessage("Attach result = " + strResult);
 

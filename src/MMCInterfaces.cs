@@ -62,8 +62,10 @@ namespace ValvoRa
 	internal interface IContextMenuProvider : IContextMenuCallback
 	{
 		/// <summary>
-		/// The base interface's method comes first in the vtable, so these follow AddItem.
+		/// COM interop leaves the base interface's methods out of the slot layout, so AddItem is
+		/// declared again here, first, as in the native vtable.
 		/// </summary>
+		new void AddItem(ref CONTEXTMENUITEM pItem);
 		HRESULT EmptyMenuList();
 		HRESULT AddPrimaryExtensionItems([MarshalAs(UnmanagedType.Interface)] object lpUnknown, IDataObject lpDataObject);
 		HRESULT AddThirdPartyExtensionItems(IDataObject lpDataObject);

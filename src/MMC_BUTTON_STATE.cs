@@ -7,18 +7,18 @@ namespace ValvoRa
 	public enum MMC_BUTTON_STATE
 	{
 		/// <summary>
-		/// The values count up from 0 in order, so inserting a member shifts every later one.
+		/// The console's bit flags, starting at 1.
 		/// </summary>
-		ENABLED = 0,
-		CHECKED,
-		HIDDEN,
-		INDETERMINATE,
-		BUTTONPRESSED,
+		ENABLED = 0x1,
+		CHECKED = 0x2,
+		HIDDEN = 0x4,
+		INDETERMINATE = 0x8,
+		BUTTONPRESSED = 0x10,
 		FLAGS_ENABLED,
 		FLAGS_CHECKED,
 		/// <summary>
 		/// This is a count of the members above it, not a state.
 		/// </summary>
-		MMC_BUTTON_STATE_COUNT
+		MMC_BUTTON_STATE_COUNT = 7
 	};
 }

@@ -54,8 +54,8 @@ namespace ValvoRa
 	public class IMAGE
 	{
 		public const int BITMAP				= 0;
-		public const int CURSOR				= 1;
-		public const int ICON				= 2;
+		public const int CURSOR				= 2;
+		public const int ICON				= 1;
 	}
 
 	public class MMC_VERB

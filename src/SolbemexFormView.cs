@@ -28,6 +28,12 @@ namespace ValvoRa
 			parentNode.DataChanged+=new EventHandler(this.ScopeNodeDataChanged);	
 			Refresh();
 		}
+
+		protected override void OnShutdown(SyncStatus status)
+		{
+			((SolbemexScopeNode)this.ScopeNode).DataChanged-=new EventHandler(this.ScopeNodeDataChanged);
+			base.OnShutdown (status);
+		}
 		
 		/// <summary>
 		/// Only the CopyToClipboard tag is handled. Other actions are ignored, and an action whose

@@ -31,7 +31,7 @@ namespace ValvoRa
 			this.nBitmap = nBitmap;
 			this.idCommand = idCommand;
 			this.fsState	 = 0x04; // TBSTATE_ENABLED
-			this.fsType	 = 0x04; // TBSTYLE_BUTTON
+			this.fsType	 = 0x00; // TBSTYLE_BUTTON
 			this.lpButtonText = lpButtonText; // button text
 			this.lpTooltipText = lpTooltipText;
 		}
@@ -167,11 +167,12 @@ namespace ValvoRa
 		/// <param name="statusText">Description of current operation.</param>
 		public void UpdateProgress(int workDone, string statusText)
 		{
+			m_status = statusText;
 			if (m_bShowing)
 			{
 				// Values above TotalWork are ignored, but the status text still changes.
 				if (m_dlg.TotalWork >= workDone)
-					m_dlg.WorkProcessed = workDone;
+					m_dlg.WorkProcessed = m_workProcessed = workDone;
 				m_dlg.StatusText = statusText;
 			}
 		}
@@ -210,8 +211,7 @@ namespace ValvoRa
 		/// <param name="workDone">Percent of work done by thread.</param>
 		public void UpdateProgress(int workDone)
 		{
-			// Unlike the two-argument overload, this one also skips a value equal to TotalWork and
-			// keeps m_workProcessed in step.
+			// Unlike the two-argument overload, this one also skips a value equal to TotalWork.
 			if (m_bShowing && (m_dlg.TotalWork > workDone))
 				m_dlg.WorkProcessed = m_workProcessed = workDone;
 		}

@@ -155,7 +155,8 @@ namespace ValvoRa
                         if (!Directory.Exists(destFolderPath)) Directory.CreateDirectory(destFolderPath);
                         // We cant overwrite the document because if that was the one users are using to attach by ppoints to it cleanup function will remove them
                         // So we need to create an imported file and all clients will refer a newly created imported file if its present
-                        if (File.Exists(destFolderPath + "\\" + shadow.m_snapshotSetId.ToString() + ".imported"))
+                        if (File.Exists(destFolderPath + "\\" + shadow.m_snapshotSetId.ToString() + ".imported") ||
+                            File.Exists(destFolderPath + "\\" + shadow.m_snapshotSetId.ToString() + ".bcd"))
                             File.Copy(shadow.m_documentPath, destFolderPath + "\\" + shadow.m_snapshotSetId.ToString() + ".imported", true);
                         else
                             File.Copy(shadow.m_documentPath, destFolderPath + "\\" + shadow.m_snapshotSetId.ToString() + ".bcd", true);

@@ -203,9 +203,11 @@ namespace ValvoRa
 
                 foreach (string iconName in iconNames)
                 {
-                    Stream s = assembly.GetManifestResourceStream("ValvoRa.images." + iconName + ".ico");
-                    Icon icon = new Icon(s);
-                    this.SmallImages.Add(icon);
+                    using (Stream s = assembly.GetManifestResourceStream("ValvoRa.images." + iconName + ".ico"))
+                    {
+                        Icon icon = new Icon(s);
+                        this.SmallImages.Add(icon);
+                    }
                 }
             }
             catch (Exception ce)

@@ -26,6 +26,13 @@ namespace Microsoft.ManagementConsole
         }
     }
 
+    public class SyncStatus
+    {
+        internal SyncStatus()
+        {
+        }
+    }
+
     public abstract class Node
     {
         internal SnapIn m_snapIn;

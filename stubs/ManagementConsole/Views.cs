@@ -61,6 +61,10 @@ namespace Microsoft.ManagementConsole
         {
         }
 
+        protected virtual void OnShutdown(SyncStatus status)
+        {
+        }
+
         internal void Attach(ScopeNode node, SnapIn snapIn)
         {
             m_scopeNode = node;
@@ -80,6 +84,11 @@ namespace Microsoft.ManagementConsole
         internal void DoSelectionAction(Action action, AsyncStatus status)
         {
             OnSelectionAction(action, status);
+        }
+
+        internal void DoShutdown()
+        {
+            OnShutdown(new SyncStatus());
         }
     }
 

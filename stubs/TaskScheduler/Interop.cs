@@ -206,6 +206,7 @@ namespace MTaskScheduler
         public const int CLASS_E_CLASSNOTAVAILABLE = unchecked((int)0x80040111);
         public const int ERROR_FILE_NOT_FOUND = unchecked((int)0x80070002);
         public const int ERROR_FILE_EXISTS = unchecked((int)0x80070050);
+        public const int E_ACCESSDENIED = unchecked((int)0x80070005);
         public const int SCHED_E_TASK_NEVER_RUN = unchecked((int)0x8004130A);
         public const int SCHED_E_ACCOUNT_INFORMATION_NOT_SET = unchecked((int)0x8004130F);
     }
@@ -254,6 +255,11 @@ namespace MTaskScheduler
             if (path == null)
             {
                 throw new COMException("The task " + name + " does not exist.", HResult.ERROR_FILE_NOT_FOUND);
+            }
+            // As on Windows, a read-only work item file cannot be deleted.
+            if ((File.GetAttributes(path) & FileAttributes.ReadOnly) != 0)
+            {
+                throw new COMException("Access is denied.", HResult.E_ACCESSDENIED);
             }
             File.Delete(path);
         }

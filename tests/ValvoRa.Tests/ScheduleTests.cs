@@ -205,10 +205,17 @@ namespace ValvoRa.Tests
         {
             using (Session s = new Session().Start())
             {
+                // The view shut down when another node is selected is no longer refreshed.
+                ListView shutDown = null;
+                s.Select<object>("Schedules");
+                Session.Ui(() => shutDown = Session.All<ListView>(s.Host.Form).Single());
+                s.Select<object>("Collections");
                 s.Select<object>("Schedules");
                 WriteTask(s, "ASM_Gone", "Collection{Gone}", R.PARAM_KEEP_COUNT + "70");
                 s.Verb(StandardVerbs.Refresh);
                 Assert.Equal(new[] { "Gone" }, s.Children("Schedules"));
+                Assert.Contains("Gone", s.ViewText());
+                Session.Ui(() => Assert.Empty(shutDown.Items));
                 s.Select<object>("Schedules", "Gone");
                 string view = s.ViewText();
                 Assert.Contains(" | Collection{Gone}", view);
@@ -253,11 +260,17 @@ namespace ValvoRa.Tests
                 WriteSales(s);
                 WriteTask(s, "ASM_Sales", "Collection{Sales}");
                 WriteTask(s, "ASM_Other", "Collection{" + All + "}");
+                WriteTask(s, "ASM_Sales2", "Collection{Sales}");
+                string locked = Path.Combine(s.Dir, "tasks/ASM_Sales2.job");
+                File.SetAttributes(locked, FileAttributes.ReadOnly);   // its delete fails
                 s.Start().Select<object>("Collections", "Sales");
-                s.Answer("Yes").Run("DeleteCollection");
+                // Should the same schedule be matched again, its second error unlocks it, so the run ends.
+                s.Answer("Yes", "OK", (Func<Form, bool>)(f => { File.SetAttributes(locked, FileAttributes.Normal); return Session.Press(f, "OK"); }))
+                    .Run("DeleteCollection");
+                Assert.Single(s.Seen, t => t.Contains(T.MSG_ERR_DEL_SCHED));
                 Assert.False(File.Exists(Path.Combine(s.Collections, "Sales.bcc")));
                 Assert.Equal(new[] { All }, s.Children("Collections"));
-                Assert.Equal(new[] { "Other" }, s.Children("Schedules"));
+                Assert.Equal(new[] { "Other", "Sales2" }, s.Children("Schedules"));
             }
         }
 

@@ -118,6 +118,10 @@ namespace ValvoRa.Tests
 
                 Do(s, List, "ImportShadow", Pick(moved), "No");
                 Saw(s, Resources.MSG_OVERWRITE_IMPORT);
+
+                // Yes keeps the document and writes the imported copy beside it.
+                Do(s, List, "ImportShadow", Pick(moved), "Yes");
+                Assert.Equal(new[] { ".bcd", ".imported" }, Docs(s).Select(Path.GetExtension).OrderBy(e => e));
             }
         }
 

@@ -208,8 +208,9 @@ namespace Microsoft.ManagementConsole.Host
         }
 
         /// <summary>
-        /// Selects the node as a click in the tree does: creates its default view
-        /// (OnInitialize, then OnShow) and returns it. Selecting the selected node does nothing.
+        /// Selects the node as a click in the tree does: shuts the shown view down and creates the
+        /// node's default view (OnInitialize, then OnShow) and returns it. Selecting the selected
+        /// node does nothing.
         /// </summary>
         public ViewBase Select(ScopeNode node)
         {
@@ -223,6 +224,10 @@ namespace Microsoft.ManagementConsole.Host
                 return m_view;
             }
             m_selected = node;
+            if (m_view != null)
+            {
+                m_view.DoShutdown();
+            }
             m_view = null;
             SelectTreeNode();
             m_viewPanel.Controls.Clear();
