@@ -165,7 +165,18 @@ namespace ValvoRa
 			wp.Remove_WizardPageStateChange(new EqlWizardPageEx.WizardPageChanged(CheckWizardStatus));
 			wp.WizardBase = null;
 
+			int position = pages.IndexOf(wp);
 			pages.Remove(wp);			
+			// The page's index leaves the map and the pages after it move up one tab, so jumps
+			// still land on their page and the index can be added again.
+			foreach(object key in new ArrayList(m_pageMap.Keys))
+			{
+				int mapped = System.Convert.ToInt32(m_pageMap[key]);
+				if(mapped == position)
+					m_pageMap.Remove(key);
+				else if(position >= 0 && mapped > position)
+					m_pageMap[key] = mapped - 1;
+			}
 		}
 
 		public void RemoveWizardPage( EqlWizardPageEx wp, bool rebuild)

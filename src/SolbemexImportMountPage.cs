@@ -216,7 +216,7 @@ namespace ValvoRa
 
         private void comboBoxVolumes_SelectionChangeCommitted(object sender, System.EventArgs e)
         {
-            if (m_lastCaller == caller.user)
+            if (m_lastCaller != caller.program)
             {
                 EqlUtil.DebugMessage("comboBoxVolumes_SelectionChangeCommitted > called. Old selection was = " + m_volLabel);
                 // Releases the previously claimed letter back to free before claiming the new one,
@@ -231,10 +231,10 @@ namespace ValvoRa
                 WizardBase.m_driveMap[m_volLabel] = false;
             }
             else
-                EqlUtil.DebugMessage("comboBoxVolumes_SelectionChangeCommitted > unknown caller ignored.");
+                EqlUtil.DebugMessage("comboBoxVolumes_SelectionChangeCommitted > program change ignored.");
 
-            // Reset after every commit so a later keyboard or programmatic change is not taken as
-            // a mouse pick.
+            // Reset after every commit; only the commits raised while RefreshPage repopulates the
+            // combo are ignored, a pick by mouse or keyboard moves the claim.
             m_lastCaller = caller.unknown;
         }
 
@@ -290,7 +290,8 @@ namespace ValvoRa
                 }
             }
             EqlUtil.DebugMessage("SolbemexImportMountPage.RefreshPage > Volume Lable = " + m_volLabel);
-            if (comboBoxVolumes.Items.Count > 0)
+            // A skipped page claims no letter.
+            if (comboBoxVolumes.Items.Count > 0 && !checkBoxSkipVolume.Checked)
             {
                 if (nIndex >= 0)
                 {
