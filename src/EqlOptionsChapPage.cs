@@ -123,10 +123,11 @@ namespace ValvoRa
             passwordTree.BeginUpdate();
             passwordTree.Nodes.Clear();
             
+            RegistryKey baseKey = null;
             try {
                 // CreateSubKey opens the key, or creates it if missing, so the tree can be built
                 // on a machine with no saved credentials yet. It needs write access to HKLM.
-                RegistryKey baseKey = Registry.LocalMachine.CreateSubKey(EqlSettings.s_chapRegistryKey);
+                baseKey = Registry.LocalMachine.CreateSubKey(EqlSettings.s_chapRegistryKey);
                 
                 TreeNode globalNode = new TreeNode(global::ValvoRa.Properties.Resources.GLOBAL_SNAP_ACCESS, (int)EqlOptionsChapPage.ICONS.cyleria16, (int)EqlOptionsChapPage.ICONS.cyleria16);
                 // The Tag holds the same resource string as the text. OnClickDelete compares
@@ -174,6 +175,9 @@ namespace ValvoRa
                     }
                     snapsNode.Tag = EqlSettings.s_snapshotsKey;
                     groupNode.Nodes.Add(snapsNode);
+                    snapKey.Close();
+                    manageKey.Close();
+                    groupKey.Close();
                 }
             } 
             catch (Exception ex) {
@@ -182,6 +186,7 @@ namespace ValvoRa
                 m_parent.m_parentScopeNode.ShowErrorMsg(global::ValvoRa.Properties.Resources.MSG_ERR_GET_PASSWD, ex);
             }
             finally {
+                if (baseKey != null) baseKey.Close();
                 passwordTree.ExpandAll();
                 passwordTree.EndUpdate();
                 Cursor.Current = Cursors.Default;
@@ -238,8 +243,9 @@ namespace ValvoRa
                 TreeNode groupNode = (selectedNode.Parent != null) ? selectedNode.Parent : selectedNode;
                 if (m_parent.m_parentScopeNode.ShowMessage(global::ValvoRa.Properties.Resources.MSG_DEL_ALL_CRED + groupNode.Tag + "?", global::ValvoRa.Properties.Resources.TITLE_DEL_ALL_CRED, MessageBoxButtons.YesNo) != DialogResult.Yes) return;
                 
+                RegistryKey baseKey = null;
                 try {
-                    RegistryKey baseKey = Registry.LocalMachine.OpenSubKey(EqlSettings.s_chapRegistryKey, true);
+                    baseKey = Registry.LocalMachine.OpenSubKey(EqlSettings.s_chapRegistryKey, true);
                     // The global entry keeps its key and drops only its two values. DeleteValue
                     // throws if a value is already missing, and the error path reports that.
                     if (groupNode.Tag.Equals(global::ValvoRa.Properties.Resources.GLOBAL_SNAP_ACCESS)) {
@@ -251,6 +257,8 @@ namespace ValvoRa
                     BuildPasswordTree();
                 } catch (Exception ex) {
                     m_parent.m_parentScopeNode.ShowErrorMsg(global::ValvoRa.Properties.Resources.MSG_ERR_DEL_GRP_PASSWD, ex);
+                } finally {
+                    if (baseKey != null) baseKey.Close();
                 }
             }
         }

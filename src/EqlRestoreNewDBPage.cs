@@ -276,10 +276,13 @@ namespace ValvoRa
                 // writes to the -o log file.
                 Process p = Process.Start(startInfo);
                 p.WaitForExit();
+                p.Close();
 
                 StreamReader sync = new StreamReader(resultFile);
                 string result = sync.ReadToEnd();
                 sync.Close();
+                File.Delete(queryFile);
+                File.Delete(resultFile);
 
                 EqlUtil.DebugMessage("DB Connection test result = " + result);
 

@@ -25,6 +25,7 @@ namespace ValvoRa
             openFileDialog.Filter = global::ValvoRa.Properties.InternalResources.PARAM_BCKP_FILTER_XML;
             openFileDialog.Title = global::ValvoRa.Properties.Resources.TITLE_SELECT_BCKP_DOC;
             openFileDialog.ShowDialog();
+            openFileDialog.Dispose();
 
             try
             {
@@ -32,6 +33,8 @@ namespace ValvoRa
                 // message.
                 System.IO.Stream iconStream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("ValvoRa.images.setup.jpg");
                 System.Drawing.Bitmap setupImage = new System.Drawing.Bitmap(iconStream);
+                setupImage.Dispose();
+                iconStream.Close();
             }
             catch (Exception ex)
             {

@@ -556,6 +556,7 @@ namespace ValvoRa
 					else if (compNode.ForeColor == Color.Gray)
 					{
 						// Change color to Red 
+						compNode.Checked = true;
 						compNode.ForeColor = Color.Red;
 					}
 				}

@@ -123,13 +123,13 @@ namespace ValvoRa
                 // Do test
                 Cursor.Current = Cursors.WaitCursor;
                 // Only the host is given, so the port and credentials are the SmtpClient defaults.
-                System.Net.Mail.SmtpClient mailClient = new System.Net.Mail.SmtpClient(textBoxSMTPServer.Text);
-                // The text box value is the subject and the resource string is the body.
-                // Recipients must be comma-separated, which is why ';' is converted as the user
-                // types.
-                mailClient.Send(textBoxSenderAddress.Text, textBoxEmailReceipients.Text,
-                    textBoxSubjectLine.Text,
-                    Properties.Resources.MSG_EMAIL_SUBJECT);
+                using (System.Net.Mail.SmtpClient mailClient = new System.Net.Mail.SmtpClient(textBoxSMTPServer.Text))
+                    // The text box value is the subject and the resource string is the body.
+                    // Recipients must be comma-separated, which is why ';' is converted as the user
+                    // types.
+                    mailClient.Send(textBoxSenderAddress.Text, textBoxEmailReceipients.Text,
+                        textBoxSubjectLine.Text,
+                        Properties.Resources.MSG_EMAIL_SUBJECT);
                 Cursor.Current = Cursors.Default;
                 // Successful -> show message
                 this.m_parent.m_parentScopeNode.ShowMessage(Properties.Resources.MSG_EMAIL_SENT, Properties.Resources.TITLE_EMAIL_SENT, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

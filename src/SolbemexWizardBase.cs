@@ -178,8 +178,11 @@ namespace ValvoRa
 				{
 					int width = 48;
 					int height = 48;
-					// The logo is cut down to a 48x48 thumbnail for each page's picture box.
+					// The logo is cut down to a 48x48 thumbnail for each page's picture box; the
+					// thumbnail of an earlier rebuild is released.
+					Image oldLogo = wp.pictWizLogo.Image;
 					wp.pictWizLogo.Image = m_Logo.GetThumbnailImage(width, height, null, IntPtr.Zero);
+					if (oldLogo != null) oldLogo.Dispose();
 				}
 
 				tabWizardPages.Controls.Add(tp);
