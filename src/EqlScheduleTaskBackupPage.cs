@@ -353,10 +353,11 @@ namespace ValvoRa
 					WizardBase.StatusText = "'" + m_collection.m_collectionName + global::ValvoRa.Properties.Resources.MSG_NO_COPY_VOLS;
 					return false;
 				}
-				// This assumes the combo box has a selection. With no selected item the cast gives
-				// null, and reading backupType throws.
-				EQL_VSS_BACKUP_TYPE_INFO selBackup = ((EQL_VSS_BACKUP_TYPE_INFO)typeComboBox.SelectedItem);
-				m_backupType = selBackup.backupType;
+				// With no selected item (a loaded type the list does not offer) the loaded type is
+				// kept.
+				EQL_VSS_BACKUP_TYPE_INFO selBackup = typeComboBox.SelectedItem as EQL_VSS_BACKUP_TYPE_INFO;
+				if (selBackup != null)
+					m_backupType = selBackup.backupType;
 
 				//We're okay.
 				switch (WizardBase.m_taskTriggerInfo.Type)

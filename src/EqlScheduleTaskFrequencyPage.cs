@@ -238,7 +238,7 @@ namespace ValvoRa
             if (name.StartsWith(InternalResources.TASK_PREFIX,
                             StringComparison.CurrentCultureIgnoreCase))
             {
-                textBoxTaskName.Text = name.Replace(InternalResources.TASK_PREFIX, "");
+                textBoxTaskName.Text = name.Substring(InternalResources.TASK_PREFIX.Length);
             }
             else
             {

@@ -59,16 +59,18 @@ namespace ValvoRa
                     IntPtr task_ptr_array;
                     uint fetched = 0;
                     // Fetches one name per call; the loop ends when Next fails or returns no item.
-                    // Each name string is freed after copying, and the extension is stripped so
+                    // Each name and its array are freed after copying; the extension is stripped so
                     // entries compare against the bare names used elsewhere in this class.
                     while (workItems.Next(1, out task_ptr_array, out fetched) >= 0 && (fetched == 1))
                     {
                         IntPtr task_ptr = Marshal.ReadIntPtr(task_ptr_array, 0);
                         string name = Marshal.PtrToStringUni(task_ptr);
                         Marshal.FreeCoTaskMem(task_ptr);
+                        Marshal.FreeCoTaskMem(task_ptr_array);
                         s_taskNames.Add(Path.GetFileNameWithoutExtension(name));
                     }
-                    Marshal.FreeCoTaskMem(task_ptr_array);
+                    if (Marshal.IsComObject(workItems))
+                        Marshal.ReleaseComObject(workItems);
                     TasksStale = false;
                 }
                 return s_taskNames;
@@ -379,6 +381,8 @@ namespace ValvoRa
                     if (ntask == null)
                     {
                         m_snapin.ShowErrorMsg(Resources.MSG_ERR_CREATE_TASK + strTaskName);
+                        if (Marshal.IsComObject(task))
+                            Marshal.ReleaseComObject(task);
                         return DialogResult.Abort;
                     }
                     ntaskInfo = new SolbemexTaskInfo(ntask, strTaskName, m_snapin);

@@ -39,16 +39,15 @@ namespace ValvoRa
         public EqlTaskTriggerInfo()
         {
             this.m_taskTrigger = new TaskTrigger();
+            System.DateTime start = System.DateTime.Now.AddMinutes(5);
             // TriggerSize must hold the marshalled size of the struct, in the form the native
             // structure expects.
             m_taskTrigger.TriggerSize = (ushort)Marshal.SizeOf(m_taskTrigger);
-            m_taskTrigger.BeginYear = (ushort)System.DateTime.Today.Year;
-            m_taskTrigger.BeginMonth = (ushort)System.DateTime.Today.Month;
-            m_taskTrigger.BeginDay = (ushort)System.DateTime.Today.Day;
-            m_taskTrigger.StartHour = (ushort)System.DateTime.Today.Hour;
-            // Today is midnight, so this always gives 00:05, not the current time plus five
-            // minutes.
-            m_taskTrigger.StartMinute = (ushort)(System.DateTime.Today.Minute + 5);
+            m_taskTrigger.BeginYear = (ushort)start.Year;
+            m_taskTrigger.BeginMonth = (ushort)start.Month;
+            m_taskTrigger.BeginDay = (ushort)start.Day;
+            m_taskTrigger.StartHour = (ushort)start.Hour;
+            m_taskTrigger.StartMinute = (ushort)start.Minute;
             Daily daily = new Daily();
             daily.DaysInterval = 1;
             m_taskTrigger.Type = TaskTriggerType.TIME_TRIGGER_DAILY;
@@ -178,9 +177,7 @@ namespace ValvoRa
             }
             if ((minute < 0) || (minute > 59))
             {
-                // With the current minute at 55 or later this gives 60 to 64, outside the 0 to 59
-                // range.
-                minute = Convert.ToUInt16(System.DateTime.Now.Minute + 5);
+                minute = Convert.ToUInt16(System.DateTime.Now.AddMinutes(5).Minute);
             }
 
             this.m_taskTrigger.StartHour =  hour;

@@ -8,6 +8,7 @@ namespace ValvoRa
 	public class PropMNGD_SCHEDB : System.Windows.Forms.UserControl
 	{
 		private System.Windows.Forms.CheckBox m_chkFullDay;
+		private System.Windows.Forms.TabControl m_tabControl;
 		private System.Windows.Forms.TabPage m_tpSchedule;
 		private System.Windows.Forms.PictureBox m_pictureBox;
 		private System.Windows.Forms.GroupBox m_grpSingleDayBackups;
@@ -120,6 +121,7 @@ namespace ValvoRa
 
 			// Hour specific ones stop functions
 			this.m_grpSingleDayBackups.Enabled = !chkFullDay.Checked;
+			this.m_grpSingleDayBackups.Visible = !chkFullDay.Checked;
 
 
 			if(chkFullDay.Checked)
@@ -189,6 +191,7 @@ namespace ValvoRa
 		private void InitializeComponent()
 		{
 			this.m_chkFullDay = new System.Windows.Forms.CheckBox();
+			this.m_tabControl = new System.Windows.Forms.TabControl();
 			this.m_tpSchedule = new System.Windows.Forms.TabPage();
 			this.lbl_bld_desc_maxbkcount = new System.Windows.Forms.Label();
 			this.m_lblFullDayBackup = new System.Windows.Forms.Label();
@@ -210,6 +213,12 @@ namespace ValvoRa
 			this.m_chkFullDay.Size = new System.Drawing.Size(144, 24);
 			this.m_chkFullDay.Text = "Disable this backup type";
 			this.m_chkFullDay.CheckedChanged += new System.EventHandler(this.ChkFullDay_CheckedChanged);
+			// 
+			// m_tabControl
+			// 
+			this.m_tabControl.Controls.Add(this.m_tpSchedule);
+			this.m_tabControl.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.m_tabControl.Name = "m_tabControl";
 			// 
 			// m_tpSchedule
 			// 
@@ -285,6 +294,7 @@ namespace ValvoRa
 			// 
 			// PropMNGD_SCHEDB
 			// 
+			this.Controls.Add(this.m_tabControl);
 			this.Name = "PropMNGD_SCHEDB";
 			this.Size = new System.Drawing.Size(496, 312);
 			this.m_tpSchedule.ResumeLayout(false);

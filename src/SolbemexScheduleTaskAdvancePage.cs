@@ -169,11 +169,15 @@ namespace ValvoRa
         {
             if (radioButtonTime.Checked)
             {
-                numericUpDownEvery.Enabled = true;
+                dateTimePickerUntilTime.Enabled = true;
+                numericUpDownDurationHours.Enabled = false;
+                numericUpDownDurationMinutes.Enabled = false;
             }
             else
             {
-                numericUpDownEvery.Enabled = false;
+                dateTimePickerUntilTime.Enabled = false;
+                numericUpDownDurationHours.Enabled = true;
+                numericUpDownDurationMinutes.Enabled = true;
             }
 
             wizardBase.CheckWizardStatus(this);
@@ -269,10 +273,9 @@ namespace ValvoRa
                         DateTime endtime = this.dateTimePickerUntilTime.Value;
 
                         // The difference uses only hours and minutes, so the date part of either
-                        // value is ignored. Math.Abs turns an until time earlier in the day into a
-                        // positive span: start 22:00, until 01:00 gives |(1-22)*60 + 0| = 1260
-                        // minutes, not 180.
-                        timeDuration = (uint)Math.Abs((endtime.Hour - starttime.Hour) * 60 + (endtime.Minute - starttime.Minute));
+                        // value is ignored. An until time earlier in the day wraps past midnight:
+                        // start 22:00, until 01:00 gives ((1-22)*60 + 0 + 1440) % 1440 = 180.
+                        timeDuration = (uint)(((endtime.Hour - starttime.Hour) * 60 + (endtime.Minute - starttime.Minute) + 1440) % 1440);
                     }
                     else
                     {

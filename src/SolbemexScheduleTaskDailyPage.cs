@@ -251,9 +251,9 @@ namespace ValvoRa
 				case TaskTriggerType.TIME_TRIGGER_DAILY:
 				{
 					lblPageCaption.Text=Properties.Resources.TITLE_DAILY_SETTINGS;
-					// An interval of zero selects Every Day and resets the count to 1, which keeps
-					// it within the 1 to 365 range of the spinner.
-					if(triggerInfo.Daily.DaysInterval>0)
+					// An interval of one (what Every Day saves) or zero selects Every Day and resets
+					// the count to 1, which keeps it within the 1 to 365 range of the spinner.
+					if(triggerInfo.Daily.DaysInterval>1)
 					{
 						numericUpDownDays.Value=decimal.Round(triggerInfo.Daily.DaysInterval,0);
 						radioButtonEvery.Select();

@@ -56,8 +56,9 @@ namespace ValvoRa
             }
             catch (Exception ex)
             {
-                // Failures are only logged, so the object may exist without a task or trigger.
+                // Failures are logged and passed on, so no object exists without a task or trigger.
                 EqlUtil.DebugMessage("SolbemexTaskInfo > Exception caught. " + ex);
+                throw;
             }
         }
 

@@ -41,6 +41,11 @@ namespace ValvoRa.Tests
 
         static readonly Func<Form, bool> Next = Press("Next >");
 
+        // Presses the buttons in turn after the answering tick (Mono does not re-enter a busy
+        // timer), so that a dialog they open meets the watcher.
+        static Func<Form, bool> Later(params string[] buttons) =>
+            f => { f.BeginInvoke((MethodInvoker)(() => { foreach (string b in buttons) Session.Press(f, b); })); return true; };
+
         static string Status(Form f) => f.Controls.OfType<Label>().First().Text;
 
         static Action<Form> Tick(string box) => f => ((dynamic)On<ButtonBase>(f, box)).Checked = true;
@@ -87,6 +92,33 @@ namespace ValvoRa.Tests
                 Assert.Contains("Trigger=TIME_TRIGGER_DAILY;", job);
                 Assert.Contains(";1440;60;", job);
                 Assert.Equal(new[] { "Collection{All_Supported_Volumes}" }, s.Children("Schedules"));
+            }
+        }
+
+        /// <summary>
+        /// Duration mode turns on the interval and duration, not the until time; an until time
+        /// earlier than the start runs past midnight.
+        /// </summary>
+        [Fact]
+        public void ScheduleRepeatUntilTimePastMidnight()
+        {
+            using (Session s = new Session().Start())
+            {
+                string enabled = null;
+                s.Select<object>("Collections", All);
+                s.Answer("No", Steps(Next, Press("Next >", f => On<DateTimePicker>(f, "dateTimePickerTime").Value = DateTime.Today.AddHours(22)),
+                    Press("Next >", f =>
+                    {
+                        Tick("Repeat task")(f);
+                        Tick("Time")(f);
+                        Tick("Duration")(f);
+                        enabled = string.Join(",", new Control[] { On<NumericUpDown>(f, "numericUpDownEvery"),
+                            On<DateTimePicker>(f, "dateTimePickerUntilTime"), On<NumericUpDown>(f, "numericUpDownDurationHours") }.Select(c => c.Enabled));
+                        Tick("Time")(f);
+                        On<DateTimePicker>(f, "dateTimePickerUntilTime").Value = DateTime.Today.AddHours(1);
+                    }), Press("Finish"))).Run("ConfigureSchedule");
+                Assert.Equal("True,False,True", enabled);
+                Assert.Contains(";22:0;0-0-0;180;60;", Task(s, "ASM_Collection{All_Supported_Volumes}"));
             }
         }
 
@@ -170,19 +202,20 @@ namespace ValvoRa.Tests
         {
             using (Session s = new Session())
             {
-                WriteTask(s, "ASM_Nightly", "Collection{" + All + "}", R.PARAM_KEEP_COUNT + "5");
+                WriteTask(s, "ASM_Nightly", "Collection{" + All + "}", R.PARAM_KEEP_COUNT + "5 " + R.PARAM_BACKUP_TYPE + T.PARAM_BCKP_TYPE_INCR);
                 s.Start().Select<object>("Schedules", "Nightly");
                 s.Answer("No", Steps(Press("Next >", f =>
                 {
                     On<TextBox>(f, "textBoxTaskName").Text = "Weekly";
                     On<TextBox>(f, "textBoxComment").Text = "kept";
                     Tick("Weekly")(f);
-                }), Press("Next >", Tick("Friday")), Next, Press("Finish"))).Run("ModifySchedule");
+                }), Press("Next >", Tick("Friday")), Later("Next >", "Finish"))).Run("ModifySchedule");
                 Assert.Equal("", Task(s, "ASM_Nightly"));
                 string job = Task(s, "ASM_Weekly");
                 Assert.Contains(R.PARAM_SCHEDULE_ID + "\"s-1\"", job);
                 Assert.Contains(R.PARAM_COMMENT + "kept" + R.PARAM_COMMENT_END_TAG, job);
                 Assert.Contains(R.PARAM_KEEP_COUNT + "5", job);
+                Assert.Contains(R.PARAM_BACKUP_TYPE + T.PARAM_BCKP_TYPE_INCR, job);
                 Assert.Equal(new[] { "Weekly" }, s.Children("Schedules"));
             }
         }
