@@ -35,7 +35,7 @@ namespace ValvoRa
 			// DataObject must be set first: the DataObject setter fills m_taskName, which
 			// DisplayName is built from.
 			DataObject = taskName;
-			DisplayName = m_taskName.Replace(Properties.InternalResources.TASK_PREFIX, "");
+			DisplayName = m_taskName.Substring(Properties.InternalResources.TASK_PREFIX.Length);
 			NodeID = Properties.Resources.TITLE_SCHED_NAME + "." + DisplayName;
 
 			// Status has to be gathered before the icon is picked, since it fills m_objectId.
