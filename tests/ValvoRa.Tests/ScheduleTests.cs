@@ -33,10 +33,10 @@ namespace ValvoRa.Tests
             };
         }
 
-        static TC On<TC>(Form f, string textOrName = null) where TC : Control =>
+        internal static TC On<TC>(Form f, string textOrName = null) where TC : Control =>
             Session.All<TC>(f).First(c => c.Visible && (textOrName == null || c.Text.Replace("&", "") == textOrName || c.Name == textOrName));
 
-        static Func<Form, bool> Press(string button, Action<Form> first = null) =>
+        internal static Func<Form, bool> Press(string button, Action<Form> first = null) =>
             f => { first?.Invoke(f); return Session.Press(f, button); };
 
         static readonly Func<Form, bool> Next = Press("Next >");
@@ -59,7 +59,7 @@ namespace ValvoRa.Tests
                 "Trigger=TIME_TRIGGER_DAILY;2026-1-1;10:30;0-0-0;0;0;0;0;1,0,0");
         }
 
-        static void WriteSales(Session s)
+        internal static void WriteSales(Session s)
         {
             Directory.CreateDirectory(s.Collections);
             File.WriteAllText(Path.Combine(s.Collections, "Sales.bcc"),

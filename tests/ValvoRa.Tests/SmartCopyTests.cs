@@ -228,17 +228,6 @@ namespace ValvoRa.Tests
             }
         }
 
-        /// <summary>Does this on the shown page, then presses the button.</summary>
-        static Func<Form, bool> OnPage(Action<Form> step, string button)
-        {
-            return f => { step(f); return Session.Press(f, button); };
-        }
-
-        static T Shown<T>(Form f, string name) where T : Control
-        {
-            return Session.All<T>(f).First(c => c.Visible && c.Name == name);
-        }
-
         [Fact]
         public void ImportAndMountSkipsAVolumeAndTakesAKeyboardPick()
         {
@@ -250,9 +239,7 @@ namespace ValvoRa.Tests
                 s.Write("mountpoints", mnt + "\t\\\\?\\Volume{5eed0000-0000-0000-0000-00000000da7a}\\");
                 s.Write("vss/array", "/\tvol-root\tgroup1", mnt + "\tvol-data\tgroup1");
                 s.Write("vss/writers", s.Read("vss/writers") + "log\t" + Path.Combine(mnt, "sales.ldf"));
-                Directory.CreateDirectory(s.Collections);
-                File.WriteAllText(Path.Combine(s.Collections, "Sales.bcc"),
-                    "<COLLECTION name='Sales' editableCollection='yes'><COMPONENTS><COMPONENT componentName='SalesDB'/></COMPONENTS></COLLECTION>");
+                ScheduleTests.WriteSales(s);
                 Do(s.Start(), new[] { "Collections", "Sales" }, "CreateShadow", Resources.LBL_BUTTON_NEXT, Resources.LBL_BUTTON_FINISH, "OK");
 
                 // The first volume is skipped and its page entered again; the second then offers
@@ -260,23 +247,23 @@ namespace ValvoRa.Tests
                 string[] offered = null;
                 Do(s, new[] { "Smart Copies", "Sales", s.Children("Smart Copies", "Sales").Single() }, "ImportAndMountShadow",
                     Resources.LBL_BUTTON_NEXT,
-                    OnPage(f => Shown<CheckBox>(f, "checkBoxSkipVolume").Checked = true, Resources.LBL_BUTTON_NEXT), Resources.LBL_BUTTON_BACK,
-                    OnPage(f =>
+                    ScheduleTests.Press(Resources.LBL_BUTTON_NEXT, f => ScheduleTests.On<CheckBox>(f, "checkBoxSkipVolume").Checked = true), Resources.LBL_BUTTON_BACK,
+                    ScheduleTests.Press(Resources.LBL_BUTTON_NEXT, f =>
                     {
                         // the user tabs from the Back button into the page
-                        f.ActiveControl = Shown<Button>(f, "btnBack");
-                        f.ActiveControl = Shown<CheckBox>(f, "checkBoxSkipVolume");
-                    }, Resources.LBL_BUTTON_NEXT),
-                    OnPage(f =>
+                        f.ActiveControl = ScheduleTests.On<Button>(f, "btnBack");
+                        f.ActiveControl = ScheduleTests.On<CheckBox>(f, "checkBoxSkipVolume");
+                    }),
+                    ScheduleTests.Press(Resources.LBL_BUTTON_FINISH, f =>
                     {
-                        ComboBox letters = Shown<ComboBox>(f, "comboBoxVolumes");
+                        ComboBox letters = ScheduleTests.On<ComboBox>(f, "comboBoxVolumes");
                         f.ActiveControl = letters;
                         offered = letters.Items.Cast<string>().ToArray();
                         // Windows raises SelectionChangeCommitted for a keyboard pick too (Mono only for a mouse pick)
                         letters.SelectedItem = "F:\\";
                         typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                             .Invoke(letters, new object[] { EventArgs.Empty });
-                    }, Resources.LBL_BUTTON_FINISH));
+                    }));
                 Assert.Contains("C:\\", offered);
                 Assert.Contains("D:\\", offered);
                 Assert.Contains("F:\\\t", s.Read("mountpoints"));
