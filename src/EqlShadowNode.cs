@@ -1048,6 +1048,8 @@ namespace ValvoRa
                               {
                                  strResult = sr.ReadToEnd();
                               }
+                              File.Delete(tempScriptFile);
+                              File.Delete(outFile);
 
                               EqlUtil.DebugMessage("Attach result = " + strResult);
 
