@@ -494,7 +494,7 @@ namespace ValvoRa
                      freeDrvLetterTbl,
                      (SolbemexSnapIn)SnapIn);
 
-               SolbemexImportWarnungPage ctlWarnPage = new SolbemexImportWarnungPage(bArbCopySet);
+               SolbemexImportWarningPage ctlWarnPage = new SolbemexImportWarningPage(bArbCopySet);
                ArrayList alImpMountVols = new ArrayList();
 
                ctlWizBase.AddWizardPage(ctlWarnPage, (EqlWizardBaseEx.PageIndex)iPageIdx++);
@@ -799,13 +799,13 @@ namespace ValvoRa
                   SolbemexBackupWizard ctlWizard = new SolbemexBackupWizard(
                      Properties.Resources.ACT_RESTORE_NEW_DB,
                      imgBitmapObj);
-                  SolbemexRestoreWarnungPage ctlWarnungPage = new SolbemexRestoreWarnungPage();
+                  SolbemexRestoreWarningPage ctlWarningPage = new SolbemexRestoreWarningPage();
                   // The mapping page edits m_volMappings by reference, and the new-DB pages read
                   // it through ctlRstrVolMapPage.
                   EqlRestoreVolMappingPage ctlRstrVolMapPage = new EqlRestoreVolMappingPage(ref ((SolbemexShadow)m_shadow).m_volMappings);
                   ctlRstrVolMapPage.m_parentNode = this;
 
-                  ctlWizard.AddWizardPage(ctlWarnungPage);
+                  ctlWizard.AddWizardPage(ctlWarningPage);
                   ctlWizard.AddWizardPage(ctlRstrVolMapPage);
                   ArrayList alRstNewDBPages = new ArrayList();
 

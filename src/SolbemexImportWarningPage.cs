@@ -10,7 +10,7 @@ namespace ValvoRa
     /// <summary>
     /// Wizard page that shows only a warning text and never blocks the user from continuing.
     /// </summary>
-    public class SolbemexImportWarnungPage : EqlWizardPageEx
+    public class SolbemexImportWarningPage : EqlWizardPageEx
     {
         private IContainer components;
         private System.Windows.Forms.Label labelImportWarningDesc;
@@ -18,7 +18,7 @@ namespace ValvoRa
         private bool m_bReplica;
 
         #region constructor and event handlers
-        public SolbemexImportWarnungPage(bool bReplica)
+        public SolbemexImportWarningPage(bool bReplica)
         {
             // Must be set before Load runs, since it chooses between the replica mount text and
             // the import warning.
@@ -105,12 +105,12 @@ namespace ValvoRa
             this.labelImportWarningDesc.TabIndex = 6;
             this.labelImportWarningDesc.Text = "<Warning Text>";
             // 
-            // SolbemexImportWarnungPage 
+            // SolbemexImportWarningPage 
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.labelImportWarningDesc);
-            this.Name = "SolbemexImportWarnungPage";
+            this.Name = "SolbemexImportWarningPage";
             this.Size = new System.Drawing.Size(450, 290);
             this.Load += new System.EventHandler(this.SolbemexImportWarningPage_Load);
             this.ResumeLayout(false);

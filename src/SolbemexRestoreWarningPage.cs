@@ -10,7 +10,7 @@ namespace ValvoRa
     /// By sublclassing SolbemexWizardPage we ensure that the top of this page will look the same as any
     /// other wizard page.
     /// </summary>
-    public class SolbemexRestoreWarnungPage : SolbemexWizardPage
+    public class SolbemexRestoreWarningPage : SolbemexWizardPage
     {
         private System.Windows.Forms.RichTextBox summaryTextBox;
         private System.ComponentModel.IContainer components = null;
@@ -50,12 +50,12 @@ namespace ValvoRa
             this.summaryTextBox.TabIndex = 3;
             this.summaryTextBox.Text = "";
             // 
-            // SolbemexRestoreWarnungPage
+            // SolbemexRestoreWarningPage
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.summaryTextBox);
-            this.Name = "SolbemexRestoreWarnungPage";
+            this.Name = "SolbemexRestoreWarningPage";
             this.Size = new System.Drawing.Size(496, 333);
             base.Load += new System.EventHandler(this.SolbemexRestoreWarningPage_Load);
             this.ResumeLayout(false);
@@ -63,9 +63,9 @@ namespace ValvoRa
         }
 
         /// <summary>
-        /// Create a new SolbemexRestoreWarnungPage to be used in the restore wizard.
+        /// Create a new SolbemexRestoreWarningPage to be used in the restore wizard.
         /// </summary>
-        public SolbemexRestoreWarnungPage()
+        public SolbemexRestoreWarningPage()
         {
             EqlUtil.DebugMessage("SolbemexRestoreWarningPage > CTOR called. ");
 
