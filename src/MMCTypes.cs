@@ -6,7 +6,7 @@ namespace ValvoRa
 {
 	// Types of the native MMC, toolbar, property-sheet and schedule interfaces that the
 	// unused declarations in MMCInterfaces.cs, SolbemexMMC.cs (MMCBUTTON),
-	// EQLOptionsGeneralPage.cs (PropertySheetDisplay) and PropMNGD_SCHEDB.cs name.
+	// EqlOptionsGeneralPage.cs (PropertySheetDisplay) and PropMNGD_SCHEDB.cs name.
 
 	[StructLayout(LayoutKind.Sequential)]
 	public struct RESULTDATAITEM
