@@ -169,7 +169,7 @@ namespace ValvoRa
                 EqlUtil.DebugMessage(list[i] + " -> " + m_newFileList[i]);
             }
 
-            const char DOT = ',';
+            const char COMMA = ',';
             m_tSQL = InternalResources.SQL_ATTACH_TEMPLATE_BEGIN;
             m_tSQL = m_tSQL.Replace(InternalResources.DBNAME_IN_TEMPLATE, textBoxNewDBName.Text);
             foreach (string file in m_newFileList)
@@ -182,13 +182,13 @@ namespace ValvoRa
             // Cuts the script at its last comma, dropping the comma and everything after it,
             // before the closing template is added. If there is no comma, or it is the first
             // character, the script is kept as is and only logged.
-            if (m_tSQL.LastIndexOf(DOT) > 0)
+            if (m_tSQL.LastIndexOf(COMMA) > 0)
             {
-                m_tSQL = m_tSQL.Remove(m_tSQL.LastIndexOf(DOT));
+                m_tSQL = m_tSQL.Remove(m_tSQL.LastIndexOf(COMMA));
             }
             else
             {
-                EqlUtil.DebugMessage("LastIndexOf = " + m_tSQL.LastIndexOf(DOT) + " Len=" + m_tSQL.Length);
+                EqlUtil.DebugMessage("LastIndexOf = " + m_tSQL.LastIndexOf(COMMA) + " Len=" + m_tSQL.Length);
             }
 
             m_tSQL += InternalResources.SQL_ATTACH_TEMPLATE_END;
