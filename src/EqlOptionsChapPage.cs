@@ -146,9 +146,7 @@ namespace ValvoRa
                 snapNode.Tag = global::ValvoRa.Properties.Resources.LBL_SNAP_ACCESS;
                 globalNode.Nodes.Add(snapNode);
                 
-                string[] passwordArray;
-                passwordArray = baseKey.GetSubKeyNames();
-                foreach(string groupName in passwordArray) {
+                foreach(string groupName in baseKey.GetSubKeyNames()) {
                     TreeNode groupNode = new TreeNode(groupName, (int)EqlOptionsChapPage.ICONS.cyleria16, (int)EqlOptionsChapPage.ICONS.cyleria16);
                     groupNode.Tag = groupName;
                     passwordTree.Nodes.Add(groupNode);
@@ -229,7 +227,7 @@ namespace ValvoRa
                 // The parent's Tag is the group name and the child's Tag is the subkey name. The
                 // tree is rebuilt whatever the dialog returns.
                 EqlChapDialog dialog = new EqlChapDialog((string)groupNode.Tag, (string)selectedNode.Tag);
-                DialogResult result = EqlSettings.s_snapIn.Console.ShowDialog(dialog);
+                EqlSettings.s_snapIn.Console.ShowDialog(dialog);
                 BuildPasswordTree();
             }
         }
@@ -284,11 +282,7 @@ namespace ValvoRa
         
         public bool CanApplyChanges()
         {
-            bool bRetVal = false;
-            
-            bRetVal = true;
-            
-            return bRetVal;
+            return true;
         }
         
     }

@@ -211,10 +211,8 @@ namespace ValvoRa
         /// </summary>
         public bool CanApplyChanges()
         {
-            bool retval = false;
             // Default is to allow application of changes
-            retval = true;
-            return retval;
+            return true;
         }
 
         #region DISPOSE
