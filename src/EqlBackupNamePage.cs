@@ -16,7 +16,7 @@ namespace ValvoRa
         private EqlCollection m_collection;
 		private bool settingData = false;
 		private System.Windows.Forms.TextBox nameTextBox;
-		private System.Windows.Forms.Label label1;
+		private System.Windows.Forms.Label nameLabel;
 		private System.Windows.Forms.Label noteLabel;
 
         public EqlBackupNamePage(SolbemexSnapIn snapin, EqlCollection collection)
@@ -31,7 +31,7 @@ namespace ValvoRa
 
         private void InitializeComponent()
         {
-            this.label1 = new System.Windows.Forms.Label();
+            this.nameLabel = new System.Windows.Forms.Label();
             this.nameTextBox = new System.Windows.Forms.TextBox();
             this.noteLabel = new System.Windows.Forms.Label();
 
@@ -53,14 +53,14 @@ namespace ValvoRa
 			this.lblPageCaption.Text = ValvoRa.Properties.Resources.LBL_PAGE_COLL_CAPTION;
            
 			//
-			// label1
+			// nameLabel
 			//
-			this.label1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
-			this.label1.Location = new System.Drawing.Point(8, 80);
-			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(104, 16);
-			this.label1.TabIndex = 12;
-			this.label1.Text = ValvoRa.Properties.Resources.LBL_PAGE_COLL_NAME;
+			this.nameLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.nameLabel.Location = new System.Drawing.Point(8, 80);
+			this.nameLabel.Name = "nameLabel";
+			this.nameLabel.Size = new System.Drawing.Size(104, 16);
+			this.nameLabel.TabIndex = 12;
+			this.nameLabel.Text = ValvoRa.Properties.Resources.LBL_PAGE_COLL_NAME;
 			//
 			// nameTextBox
 			//
@@ -86,14 +86,14 @@ namespace ValvoRa
 			// This page
 			//
 			this.Controls.Add(this.noteLabel);
-			this.Controls.Add(this.label1);
+			this.Controls.Add(this.nameLabel);
 			this.Controls.Add(this.nameTextBox);
 			this.Name = "EqlBackupNamePage";
 			this.Size = new System.Drawing.Size(496, 336);
 			this.Load += new System.EventHandler(this.OnLoad);
 			
 			this.Controls.SetChildIndex(this.nameTextBox, 0);
-			this.Controls.SetChildIndex(this.label1, 0);
+			this.Controls.SetChildIndex(this.nameLabel, 0);
 			this.Controls.SetChildIndex(this.noteLabel, 0);
 			this.ResumeLayout(false);
 		}

@@ -26,12 +26,12 @@ namespace ValvoRa
         private System.Windows.Forms.Button deleteButton;
         private System.Windows.Forms.TreeView passwordTree;
         private System.Windows.Forms.Button addGroupButton;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label passwordTreeLabel;
         private void InitializeComponent() {
 			this.passwordsGroupBox = new System.Windows.Forms.GroupBox();
 			this.addGroupButton = new System.Windows.Forms.Button();
 			this.passwordTree = new System.Windows.Forms.TreeView();
-			this.label1 = new System.Windows.Forms.Label();
+			this.passwordTreeLabel = new System.Windows.Forms.Label();
 			this.deleteButton = new System.Windows.Forms.Button();
 			this.modifyButton = new System.Windows.Forms.Button();
 			this.passwordsGroupBox.SuspendLayout();
@@ -41,7 +41,7 @@ namespace ValvoRa
 			// 
 			this.passwordsGroupBox.Controls.Add(this.addGroupButton);
 			this.passwordsGroupBox.Controls.Add(this.passwordTree);
-			this.passwordsGroupBox.Controls.Add(this.label1);
+			this.passwordsGroupBox.Controls.Add(this.passwordTreeLabel);
 			this.passwordsGroupBox.Controls.Add(this.deleteButton);
 			this.passwordsGroupBox.Controls.Add(this.modifyButton);
 			this.passwordsGroupBox.Location = new System.Drawing.Point(8, 8);
@@ -71,13 +71,13 @@ namespace ValvoRa
 			this.passwordTree.DoubleClick += new System.EventHandler(this.OnClickModify);
 			this.passwordTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnSelect);
 			// 
-			// label1
+			// passwordTreeLabel
 			// 
-			this.label1.Location = new System.Drawing.Point(8, 24);
-			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(352, 16);
-			this.label1.TabIndex = 4;
-			this.label1.Text = global::ValvoRa.Properties.Resources.LBL_CHAP_PS_ACCESS;
+			this.passwordTreeLabel.Location = new System.Drawing.Point(8, 24);
+			this.passwordTreeLabel.Name = "passwordTreeLabel";
+			this.passwordTreeLabel.Size = new System.Drawing.Size(352, 16);
+			this.passwordTreeLabel.TabIndex = 4;
+			this.passwordTreeLabel.Text = global::ValvoRa.Properties.Resources.LBL_CHAP_PS_ACCESS;
 			// 
 			// deleteButton
 			// 

@@ -427,7 +427,7 @@ namespace ValvoRa
             this.labelNewDBName = new System.Windows.Forms.Label();
             this.textBoxTSQL = new System.Windows.Forms.TextBox();
             this.labelSummary = new System.Windows.Forms.Label();
-            this.label1 = new System.Windows.Forms.Label();
+            this.labelDBInstance = new System.Windows.Forms.Label();
             this.textBoxDBInstance = new System.Windows.Forms.TextBox();
             this.labelOriginalDBInfo = new System.Windows.Forms.Label();
             this.richTextBoxOrgInfo = new System.Windows.Forms.RichTextBox();
@@ -484,14 +484,14 @@ namespace ValvoRa
             this.labelSummary.TabIndex = 11;
             this.labelSummary.Text = "TSQL Command for attaching the database";
             // 
-            // label1
+            // labelDBInstance
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(7, 121);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(117, 13);
-            this.label1.TabIndex = 15;
-            this.label1.Text = "Database server to use";
+            this.labelDBInstance.AutoSize = true;
+            this.labelDBInstance.Location = new System.Drawing.Point(7, 121);
+            this.labelDBInstance.Name = "labelDBInstance";
+            this.labelDBInstance.Size = new System.Drawing.Size(117, 13);
+            this.labelDBInstance.TabIndex = 15;
+            this.labelDBInstance.Text = "Database server to use";
             // 
             // textBoxDBInstance
             // 
@@ -562,7 +562,7 @@ namespace ValvoRa
             this.Controls.Add(this.noteLabel);
             this.Controls.Add(this.richTextBoxOrgInfo);
             this.Controls.Add(this.labelOriginalDBInfo);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.labelDBInstance);
             this.Controls.Add(this.textBoxDBInstance);
             this.Controls.Add(this.labelSummary);
             this.Controls.Add(this.textBoxTSQL);
@@ -576,7 +576,7 @@ namespace ValvoRa
             this.Controls.SetChildIndex(this.textBoxTSQL, 0);
             this.Controls.SetChildIndex(this.labelSummary, 0);
             this.Controls.SetChildIndex(this.textBoxDBInstance, 0);
-            this.Controls.SetChildIndex(this.label1, 0);
+            this.Controls.SetChildIndex(this.labelDBInstance, 0);
             this.Controls.SetChildIndex(this.labelOriginalDBInfo, 0);
             this.Controls.SetChildIndex(this.richTextBoxOrgInfo, 0);
             this.Controls.SetChildIndex(this.noteLabel, 0);
@@ -594,7 +594,7 @@ namespace ValvoRa
         private Label labelNewDBName;
         private TextBox textBoxTSQL;
         private Label labelSummary;
-        private Label label1;
+        private Label labelDBInstance;
         private TextBox textBoxDBInstance;
         private Label labelOriginalDBInfo;
         private RichTextBox richTextBoxOrgInfo;

@@ -15,8 +15,8 @@ namespace ValvoRa
 		private System.Windows.Forms.ColumnHeader Writer;
 		private System.Windows.Forms.TreeView componentTree;
 		private System.Windows.Forms.TreeView volumeTree;
-		private System.Windows.Forms.Label label1;
-		private System.Windows.Forms.Label label2;
+		private System.Windows.Forms.Label componentLabel;
+		private System.Windows.Forms.Label volumeLabel;
 		private System.Windows.Forms.Label providerLabel;
 
 		private SolbemexSnapIn m_snapin;
@@ -46,8 +46,8 @@ namespace ValvoRa
 			this.Comment = new System.Windows.Forms.ColumnHeader();
 			this.componentTree = new System.Windows.Forms.TreeView();
 			this.volumeTree = new System.Windows.Forms.TreeView();
-			this.label1 = new System.Windows.Forms.Label();
-			this.label2 = new System.Windows.Forms.Label();
+			this.componentLabel = new System.Windows.Forms.Label();
+			this.volumeLabel = new System.Windows.Forms.Label();
 			this.providerLabel = new System.Windows.Forms.Label();
 			this.SuspendLayout();
 			// 
@@ -102,21 +102,21 @@ namespace ValvoRa
 			this.volumeTree.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.OnAfterCheck);
 			this.volumeTree.BeforeCheck += new System.Windows.Forms.TreeViewCancelEventHandler(this.OnBeforeCheck);
 			// 
-			// label1
+			// componentLabel
 			// 
-			this.label1.Location = new System.Drawing.Point(0, 72);
-			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(232, 16);
-			this.label1.TabIndex = 8;
-			this.label1.Text = global::ValvoRa.Properties.Resources.LBL_PAGE_APP;
+			this.componentLabel.Location = new System.Drawing.Point(0, 72);
+			this.componentLabel.Name = "componentLabel";
+			this.componentLabel.Size = new System.Drawing.Size(232, 16);
+			this.componentLabel.TabIndex = 8;
+			this.componentLabel.Text = global::ValvoRa.Properties.Resources.LBL_PAGE_APP;
 			// 
-			// label2
+			// volumeLabel
 			// 
-			this.label2.Location = new System.Drawing.Point(248, 72);
-			this.label2.Name = "label2";
-			this.label2.Size = new System.Drawing.Size(240, 16);
-			this.label2.TabIndex = 9;
-			this.label2.Text = global::ValvoRa.Properties.Resources.LBL_PAGE_VOL;
+			this.volumeLabel.Location = new System.Drawing.Point(248, 72);
+			this.volumeLabel.Name = "volumeLabel";
+			this.volumeLabel.Size = new System.Drawing.Size(240, 16);
+			this.volumeLabel.TabIndex = 9;
+			this.volumeLabel.Text = global::ValvoRa.Properties.Resources.LBL_PAGE_VOL;
 			// 
 			// providerLabel
 			// 
@@ -128,8 +128,8 @@ namespace ValvoRa
 			// SolbemexBackupComponentsPage
 			// 
 			this.Controls.Add(this.providerLabel);
-			this.Controls.Add(this.label2);
-			this.Controls.Add(this.label1);
+			this.Controls.Add(this.volumeLabel);
+			this.Controls.Add(this.componentLabel);
 			this.Controls.Add(this.volumeTree);
 			this.Controls.Add(this.componentTree);
 			this.Name = "SolbemexBackupComponentsPage";
@@ -137,8 +137,8 @@ namespace ValvoRa
 			this.Load += new System.EventHandler(this.OnLoad);
 			this.Controls.SetChildIndex(this.componentTree, 0);
 			this.Controls.SetChildIndex(this.volumeTree, 0);
-			this.Controls.SetChildIndex(this.label1, 0);
-			this.Controls.SetChildIndex(this.label2, 0);
+			this.Controls.SetChildIndex(this.componentLabel, 0);
+			this.Controls.SetChildIndex(this.volumeLabel, 0);
 			this.Controls.SetChildIndex(this.providerLabel, 0);
 			this.ResumeLayout(false);
 

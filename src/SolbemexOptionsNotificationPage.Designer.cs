@@ -27,8 +27,8 @@ namespace ValvoRa
             this.checkBoxNotifyOnSuccess = new System.Windows.Forms.CheckBox();
             this.textBoxSubjectLine = new System.Windows.Forms.TextBox();
             this.textBoxEmailReceipients = new System.Windows.Forms.TextBox();
-            this.label2 = new System.Windows.Forms.Label();
-            this.label1 = new System.Windows.Forms.Label();
+            this.labelSubjectLine = new System.Windows.Forms.Label();
+            this.labelEmailRecipients = new System.Windows.Forms.Label();
             this.labelSMTPServer = new System.Windows.Forms.Label();
             this.groupBoxNotifications.SuspendLayout();
             this.SuspendLayout();
@@ -51,8 +51,8 @@ namespace ValvoRa
             this.groupBoxNotifications.Controls.Add(this.checkBoxNotifyOnSuccess);
             this.groupBoxNotifications.Controls.Add(this.textBoxSubjectLine);
             this.groupBoxNotifications.Controls.Add(this.textBoxEmailReceipients);
-            this.groupBoxNotifications.Controls.Add(this.label2);
-            this.groupBoxNotifications.Controls.Add(this.label1);
+            this.groupBoxNotifications.Controls.Add(this.labelSubjectLine);
+            this.groupBoxNotifications.Controls.Add(this.labelEmailRecipients);
             this.groupBoxNotifications.Controls.Add(this.labelSMTPServer);
             this.groupBoxNotifications.Controls.Add(this.textBoxSMTPServer);
             this.groupBoxNotifications.Location = new System.Drawing.Point(3, 3);
@@ -138,25 +138,25 @@ namespace ValvoRa
             this.textBoxEmailReceipients.TabIndex = 2;
             this.textBoxEmailReceipients.TextChanged += new System.EventHandler(this.textBoxEmailReceipients_TextChanged);
             // 
-            // label2
+            // labelSubjectLine
             // 
-            this.label2.AutoSize = true;
-            this.label2.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.label2.Location = new System.Drawing.Point(6, 165);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(97, 13);
-            this.label2.TabIndex = 3;
-            this.label2.Text = "E-mail Subject Line";
+            this.labelSubjectLine.AutoSize = true;
+            this.labelSubjectLine.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.labelSubjectLine.Location = new System.Drawing.Point(6, 165);
+            this.labelSubjectLine.Name = "labelSubjectLine";
+            this.labelSubjectLine.Size = new System.Drawing.Size(97, 13);
+            this.labelSubjectLine.TabIndex = 3;
+            this.labelSubjectLine.Text = "E-mail Subject Line";
             // 
-            // label1
+            // labelEmailRecipients
             // 
-            this.label1.AutoSize = true;
-            this.label1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.label1.Location = new System.Drawing.Point(5, 116);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(102, 13);
-            this.label1.TabIndex = 2;
-            this.label1.Text = "E-mail Recipient List";
+            this.labelEmailRecipients.AutoSize = true;
+            this.labelEmailRecipients.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.labelEmailRecipients.Location = new System.Drawing.Point(5, 116);
+            this.labelEmailRecipients.Name = "labelEmailRecipients";
+            this.labelEmailRecipients.Size = new System.Drawing.Size(102, 13);
+            this.labelEmailRecipients.TabIndex = 2;
+            this.labelEmailRecipients.Text = "E-mail Recipient List";
             // 
             // labelSMTPServer
             // 
@@ -185,8 +185,8 @@ namespace ValvoRa
 
         private System.Windows.Forms.TextBox textBoxSMTPServer;
         private System.Windows.Forms.GroupBox groupBoxNotifications;
-        private System.Windows.Forms.Label label2;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label labelSubjectLine;
+        private System.Windows.Forms.Label labelEmailRecipients;
         private System.Windows.Forms.Label labelSMTPServer;
         private System.Windows.Forms.CheckBox checkBoxNotifyOnFailure;
         private System.Windows.Forms.CheckBox checkBoxNotifyOnSuccess;
