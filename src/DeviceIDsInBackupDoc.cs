@@ -7,12 +7,12 @@ namespace ValvoRa
     /// <summary>
     /// Holds one volume and snapshot ID pair. Either array stays null until its setter fills it.
     /// </summary>
-    public class deviceID
+    public class DeviceIDPair
     {
         public byte[] volID;      //replica volume to recover
         public byte[] snapID;     //apparent(source) device(volume or remote lun) to recover from
 
-        ~deviceID()
+        ~DeviceIDPair()
         {
             volID = null;
             snapID = null;
@@ -23,14 +23,14 @@ namespace ValvoRa
     /// Volume IDs and snapshot IDs are filled by separate cursors. A pair at index i is complete
     /// only once both setters have been called at least i+1 times.
     /// </summary>
-    public class deviceIDsInBackupDoc  //A class to hold IDs for the device pairs in a mounted backup doc xml
+    public class DeviceIDsInBackupDoc  //A class to hold IDs for the device pairs in a mounted backup doc xml
     {
         private int deviceIDCnt;        //Number of Device IDs in deviceIDArr 
         private int volIndex;           //volID array index. incremented every time SetNextVolID succeeds
         private int snapIndex;          //snapID array index. incremented every time SetNextSnapID succeeds
-		private deviceID[] deviceIDArr; //device ID array
+		private DeviceIDPair[] deviceIDArr; //device ID array
 
-        ~deviceIDsInBackupDoc()
+        ~DeviceIDsInBackupDoc()
         {
             deviceIDArr = null;
         }
@@ -44,9 +44,9 @@ namespace ValvoRa
             if (cnt > 0)
             {
                 deviceIDCnt = cnt;
-                deviceIDArr = new deviceID[cnt];
+                deviceIDArr = new DeviceIDPair[cnt];
                 for (int i = 0; i < cnt; i++)
-                    deviceIDArr[i] = new deviceID();
+                    deviceIDArr[i] = new DeviceIDPair();
             }
             else
             {

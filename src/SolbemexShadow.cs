@@ -25,7 +25,7 @@ namespace ValvoRa
         public int m_volumeCount;
         public int m_importedSnaps;
         public int m_exposedSnaps;
-        public deviceIDsInBackupDoc m_devices = new deviceIDsInBackupDoc();
+        public DeviceIDsInBackupDoc m_devices = new DeviceIDsInBackupDoc();
 
         public bool m_bootableSystemState;
         public bool m_selectComponents;
