@@ -127,34 +127,34 @@ namespace ValvoRa
                 if (m_snapshotType == Interop.SolbemexVssApi._EQL_VSS_SNAPSHOT_TYPE.VSS_SNAPSHOT_TYPE_CLONE)
                 {
                     if (m_documentPath != null && m_documentPath.EndsWith(".imported"))
-                        return 36;
+                        return (int)ICONS.pleximp16;
                     else
-                        return 65;
+                        return (int)ICONS.volume32;
                 }
                 else if (m_snapshotType == Interop.SolbemexVssApi._EQL_VSS_SNAPSHOT_TYPE.VSS_STYPE_SOLBEMEX_REPLICA)
                 {
                     if (m_documentPath != null && m_documentPath.EndsWith(".imported"))
-                        return 40;
+                        return (int)ICONS.replicaimp16;
                     else
-                        return 67;
+                        return (int)ICONS.replicaset32;
                 }
                 else if (m_shadowType == Interop.SolbemexVssApi._VSS_SHADOW_TYPE.VSS_CT_TRANSPORTABLE)
                 {
-                    return 4;
+                    return (int)ICONS.cabinet16;
                 }
                 else if (m_shadowType == Interop.SolbemexVssApi._VSS_SHADOW_TYPE.VSS_CT_PLEX)
                 {
-                    return 50;
+                    return (int)ICONS.tempsnapshot16;
                 }
                 else if (m_shadowType == Interop.SolbemexVssApi._VSS_SHADOW_TYPE.VSS_CT_COPY)
                 {
                     if (m_documentPath != null && m_documentPath.EndsWith(".imported"))
-                        return 54;
+                        return (int)ICONS.transportimp16;
                     else
-                        return 66;
+                        return (int)ICONS.snapshot32;
                 }
 
-                return 37;
+                return (int)ICONS.question16;
             }
         }
 
