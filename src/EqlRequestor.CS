@@ -474,7 +474,7 @@ namespace ValvoRa
                     {
                         if (component.m_selectableForBackup)
                         {
-                            backup.SetBackupSucceeded(component.m_writer.m_instanceId, component.m_writer.m_classId, (uint)component.m_type, component.m_logicalPath, component.m_name, true ? 1 : 0);
+                            backup.SetBackupSucceeded(component.m_writer.m_instanceId, component.m_writer.m_classId, (uint)component.m_type, component.m_logicalPath, component.m_name, 1);
                         }
                     }
                 }
@@ -2241,7 +2241,7 @@ namespace ValvoRa
                     {
                         if (value.IndexOf(((string)enumerator.Value), StringComparison.CurrentCultureIgnoreCase) >= 0)
                         {
-                            EqlUtil.DebugMessage("ParseSnapshotType > Returning snapshot type = " + (_EQL_VSS_SNAPSHOT_TYPE)enumerator.Key);
+                            EqlUtil.DebugMessage("ParseSnapshotType > Returning snapshot type = " + enumerator.Key);
                             return (_EQL_VSS_SNAPSHOT_TYPE)enumerator.Key;
                         }
                     }
@@ -2311,7 +2311,7 @@ namespace ValvoRa
                     {
                         if (value.IndexOf(((string)enumerator.Value), StringComparison.CurrentCultureIgnoreCase) >= 0)
                         {
-                            EqlUtil.DebugMessage("ParseShadowType > matched with " + (string)enumerator.Value + " returning " + (_VSS_SHADOW_TYPE)enumerator.Key);
+                            EqlUtil.DebugMessage("ParseShadowType > matched with " + enumerator.Value + " returning " + enumerator.Key);
                             return (_VSS_SHADOW_TYPE)enumerator.Key;
                         }
                     }
@@ -2378,7 +2378,7 @@ namespace ValvoRa
                     {
                         if (value.IndexOf(((string)enumerator.Value), StringComparison.CurrentCultureIgnoreCase) >= 0)
                         {
-                            EqlUtil.DebugMessage("ParseBackupType > matched with " + (string)enumerator.Value + " returning " + (_VSS_BACKUP_TYPE)enumerator.Key);
+                            EqlUtil.DebugMessage("ParseBackupType > matched with " + enumerator.Value + " returning " + enumerator.Key);
                             return (_VSS_BACKUP_TYPE)enumerator.Key;
                         }
                     }

@@ -38,7 +38,7 @@ namespace ValvoRa
 			{
 				m_writerIntf = writerIntf;
 				m_name = writerIntf.Name;
-				m_usageType = (VSS_USAGE_TYPE)writerIntf.UsageType;
+				m_usageType = writerIntf.UsageType;
 				m_numComps = writerIntf.NumComponents;
 				m_classId = writerIntf.WriterClassID;
 				m_instanceId = writerIntf.WriterInstanceID;

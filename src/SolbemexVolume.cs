@@ -81,7 +81,7 @@ namespace ValvoRa
 			this.m_vdsId = EqlVdsService.GetVdsDriveGuid(mount);
 
 			// Get the read-only attribute from the flags
-			this.m_isReadOnly = (this.m_fileSystemFlags & (uint)WinBase.FILE_READ_ONLY_VOLUME) != 0;
+			this.m_isReadOnly = (this.m_fileSystemFlags & WinBase.FILE_READ_ONLY_VOLUME) != 0;
 
             // Determine the volume/snapshot type
 			this.m_isMountedVolume = !mount.EndsWith(":\\");
