@@ -244,8 +244,7 @@ namespace ValvoRa
 			{
 				if (xmlReader.NodeType == XmlNodeType.Element)
 				{
-					String elementName = xmlReader.Name;
-					switch ( elementName )
+					switch ( xmlReader.Name )
 					{
 						case "COLLECTION":
 							// The name attribute overrides the name taken from the file name or

@@ -1159,8 +1159,7 @@ namespace ValvoRa
 
                     if (!writerState.Equals(_VSS_WRITER_STATE.VSS_WS_STABLE))
                     {
-                        String strWriterMsg = "Writer Status " + writerState + " for " + writerName;
-                        EqlUtil.DebugMessage(strWriterMsg);
+                        EqlUtil.DebugMessage("Writer Status " + writerState + " for " + writerName);
                     }
                 }
             }
@@ -2166,8 +2165,7 @@ namespace ValvoRa
             ArrayList shadowProviders = ShadowProviders;
             foreach (_VSS_PROVIDER_PROP prop in shadowProviders)
             {
-                Guid guid = prop.m_ProviderId;
-                if (guid.Equals(providerId))
+                if (prop.m_ProviderId.Equals(providerId))
                 {
                     return prop.m_pwszProviderName;
                 }

@@ -532,7 +532,6 @@ namespace ValvoRa
                                 // read into srcID, so the Page83 array size must be at least 240.
                                 backupDocument.Read();
                                 backupDocument.MoveToAttribute("deviceIdentification");
-                                bytesRead = 0;
                                 bytesRead = backupDocument.ReadContentAsBase64(srcID, 0, 240);
                                 m_devices.SetNextVolID(srcID, bytesRead);
                             }
@@ -545,7 +544,6 @@ namespace ValvoRa
                                 // appear in.
                                 backupDocument.Read();
                                 backupDocument.MoveToAttribute("deviceIdentification");
-                                bytesRead = 0;
                                 bytesRead = backupDocument.ReadContentAsBase64(dstID, 0, 240);
                                 m_devices.SetNextSnapID(dstID, bytesRead);
                             }
@@ -576,9 +574,8 @@ namespace ValvoRa
                     {
                         try
                         {
-                            string docString = backupDocument.Value;
                             Interop.SolbemexVssApi.CSolbemexVssEWMClass ewmClass = new Interop.SolbemexVssApi.CSolbemexVssEWMClass();
-                            ewmClass.InitializeXML(docString);
+                            ewmClass.InitializeXML(backupDocument.Value);
                             uint numComponents = ewmClass.NumComponents;
                             for (uint i = 0; i < numComponents; i++)
                             {
@@ -599,8 +596,7 @@ namespace ValvoRa
                     }
                     else if (backupDocument.Value.Contains(ValvoRa.Properties.InternalResources.TAG_DOC_INFO_BEGIN))
                     {
-                        string docInfoStr = backupDocument.Value;
-                        m_docInfo.Initialize(docInfoStr);
+                        m_docInfo.Initialize(backupDocument.Value);
                     }
                     else
                     {
@@ -864,7 +860,6 @@ namespace ValvoRa
         {
             bool wizardApplyLogs = false;
 
-            bool restoreResult = false;
             bool sqlRestore = false;
 
             // A SQL set goes through the recovery wizard, which decides whether logs are applied.
@@ -912,8 +907,7 @@ namespace ValvoRa
                     waitDialog.WaitForUser();
                 }
 
-                restoreResult = true;
-                return restoreResult;
+                return true;
             }
             catch (Exception e)
             {

@@ -391,8 +391,6 @@ public static class SolbemexWMI
 	{
 		// A missing match or an exception returns an empty SolbemexDeviceInfo, never null, so
 		// callers can read its properties without a null check.
-		SolbemexDeviceInfo info;
-
 		try
 		{
 
@@ -422,8 +420,7 @@ public static class SolbemexWMI
 			// Let us atleast log this and return a dummy
 			EqlUtil.DebugMessage("GetDeviceInfo > Matching device info not found for the volume. '" + volumeLabel + "'");
 			// The comparison ignores case and uses the current culture, so "c:" matches "C:".
-			info = new SolbemexDeviceInfo();
-			return info;
+			return new SolbemexDeviceInfo();
 		}
 		catch(Exception e)
 		{
