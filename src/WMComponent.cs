@@ -163,23 +163,17 @@ namespace ValvoRa
             // The counts set by GetComponentInfo drive each loop, so they must be read first.
             for (uint i = 0; i < wmc.m_nFileCount; i++)
             {
-                string fileName;
-                fileName = vssMD.GetComponentFile(EQL_WM_FILE_TYPE.FILE_TYPE_REGULAR_FILE, index, i);
-               	wmc.m_FileNames.Add(fileName);
+               	wmc.m_FileNames.Add(vssMD.GetComponentFile(EQL_WM_FILE_TYPE.FILE_TYPE_REGULAR_FILE, index, i));
             }
 
             for (uint i = 0; i < wmc.m_nDBCount; i++)
             {
-                string fileName;
-                fileName = vssMD.GetComponentFile(EQL_WM_FILE_TYPE.FILE_TYPE_DB_FILE, index, i);
-               	wmc.m_DBNames.Add(fileName);
+               	wmc.m_DBNames.Add(vssMD.GetComponentFile(EQL_WM_FILE_TYPE.FILE_TYPE_DB_FILE, index, i));
             }
 
             for (uint i = 0; i < wmc.m_nLogFileCount; i++)
             {
-                string fileName;
-                fileName = vssMD.GetComponentFile(EQL_WM_FILE_TYPE.FILE_TYPE_LOG_FILE, index, i);
-               	wmc.m_LogFileNames.Add(fileName);
+               	wmc.m_LogFileNames.Add(vssMD.GetComponentFile(EQL_WM_FILE_TYPE.FILE_TYPE_LOG_FILE, index, i));
             }
 
             // dep comp
@@ -222,23 +216,17 @@ namespace ValvoRa
             
             for (uint i = 0; i < wmc.m_nFileCount; i++)
             {
-                string fileName;
-                fileName = iComp.GetFileName(i);
-               	wmc.m_FileNames.Add(fileName);
+               	wmc.m_FileNames.Add(iComp.GetFileName(i));
             }
 
             for (uint i = 0; i < wmc.m_nDBCount; i++)
             {
-                string fileName;
-                fileName = iComp.GetDatabaseFileName(i);
-               	wmc.m_DBNames.Add(fileName);
+               	wmc.m_DBNames.Add(iComp.GetDatabaseFileName(i));
             }
 
             for (uint i = 0; i < wmc.m_nLogFileCount; i++)
             {
-                string fileName;
-                fileName = iComp.GetLogFileName(i);
-               	wmc.m_LogFileNames.Add(fileName);
+               	wmc.m_LogFileNames.Add(iComp.GetLogFileName(i));
             }
 
             // dep comp
