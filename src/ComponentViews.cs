@@ -160,8 +160,8 @@ namespace ValvoRa
                 this.AddProperty ("Icon description", "");
                 // Image indexes 12 and 13 have to match the icons that components use for the
                 // unsupported and base states, or the legend describes the wrong icons.
-                this.AddProperty (12, Properties.Resources.LBL_VIEW_UNSUPP_COMP);
-                this.AddProperty (13, Properties.Resources.LBL_VIEW_BASE_COMP);
+                this.AddProperty ((int)ICONS.component_not_supported, Properties.Resources.LBL_VIEW_UNSUPP_COMP);
+                this.AddProperty ((int)ICONS.component_supported, Properties.Resources.LBL_VIEW_BASE_COMP);
             }
             catch (Exception e) 
             {

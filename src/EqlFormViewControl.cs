@@ -36,7 +36,7 @@ namespace ValvoRa {
             m_eqlFormView.SelectionData.ActionsPaneItems.Add(
                 new Microsoft.ManagementConsole.Action(Properties.Resources.ACT_COPY_CLIPBOARD,
                                                        Properties.Resources.DESC_COPY_CLIPBOARD,
-                                                       16, // Custom (not SDK)
+                                                       (int)ICONS.copy16, // Custom (not SDK)
                                                        "CopyToClipboard"));
 
 

@@ -15,7 +15,7 @@ namespace ValvoRa
         {
             DisplayName = Properties.Resources.TITLE_COPY_PROVIDERS;
             NodeID = Properties.InternalResources.LBL_ROOT + "." + DisplayName;
-            ImageIndex = SelectedImageIndex = 8;
+            ImageIndex = SelectedImageIndex = (int)ICONS.chart16;
             AddView(Properties.Resources.LBL_VIEW_PROVIDERS, typeof(EqlProviderListView));
             CreateChildren(true);
         }

@@ -16,7 +16,7 @@ namespace ValvoRa
             DataObject = properties;
             DisplayName = m_properties.m_pwszProviderName;
             NodeID = Properties.Resources.TITLE_COPY_PROVIDERS + "." + DisplayName;
-            ImageIndex = SelectedImageIndex = 8;
+            ImageIndex = SelectedImageIndex = (int)ICONS.chart16;
 
             AddView(Properties.Resources.LBL_CLMN_PROVIDER, typeof(EqlProviderView));
         }

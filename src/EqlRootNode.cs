@@ -36,7 +36,7 @@ namespace ValvoRa
 			
 			DisplayName		= Properties.Resources.TITLE_DISPLAY_NAME;
 			NodeID = Properties.InternalResources.LBL_ROOT;
-			ImageIndex = SelectedImageIndex = 22;
+			ImageIndex = SelectedImageIndex = (int)ICONS.cyleria16;
 			EnabledStandardVerbs = StandardVerbs.Refresh | StandardVerbs.Properties;
 
 			AddView( Properties.Resources.LBL_VIEW_ROOT_NODE, typeof(EqlRootView ));
@@ -135,7 +135,7 @@ namespace ValvoRa
 			// The id is formed from the root id plus the display name, so it changes with the
 			// localized title.
 			csHelp.NodeID =  Properties.InternalResources.LBL_ROOT + "." + csHelp.DisplayName;
-			csHelp.ImageIndex = csHelp.SelectedImageIndex = 49;
+			csHelp.ImageIndex = csHelp.SelectedImageIndex = (int)ICONS.support16;
             csHelp.AddHtmlView(Properties.Resources.LBL_CS_HTML_VIEW, EqlSettings.s_supportUrl);
 			AddChildNode(csHelp);
 

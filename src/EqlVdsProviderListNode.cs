@@ -13,8 +13,8 @@ namespace ValvoRa
         {
 			DisplayName				=Properties.Resources.TITLE_VDS_DISP_NAME;
 			NodeID					=Properties.InternalResources.LBL_ROOT + "." + DisplayName;
-	        ImageIndex				= 8;
-	        SelectedImageIndex		= 8;
+	        ImageIndex				= (int)ICONS.chart16;
+	        SelectedImageIndex		= (int)ICONS.chart16;
 			AddView(Properties.Resources.LBL_VIEW_VDS_LIST, typeof(SolbemexVdsProviderListView));
 			CreateChildren(true);
 		}

@@ -31,13 +31,13 @@ namespace ValvoRa
 
             // Add Actions Menu
             this.ActionsPaneItems.Add(new Microsoft.ManagementConsole.Action(Resources.ACT_CREATE_COPY_SET,
-                                                                             Resources.DESC_CREATE_COLLECT_COPY, 18, "CreateShadow"));
+                                                                             Resources.DESC_CREATE_COLLECT_COPY, (int)ICONS.diamondfolder16, "CreateShadow"));
             // After checking for Scheduler, menu setup continues with putting separator on and adding create new schedule
             if (((SolbemexSnapIn) SnapIn).m_bSchedulerPresent)
             {
                 ActionsPaneItems.Add(new ActionSeparator());
                 this.ActionsPaneItems.Add(new Microsoft.ManagementConsole.Action(Resources.ACT_CREATE_NEW_SCHED,
-                                                                                 Resources.DESC_CREATE_NEW_SCHED, 42,
+                                                                                 Resources.DESC_CREATE_NEW_SCHED, (int)ICONS.schedule16,
                                                                                  "ConfigureSchedule"));
             }
 
@@ -47,9 +47,9 @@ namespace ValvoRa
             {
                 ActionsPaneItems.Add(new ActionSeparator());
                 this.ActionsPaneItems.Add(new Microsoft.ManagementConsole.Action(Resources.ACT_MODIFY_COLLECT,
-                                                 Resources.DESC_MODIFY_COLLECT, 53, "ModifyCollection"));
+                                                 Resources.DESC_MODIFY_COLLECT, (int)ICONS.tools16, "ModifyCollection"));
                 this.ActionsPaneItems.Add(new Microsoft.ManagementConsole.Action(Resources.ACT_DEL_COLLECT,
-                                                 Resources.DESC_DEL_COLLECT, 6, "DeleteCollection"));
+                                                 Resources.DESC_DEL_COLLECT, (int)ICONS.cancel16, "DeleteCollection"));
             }
 
             try

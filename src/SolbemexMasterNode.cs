@@ -31,9 +31,9 @@ namespace ValvoRa
                 // With no matching object the raw id is shown; a broken-node id gets its own icon,
                 // anything else the generic one.
                 if (DisplayName.Equals(Resources.NODE_BROKEN))
-                    ImageIndex = SelectedImageIndex = 3;
+                    ImageIndex = SelectedImageIndex = (int)ICONS.broken;
                 else
-                    ImageIndex = SelectedImageIndex = 37;
+                    ImageIndex = SelectedImageIndex = (int)ICONS.question16;
             }
 
             // NodeID is built from the display name, so two masters with the same label share an
@@ -41,7 +41,7 @@ namespace ValvoRa
             NodeID = InternalResources.LBL_MASTER + "." + DisplayName;
 
             // The tag string must match the case label in OnAction or the action does nothing.
-            ActionsPaneItems.Add(new Microsoft.ManagementConsole.Action(Resources.ACT_DEL_ALL_COPIES, Resources.DESC_DEL_ALL_COPIES, 6, "DeleteAllShadow"));
+            ActionsPaneItems.Add(new Microsoft.ManagementConsole.Action(Resources.ACT_DEL_ALL_COPIES, Resources.DESC_DEL_ALL_COPIES, (int)ICONS.cancel16, "DeleteAllShadow"));
 
         } //SolbemexMasterNode ends
 

@@ -23,14 +23,14 @@ namespace ValvoRa
 
             DisplayName = Resources.TITLE_COPY_LIST;
             NodeID = InternalResources.LBL_ROOT + "." + DisplayName;
-            ImageIndex = SelectedImageIndex = 4;
+            ImageIndex = SelectedImageIndex = (int)ICONS.cabinet16;
             HelpTopic = InternalResources.LINK_COPY_HELP;
 
             // Add custom item in the actions pane.
             ActionsPaneItems.Add(new Microsoft.ManagementConsole.Action(
                 Resources.ACT_IMPORT_COPY, 
                 Resources.DESC_IMPORT_COPY, 
-                28, 
+                (int)ICONS.import16, 
                 "ImportShadow"));
             
             ActionsPaneItems.Add(new Microsoft.ManagementConsole.ActionSeparator());
@@ -39,7 +39,7 @@ namespace ValvoRa
             ActionsPaneItems.Add(new Microsoft.ManagementConsole.Action(
                 Resources.ACT_VALIDATE_BCKP,
                 Resources.DESC_VALIDATE_BCKP,
-                39,
+                (int)ICONS.refresh16,
                 "Validate"));
 
             // specify allowed standard verbs

@@ -57,8 +57,8 @@ namespace ValvoRa
                 AddProperty("", "");
                 AddProperty("Icon description", "");
                 // Image indexes 12 and 13 match those used in the writer detail view legend.
-                AddProperty(12, Resources.LBL_VIEW_UNSUPP_COMP);
-                AddProperty(13, Resources.LBL_VIEW_BASE_COMP);
+                AddProperty((int)ICONS.component_not_supported, Resources.LBL_VIEW_UNSUPP_COMP);
+                AddProperty((int)ICONS.component_supported, Resources.LBL_VIEW_BASE_COMP);
             }
             catch (Exception ex)
             {

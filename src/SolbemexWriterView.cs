@@ -50,9 +50,9 @@ namespace ValvoRa
                 AddProperty("", Resources.LBL_VIEW_ICON_DESC);
 
                 // 12 and 13 are image indexes shown beside the legend entries.
-                AddProperty(12, "", Resources.LBL_VIEW_UNSUPP_COMP);
+                AddProperty((int)ICONS.component_not_supported, "", Resources.LBL_VIEW_UNSUPP_COMP);
 
-                AddProperty(13, "", Resources.LBL_VIEW_BASE_COMP);
+                AddProperty((int)ICONS.component_supported, "", Resources.LBL_VIEW_BASE_COMP);
             }
             catch (Exception ex)
             {
