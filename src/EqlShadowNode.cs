@@ -802,14 +802,14 @@ namespace ValvoRa
                   SolbemexRestoreWarningPage ctlWarningPage = new SolbemexRestoreWarningPage();
                   // The mapping page edits m_volMappings by reference, and the new-DB pages read
                   // it through ctlRstrVolMapPage.
-                  EqlRestoreVolMappingPage ctlRstrVolMapPage = new EqlRestoreVolMappingPage(ref ((SolbemexShadow)m_shadow).m_volMappings);
+                  EqlRestoreVolMappingPage ctlRstrVolMapPage = new EqlRestoreVolMappingPage(ref m_shadow.m_volMappings);
                   ctlRstrVolMapPage.m_parentNode = this;
 
                   ctlWizard.AddWizardPage(ctlWarningPage);
                   ctlWizard.AddWizardPage(ctlRstrVolMapPage);
                   ArrayList alRstNewDBPages = new ArrayList();
 
-                  foreach(WMComponent comp in ((SolbemexShadow)m_shadow).m_writerComponents)
+                  foreach(WMComponent comp in m_shadow.m_writerComponents)
                   {
                      // There is one page per writer component. The page order sets the order in
                      // which databases are attached later.

@@ -89,7 +89,7 @@ namespace ValvoRa
         protected override void OnAction(Microsoft.ManagementConsole.Action action, AsyncStatus status)
         {
             // Tags that match no case are ignored without any message.
-            switch ((string) (((ActionsPaneItem) action).Tag))
+            switch ((string) action.Tag)
             {
                 case "CreateShadow":
                     ShadowMenuHandler();

@@ -41,7 +41,7 @@ namespace ValvoRa
 		/// </summary>
 		protected override void OnSelectionAction(Microsoft.ManagementConsole.Action action, AsyncStatus status)
         {
-			switch ((string)((ActionsPaneItem)action).Tag)
+			switch ((string)action.Tag)
 			{
 				case "CopyToClipboard":
 					m_listControl.CopyToClipboard();

@@ -30,8 +30,8 @@ namespace ValvoRa
 		{
 			this.nBitmap = nBitmap;
 			this.idCommand = idCommand;
-			this.fsState	 = 0x04; // TBSTATE_ENABLED
-			this.fsType	 = 0x00; // TBSTYLE_BUTTON
+			this.fsState	 = (byte) TBSTATE.ENABLED;
+			this.fsType	 = (byte) TBSTYLE.BUTTON;
 			this.lpButtonText = lpButtonText; // button text
 			this.lpTooltipText = lpTooltipText;
 		}

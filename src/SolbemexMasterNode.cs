@@ -73,7 +73,7 @@ namespace ValvoRa
 
         protected override void OnAction(Microsoft.ManagementConsole.Action action, AsyncStatus status)
         {
-            string actType = (string) ((ActionsPaneItem) action).Tag;
+            string actType = (string) action.Tag;
             if (actType != null)
             {
                 switch (actType)

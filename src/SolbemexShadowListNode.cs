@@ -59,7 +59,7 @@ namespace ValvoRa
         protected override void OnAction(Microsoft.ManagementConsole.Action action,
                                             AsyncStatus status)
         {
-            switch ((string)((ActionsPaneItem)action).Tag)
+            switch ((string)action.Tag)
             {
                 case "ImportShadow":
                     ImportMenuHandler();
@@ -687,7 +687,7 @@ namespace ValvoRa
                     AddRemoveChildren();
 
                     // Refresh scheduled shadows to reflect changes in schedule
-                    ((EqlRootNode) ((SolbemexSnapIn)SnapIn).RootNode).m_schedulesNode.RefreshChildren();
+                    ((EqlRootNode) SnapIn.RootNode).m_schedulesNode.RefreshChildren();
                 }
             }
             catch (System.Exception exception)

@@ -125,7 +125,7 @@ namespace ValvoRa
         /// ------------------------------------------------------------------------
         protected override void OnAction(Microsoft.ManagementConsole.Action action, AsyncStatus status)
         {
-            switch ((string)((ActionsPaneItem)action).Tag)
+            switch ((string)action.Tag)
             {
                 case "CreateShadow":
 					ShadowMenuHandler();
