@@ -149,10 +149,10 @@ namespace ValvoRa {
         }
 
         public void AddColumn(string columnHeader, int width) {
-            ColumnHeader columns = new ColumnHeader();
-            columns.Text = columnHeader;
-            columns.Width = width;
-            m_listView.Columns.Add(columns);
+            ColumnHeader column = new ColumnHeader();
+            column.Text = columnHeader;
+            column.Width = width;
+            m_listView.Columns.Add(column);
         }
 
 

@@ -351,11 +351,11 @@ namespace ValvoRa
 		    {
 			    int nPortals;
 			    nPortals = EqlRequestor.GatherTargetPortals();
-			    SOLBEMEX_TARGET_PORTAL_INFO[] eToTest = new SOLBEMEX_TARGET_PORTAL_INFO[nPortals];
+			    SOLBEMEX_TARGET_PORTAL_INFO[] portals = new SOLBEMEX_TARGET_PORTAL_INFO[nPortals];
 			    for ( int i=0; i<nPortals; i++ )
 			    {
-				    eToTest[i] = EqlRequestor.GetTargetPortal(i);
-				    if ( eToTest[i].s_discoverCode != Interop.SolbemexVssApi.EQL_TARGET_PORTAL_STATUS.EQL_TARGET_PORTAL_DISCOVERY_SUCCESS )
+				    portals[i] = EqlRequestor.GetTargetPortal(i);
+				    if ( portals[i].s_discoverCode != Interop.SolbemexVssApi.EQL_TARGET_PORTAL_STATUS.EQL_TARGET_PORTAL_DISCOVERY_SUCCESS )
 				    {
 					    warning = true;
 				    }
@@ -367,7 +367,7 @@ namespace ValvoRa
 			    }
 			    else if ( warning )
 			    {
-				    EqlVerificationDialog verDialog = new EqlVerificationDialog(eToTest);
+				    EqlVerificationDialog verDialog = new EqlVerificationDialog(portals);
 				    verDialog.ShowDialog();
 			    }
 		    }

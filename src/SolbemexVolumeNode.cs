@@ -321,10 +321,10 @@ namespace ValvoRa
 				// Break the mounted snapshot first, if this is one
 				if (this.m_volume.m_isMountedSnapshot)
 				{
-					SolbemexShadow judgeShadow = EqlRequestor.FindShadow(this.m_volume.m_mountedSnapshotSetId, true);
-					if (judgeShadow != null)
+					SolbemexShadow mountedShadow = EqlRequestor.FindShadow(this.m_volume.m_mountedSnapshotSetId, true);
+					if (mountedShadow != null)
 					{
-						judgeShadow.BreakShadow(true);
+						mountedShadow.BreakShadow(true);
 					}
 				}
 
