@@ -23,15 +23,15 @@ namespace ValvoRa
         private System.Windows.Forms.Button btnCancel;
 
         /// <summary>
-        /// serverAddr is the dialog's title (the volume it acts on); the delete choice is shown
+        /// title is the dialog's title (the volume it acts on); the delete choice is shown
         /// only when bIsSnapshot is true.
         /// </summary>
-        public SolbemexLogoffDialog(string serverAddr, bool bIsSnapshot)
+        public SolbemexLogoffDialog(string title, bool bIsSnapshot)
         {
             InitializeComponent();
 
             m_bIsSnapshot = bIsSnapshot;
-            Text = serverAddr;
+            Text = title;
             chkDelete.Visible = bIsSnapshot;
         }
 

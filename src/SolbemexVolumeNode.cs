@@ -228,12 +228,12 @@ namespace ValvoRa
 					return;
 				}
 
-				string serverAddr = ValvoRa.Properties.Resources.TITLE_UNMOUNT_LOGOFF + this.m_volume.m_mount;
+				string title = ValvoRa.Properties.Resources.TITLE_UNMOUNT_LOGOFF + this.m_volume.m_mount;
 
 				// Check if it is a iSCSI snapshot, then we can delete the snapshot in the delete box. Tell user to delete
 				// individual snapshtos for volume copies.
 				bool bIsSnapshot = (this.m_volume.m_volType == EQL_VOLUME_SUPPORT.VSS_VS_SNAPSHOT_CLONE);
-				SolbemexLogoffDialog logoffDlg = new SolbemexLogoffDialog(serverAddr, bIsSnapshot);
+				SolbemexLogoffDialog logoffDlg = new SolbemexLogoffDialog(title, bIsSnapshot);
 				DialogResult dr = this.SnapIn.Console.ShowDialog(logoffDlg);
 
 				if (dr != DialogResult.OK)
