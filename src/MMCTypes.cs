@@ -6,7 +6,7 @@ namespace ValvoRa
 {
 	// Types of the native MMC, toolbar, property-sheet and schedule interfaces that the
 	// unused declarations in MMCInterfaces.cs, SolbemexMMC.cs (MMCBUTTON),
-	// EqlOptionsGeneralPage.cs (PropertySheetDisplay) and PropMNGD_SCHEDB.cs name.
+	// EqlOptionsGeneralPage.cs (PropertySheetDisplay) and BackupScheduleControl.cs name.
 
 	[StructLayout(LayoutKind.Sequential)]
 	public struct RESULTDATAITEM
@@ -47,22 +47,22 @@ namespace ValvoRa
 	{
 	}
 
-	public enum DAILY_FLAGS : ushort
+	public enum DailyFlags : ushort
 	{
-		FULLDAY = 0x0001
+		FullDay = 0x0001
 	}
 
-	public struct TLS_SCHEDULE
+	public struct BackupScheduleData
 	{
 		public UInt16 usFlags;
 	}
 
-	public class TLS_SCHEDO
+	public class BackupSchedule
 	{
-		public TLS_SCHEDULE Schedule;
+		public BackupScheduleData Schedule;
 	}
 
-	public class HOUR_COLLECTION
+	public class HourCollection
 	{
 		public static Bitmap EnabledBitmap;
 

@@ -5,7 +5,7 @@ using System.ComponentModel;
 
 namespace ValvoRa
 {
-	public class PropMNGD_SCHEDB : System.Windows.Forms.UserControl
+	public class BackupScheduleControl : System.Windows.Forms.UserControl
 	{
 		private System.Windows.Forms.CheckBox m_chkFullDay;
 		private System.Windows.Forms.TabControl m_tabControl;
@@ -22,7 +22,7 @@ namespace ValvoRa
 		/// The constructor rejects a null value here, but its exception is caught, so the control
 		/// is then constructed with InitializeComponent skipped.
 		/// </summary>
-		private TLS_SCHEDO m_tls_schedO;
+		private BackupSchedule m_schedule;
 		private Component m_component;
 		//+++++ TLS_SCHEDB +++++
 		
@@ -32,15 +32,15 @@ namespace ValvoRa
 		private System.ComponentModel.Container components = null;
 		#region Constructor/Destructor
 
-		public PropMNGD_SCHEDB( TLS_SCHEDO tls_schedO, Component component  ):base(  )
+		public BackupScheduleControl( BackupSchedule schedule, Component component  ):base(  )
 		{
 			
 			try
 			{
-				if( tls_schedO == null )
-					throw new Exception( "Passed in tls_schedO is invalid" );
+				if( schedule == null )
+					throw new Exception( "Passed in schedule is invalid" );
 					
-				m_tls_schedO = tls_schedO;
+				m_schedule = schedule;
 				
 				m_component = component;
 				// This call is required by the Windows.Forms Designer.
@@ -48,7 +48,7 @@ namespace ValvoRa
 			}
 			catch(Exception e)
 			{
-				EqlUtil.DebugMessage( "PropMNGD_SCHEDB > Exception caught. " + e  );
+				EqlUtil.DebugMessage( "BackupScheduleControl > Exception caught. " + e  );
 			}
 		} // end constructor
 		
@@ -64,7 +64,7 @@ namespace ValvoRa
 					components.Dispose();
 				}
 				// Clean up the leftovers
-				HOUR_COLLECTION.FreeIconBitmaps();
+				HourCollection.FreeIconBitmaps();
                 
 			}
             
@@ -135,11 +135,11 @@ namespace ValvoRa
 		private void SetFullDayBitmaps()
 		{
 
-			EqlUtil.DebugMessage("PropMNGD_SCHEDB.SetFullDayBitmaps called");
+			EqlUtil.DebugMessage("BackupScheduleControl.SetFullDayBitmaps called");
 
 			// Single max backups and restores do not apply...
 			// nothing we can do! until the user chooses to un-check
-			this.m_pictureBox.Image = HOUR_COLLECTION.EnabledBitmap;                         
+			this.m_pictureBox.Image = HourCollection.EnabledBitmap;                         
 
 
 			// Periodic eeds to be made invisible
@@ -149,19 +149,19 @@ namespace ValvoRa
 		}
 
 		// fills out the UI element with the values
-		// that are currently in the TLS_SCHEDB
+		// that are currently in the schedule
 		//
 		public  void FillControlsWithScheduleStruct(  )
 		{
 			try
 			{
-				EqlUtil.DebugMessage("PropMNGD_SCHEDB.FillControlsWithScheduleStruct called");
+				EqlUtil.DebugMessage("BackupScheduleControl.FillControlsWithScheduleStruct called");
 
 			//++++ Set the initial values ++++
 			
 			// This line is to initiliaze the flags from the properties page
 
-			if ( (m_tls_schedO.Schedule.usFlags & ( UInt16 ) DAILY_FLAGS.FULLDAY ) > 0 )
+			if ( (m_schedule.Schedule.usFlags & ( UInt16 ) DailyFlags.FullDay ) > 0 )
 				this.m_chkFullDay.Checked = true;
 				
 
@@ -292,10 +292,10 @@ namespace ValvoRa
 			this.ml_bld_desc_maxbkcount.Size = new System.Drawing.Size(312, 56);
 			this.ml_bld_desc_maxbkcount.Text = "";
 			// 
-			// PropMNGD_SCHEDB
+			// BackupScheduleControl
 			// 
 			this.Controls.Add(this.m_tabControl);
-			this.Name = "PropMNGD_SCHEDB";
+			this.Name = "BackupScheduleControl";
 			this.Size = new System.Drawing.Size(496, 312);
 			this.m_tpSchedule.ResumeLayout(false);
 			this.m_pictureBox.ResumeLayout(false);
