@@ -30,7 +30,7 @@ namespace ValvoRa
         {
             this.m_taskTrigger = new TaskTrigger();
 
-            this.DeepCopyTastTriggerData(taskTrigger);
+            this.DeepCopyTaskTriggerData(taskTrigger);
         }
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace ValvoRa
             // overwrites.
             EqlTaskTriggerInfo taskTrigger = new EqlTaskTriggerInfo();
             taskTrigger.m_taskTrigger = new TaskTrigger();
-            taskTrigger.DeepCopyTastTriggerData(this.m_taskTrigger);
+            taskTrigger.DeepCopyTaskTriggerData(this.m_taskTrigger);
 
             return taskTrigger;
         }
@@ -74,7 +74,7 @@ namespace ValvoRa
         /// Copies the internal TaskTrigger structure to another.
         /// </summary>
         /// <param name="taskTrigger">the TaskTrigger struct to copy</param>
-        private void DeepCopyTastTriggerData(TaskTrigger taskTrigger)
+        private void DeepCopyTaskTriggerData(TaskTrigger taskTrigger)
         {
             m_taskTrigger.TriggerSize = taskTrigger.TriggerSize;
             m_taskTrigger.BeginYear = taskTrigger.BeginYear;

@@ -77,7 +77,7 @@ namespace ValvoRa
 			this.dateTimePickerTime.ShowUpDown = true;
 			this.dateTimePickerTime.Size = new System.Drawing.Size(94, 20);
 			this.dateTimePickerTime.TabIndex = 0;
-			this.dateTimePickerTime.ValueChanged += new System.EventHandler(this.dateTimePicker1_ValueChanged);
+			this.dateTimePickerTime.ValueChanged += new System.EventHandler(this.dateTimePickerTime_ValueChanged);
 			// 
 			// dateTimePickerDate
 			// 
@@ -289,7 +289,7 @@ namespace ValvoRa
 			dateTimePickerTime.Value=triggerInfo.StartTime;
 		}
 
-		private void dateTimePicker1_ValueChanged(object sender, System.EventArgs e)
+		private void dateTimePickerTime_ValueChanged(object sender, System.EventArgs e)
 		{
 			wizardBase.CheckWizardStatus(this);
 		}

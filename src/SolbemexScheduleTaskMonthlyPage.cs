@@ -94,7 +94,7 @@ namespace ValvoRa
             this.dateTimePickerStartTime.ShowUpDown = true;
             this.dateTimePickerStartTime.Size = new System.Drawing.Size(96, 20);
             this.dateTimePickerStartTime.TabIndex = 1;
-            this.dateTimePickerStartTime.ValueChanged += new System.EventHandler(this.dateTimePicker1_ValueChanged);
+            this.dateTimePickerStartTime.ValueChanged += new System.EventHandler(this.dateTimePickerStartTime_ValueChanged);
             // 
             // radioButtonDay
             // 
@@ -144,7 +144,7 @@ namespace ValvoRa
             this.comboBoxWeekNumber.Name = "comboBoxWeekNumber";
             this.comboBoxWeekNumber.Size = new System.Drawing.Size(74, 21);
             this.comboBoxWeekNumber.TabIndex = 5;
-            this.comboBoxWeekNumber.SelectedIndexChanged += new System.EventHandler(this.comboBoxNumber_SelectedIndexChanged);
+            this.comboBoxWeekNumber.SelectedIndexChanged += new System.EventHandler(this.comboBoxWeekNumber_SelectedIndexChanged);
             // 
             // comboBoxDayOfWeek
             // 
@@ -161,7 +161,7 @@ namespace ValvoRa
             this.comboBoxDayOfWeek.Name = "comboBoxDayOfWeek";
             this.comboBoxDayOfWeek.Size = new System.Drawing.Size(100, 21);
             this.comboBoxDayOfWeek.TabIndex = 6;
-            this.comboBoxDayOfWeek.SelectedIndexChanged += new System.EventHandler(this.comboBox2_SelectedIndexChanged);
+            this.comboBoxDayOfWeek.SelectedIndexChanged += new System.EventHandler(this.comboBoxDayOfWeek_SelectedIndexChanged);
             // 
             // label2
             // 
@@ -531,7 +531,7 @@ namespace ValvoRa
         /// Every control change reruns the wizard status check, so the stored trigger and status
         /// text follow each edit.
         /// </summary>
-        private void dateTimePicker1_ValueChanged(object sender, EventArgs e)
+        private void dateTimePickerStartTime_ValueChanged(object sender, EventArgs e)
         {
             this.wizardBase.CheckWizardStatus(this);
         }
@@ -553,12 +553,12 @@ namespace ValvoRa
             this.wizardBase.CheckWizardStatus(this);
         }
 
-        private void comboBoxNumber_SelectedIndexChanged(object sender, EventArgs e)
+        private void comboBoxWeekNumber_SelectedIndexChanged(object sender, EventArgs e)
         {
             this.wizardBase.CheckWizardStatus(this);
         }
 
-        private void comboBox2_SelectedIndexChanged(object sender, EventArgs e)
+        private void comboBoxDayOfWeek_SelectedIndexChanged(object sender, EventArgs e)
         {
             this.wizardBase.CheckWizardStatus(this);
         }
