@@ -672,58 +672,58 @@ namespace ValvoRa
                     return true;
                 }
 
-                MonthsOfTheYear mothMask = (MonthsOfTheYear)0;
+                MonthsOfTheYear monthMask = 0;
                 if (this.checkBoxJan.Checked == true)
                 {
-                    mothMask |= MonthsOfTheYear.January;
+                    monthMask |= MonthsOfTheYear.January;
                 }
                 if (this.checkBoxFeb.Checked == true)
                 {
-                    mothMask |= MonthsOfTheYear.February;
+                    monthMask |= MonthsOfTheYear.February;
                 }
                 if (this.checkBoxMar.Checked == true)
                 {
-                    mothMask |= MonthsOfTheYear.March;
+                    monthMask |= MonthsOfTheYear.March;
                 }
                 if (this.checkBoxApr.Checked == true)
                 {
-                    mothMask |= MonthsOfTheYear.April;
+                    monthMask |= MonthsOfTheYear.April;
                 }
                 if (this.checkBoxMay.Checked == true)
                 {
-                    mothMask |= MonthsOfTheYear.May;
+                    monthMask |= MonthsOfTheYear.May;
                 }
                 if (this.checkBoxJun.Checked == true)
                 {
-                    mothMask |= MonthsOfTheYear.June;
+                    monthMask |= MonthsOfTheYear.June;
                 }
                 if (this.checkBoxJul.Checked == true)
                 {
-                    mothMask |= MonthsOfTheYear.July;
+                    monthMask |= MonthsOfTheYear.July;
                 }
                 if (this.checkBoxAug.Checked == true)
                 {
-                    mothMask |= MonthsOfTheYear.August;
+                    monthMask |= MonthsOfTheYear.August;
                 }
                 if (this.checkBoxSep.Checked == true)
                 {
-                    mothMask |= MonthsOfTheYear.September;
+                    monthMask |= MonthsOfTheYear.September;
                 }
                 if (this.checkBoxOct.Checked == true)
                 {
-                    mothMask |= MonthsOfTheYear.October;
+                    monthMask |= MonthsOfTheYear.October;
                 }
                 if (this.checkBoxNov.Checked == true)
                 {
-                    mothMask |= MonthsOfTheYear.November;
+                    monthMask |= MonthsOfTheYear.November;
                 }
                 if (this.checkBoxDec.Checked== true)
                 {
-                    mothMask |= MonthsOfTheYear.December;
+                    monthMask |= MonthsOfTheYear.December;
                 }
                 // At least one month is required. Otherwise the page is invalid, shows a message
                 // and leaves the stored trigger unchanged.
-                if ((short)mothMask == 0)
+                if (monthMask == 0)
                 {
                     WizardBase.StatusText = Properties.Resources.MSG_SELECT_MONTH;
                     return false;
@@ -732,7 +732,7 @@ namespace ValvoRa
                 if (this.radioButtonDay.Checked)
                 {   //Date Selection
                     MonthlyDate md = new MonthlyDate();
-                    md.Months = (ushort)mothMask;
+                    md.Months = (ushort)monthMask;
                     // Only the single chosen day goes into the mask. For example, day 15 is stored
                     // as IndicesToMask of { 15 }.
                     md.Days = (uint)EqlTaskTriggerInfo.IndicesToMask(new int[] { System.Convert.ToInt32(this.numericUpDownDay.Value) });
@@ -795,7 +795,7 @@ namespace ValvoRa
 
                     MonthlyDOW mdow = new MonthlyDOW();
                     mdow.DaysOfTheWeek = (ushort)dotwMask;
-                    mdow.Months = (ushort)mothMask;
+                    mdow.Months = (ushort)monthMask;
                     mdow.WhichWeek = (ushort)ww;
 
                     WizardBase.m_taskTriggerInfo.Type = TaskTriggerType.TIME_TRIGGER_MONTHLYDOW;
