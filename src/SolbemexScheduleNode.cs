@@ -43,17 +43,17 @@ namespace ValvoRa
 
 			AddView(Properties.Resources.LBL_VIEW_SCHED_NODE, typeof(SolbemexScheduleView));
 			EqlObject obj = EqlRequestor.FindObject(m_objectId);
-			// With no matching object, the generic schedule icon 37 is used.
+			// With no matching object, the question icon is used.
 			if (obj != null)
 				ImageIndex = SelectedImageIndex = obj.ImageIndex;
 			else
-				ImageIndex = SelectedImageIndex = 37;
+				ImageIndex = SelectedImageIndex = (int)ICONS.question16;
 
 			// Add menu items...
-			this.ActionsPaneItems.Add(new Action(Properties.Resources.ACT_RUN_SCHED_NOW, Properties.Resources.DESC_RUN_SCHED_NOW, 41, "RunNow"));
+			this.ActionsPaneItems.Add(new Action(Properties.Resources.ACT_RUN_SCHED_NOW, Properties.Resources.DESC_RUN_SCHED_NOW, (int)ICONS.run1632, "RunNow"));
 			this.ActionsPaneItems.Add(new ActionSeparator());
-			this.ActionsPaneItems.Add(new Action(Properties.Resources.ACT_MOD_SCHED, Properties.Resources.DESC_MOD_SCHED, 53, "ModifySchedule"));
-			this.ActionsPaneItems.Add(new Action(Properties.Resources.ACT_DEL_SCHED, Properties.Resources.DESC_DEL_SCHED, 6, "DeleteSchedule"));
+			this.ActionsPaneItems.Add(new Action(Properties.Resources.ACT_MOD_SCHED, Properties.Resources.DESC_MOD_SCHED, (int)ICONS.tools16, "ModifySchedule"));
+			this.ActionsPaneItems.Add(new Action(Properties.Resources.ACT_DEL_SCHED, Properties.Resources.DESC_DEL_SCHED, (int)ICONS.cancel16, "DeleteSchedule"));
 		}
 
 		public override object DataObject // override base so we can cast
