@@ -205,10 +205,10 @@ namespace ValvoRa
 			get
 		{
 			EqlUtil.DebugMessage("BackupArguments.Set > " + m_snapshotType);
-			string arg1 = (string) global::ValvoRa.Properties.InternalResources.PARAM_SHADOW_TYPE + EqlRequestor.DumpShadowType(m_shadowType); 
-			string arg2 = (string) global::ValvoRa.Properties.InternalResources.PARAM_BACKUP_TYPE + EQL_VSS_BACKUP_TYPE_INFO.GetVSSBackupTypeName(m_backupType);
-			string arg3 = (string) global::ValvoRa.Properties.InternalResources.PARAM_SNAPSHOT_TYPE + EqlRequestor.DumpSnapshotType(m_snapshotType);
-			string arg4 = (string) global::ValvoRa.Properties.InternalResources.PARAM_KEEP_COUNT + numericUpDownKeepCount.Value;
+			string arg1 = global::ValvoRa.Properties.InternalResources.PARAM_SHADOW_TYPE + EqlRequestor.DumpShadowType(m_shadowType); 
+			string arg2 = global::ValvoRa.Properties.InternalResources.PARAM_BACKUP_TYPE + EQL_VSS_BACKUP_TYPE_INFO.GetVSSBackupTypeName(m_backupType);
+			string arg3 = global::ValvoRa.Properties.InternalResources.PARAM_SNAPSHOT_TYPE + EqlRequestor.DumpSnapshotType(m_snapshotType);
+			string arg4 = global::ValvoRa.Properties.InternalResources.PARAM_KEEP_COUNT + numericUpDownKeepCount.Value;
 			return (arg1 + " " + arg2 + " " + arg3 + " " + arg4);
 		}
 

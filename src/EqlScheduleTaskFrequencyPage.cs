@@ -30,13 +30,12 @@ namespace ValvoRa
 
         protected override void Dispose(bool disposing)
         {
-            bool disposing1 = disposing;
-            if (disposing1)
+            if (disposing)
             {
                 if (this.components != null)
                     this.components.Dispose();
             }
-            base.Dispose(disposing1);
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

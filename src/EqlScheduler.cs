@@ -94,8 +94,7 @@ namespace ValvoRa
             {
                 // I need to pass by reference the s_iTaskGuid prevoiusly taken 
                 s_scheduler.Activate(taskName, ref s_ITaskGuid, out otask);
-                ITask task = (ITask)otask;
-                return task;
+                return (ITask)otask;
             }
             catch (Exception e)
             {
@@ -209,7 +208,7 @@ namespace ValvoRa
                 task.SetParameters(" \"" + objectID + "\"");
                 task.SetAccountInformation("", null);
 
-                return (ITask)otask;
+                return task;
             }
             catch (Exception e)
             {

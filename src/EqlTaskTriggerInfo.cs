@@ -222,11 +222,10 @@ namespace ValvoRa
             }
             set
             {
-                System.DateTime time = (System.DateTime)value;
-                this.m_taskTrigger.BeginDay = Convert.ToUInt16(time.Day);
-                this.m_taskTrigger.BeginMonth = Convert.ToUInt16(time.Month);
+                this.m_taskTrigger.BeginDay = Convert.ToUInt16(value.Day);
+                this.m_taskTrigger.BeginMonth = Convert.ToUInt16(value.Month);
                 // Only the date is set. The start time is left unchanged.
-                this.m_taskTrigger.BeginYear = Convert.ToUInt16(time.Year);          
+                this.m_taskTrigger.BeginYear = Convert.ToUInt16(value.Year);          
       }
         }
 
@@ -246,9 +245,8 @@ namespace ValvoRa
             }
             set
             {
-                System.DateTime time = (System.DateTime)value;
-                m_taskTrigger.StartHour = Convert.ToUInt16(time.Hour);
-                m_taskTrigger.StartMinute = Convert.ToUInt16(time.Minute);
+                m_taskTrigger.StartHour = Convert.ToUInt16(value.Hour);
+                m_taskTrigger.StartMinute = Convert.ToUInt16(value.Minute);
             }
         }
 
@@ -264,10 +262,9 @@ namespace ValvoRa
             }
             set
             {
-                System.DateTime time = (System.DateTime)value;
-                m_taskTrigger.EndDay = Convert.ToUInt16(time.Day);
-                m_taskTrigger.EndMonth = Convert.ToUInt16(time.Month);
-                m_taskTrigger.EndYear = Convert.ToUInt16(time.Year);
+                m_taskTrigger.EndDay = Convert.ToUInt16(value.Day);
+                m_taskTrigger.EndMonth = Convert.ToUInt16(value.Month);
+                m_taskTrigger.EndYear = Convert.ToUInt16(value.Year);
             }
         }
 

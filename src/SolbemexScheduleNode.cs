@@ -66,7 +66,7 @@ namespace ValvoRa
 		{
 			// The Tag strings set on the actions above pick the handler; if one is renamed here it
 			// must be renamed there too.
-			String internalAction = (String) ((ActionsPaneItem) action).Tag;
+			String internalAction = (String) action.Tag;
 			if (internalAction == "RunNow")
 			{
 				this.RunNowHandler();

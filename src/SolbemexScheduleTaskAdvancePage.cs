@@ -317,7 +317,7 @@ namespace ValvoRa
                 if (checkBoxRepeatTask.Checked)
                 {
                     wizardBase.m_taskTriggerInfo.MinutesDuration = timeDuration;
-                    wizardBase.m_taskTriggerInfo.MinutesInterval = (uint)timeInterval;
+                    wizardBase.m_taskTriggerInfo.MinutesInterval = timeInterval;
                 }
                 else
                 {
