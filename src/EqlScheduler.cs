@@ -12,11 +12,11 @@ namespace ValvoRa
     public class EqlScheduler
     {
         // Core Objects
-        private ITaskScheduler s_scheduler;
-        private ArrayList s_taskNames;
-        private Guid s_ITaskGuid;
-        private Guid s_CTaskGuid;
-        private volatile bool s_tasksStale = true;
+        private ITaskScheduler m_scheduler;
+        private ArrayList m_taskNames;
+        private Guid m_ITaskGuid;
+        private Guid m_CTaskGuid;
+        private volatile bool m_tasksStale = true;
 
         private SolbemexSnapIn m_snapin;
 
@@ -25,10 +25,10 @@ namespace ValvoRa
             m_snapin = snapin;
             // The interop types' GUIDs serve as the class and interface IDs that Activate and
             // NewWorkItem take by reference.
-            s_ITaskGuid = Marshal.GenerateGuidForType(typeof(ITask));
-            s_CTaskGuid = Marshal.GenerateGuidForType(typeof(CTask));
+            m_ITaskGuid = Marshal.GenerateGuidForType(typeof(ITask));
+            m_CTaskGuid = Marshal.GenerateGuidForType(typeof(CTask));
 
-            s_scheduler = new CTaskScheduler() as ITaskScheduler;
+            m_scheduler = new CTaskScheduler() as ITaskScheduler;
         }
 
         /// <summary>
@@ -37,9 +37,9 @@ namespace ValvoRa
         /// </summary>
         ~EqlScheduler()
         {
-            if (s_scheduler != null && Marshal.IsComObject(s_scheduler))
+            if (m_scheduler != null && Marshal.IsComObject(m_scheduler))
             {
-                Marshal.ReleaseComObject(s_scheduler);
+                Marshal.ReleaseComObject(m_scheduler);
             }
         }
 
@@ -50,11 +50,11 @@ namespace ValvoRa
             {
                 // The list is cached and rebuilt only when stale; RunTask, DeleteTask and
                 // ShowTaskWizard set TasksStale so the next read re-enumerates.
-                if (s_taskNames == null || s_tasksStale)
+                if (m_taskNames == null || m_tasksStale)
                 {
-                    s_scheduler.Enum(out IEnumWorkItems workItems);
+                    m_scheduler.Enum(out IEnumWorkItems workItems);
 
-                    s_taskNames = new ArrayList();
+                    m_taskNames = new ArrayList();
 
                     IntPtr task_ptr_array;
                     uint fetched = 0;
@@ -67,20 +67,20 @@ namespace ValvoRa
                         string name = Marshal.PtrToStringUni(task_ptr);
                         Marshal.FreeCoTaskMem(task_ptr);
                         Marshal.FreeCoTaskMem(task_ptr_array);
-                        s_taskNames.Add(Path.GetFileNameWithoutExtension(name));
+                        m_taskNames.Add(Path.GetFileNameWithoutExtension(name));
                     }
                     if (Marshal.IsComObject(workItems))
                         Marshal.ReleaseComObject(workItems);
                     TasksStale = false;
                 }
-                return s_taskNames;
+                return m_taskNames;
             }
         }
 
         public bool TasksStale
         {
-            get { return s_tasksStale; }
-            set { s_tasksStale = value; }
+            get { return m_tasksStale; }
+            set { m_tasksStale = value; }
         }
 
         /// <summary>
@@ -92,8 +92,8 @@ namespace ValvoRa
             object otask = null;
             try
             {
-                // I need to pass by reference the s_iTaskGuid prevoiusly taken 
-                s_scheduler.Activate(taskName, ref s_ITaskGuid, out otask);
+                // I need to pass by reference the m_ITaskGuid prevoiusly taken 
+                m_scheduler.Activate(taskName, ref m_ITaskGuid, out otask);
                 return (ITask)otask;
             }
             catch (Exception e)
@@ -193,7 +193,7 @@ namespace ValvoRa
             {
                 // When NewWorkItem throws, for example because the name already exists, otask is
                 // still null and the catch returns null, which callers treat as failure.
-                s_scheduler.NewWorkItem(taskName, ref s_CTaskGuid, ref s_ITaskGuid,out otask);
+                m_scheduler.NewWorkItem(taskName, ref m_CTaskGuid, ref m_ITaskGuid,out otask);
                 ITask task = (ITask)otask;
 
                 string path = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
@@ -423,7 +423,7 @@ namespace ValvoRa
         public void DeleteTask(string taskName)
         {
             EqlUtil.DebugMessage("DeleteTask > called for " + taskName);
-            s_scheduler.Delete(taskName);
+            m_scheduler.Delete(taskName);
             TasksStale = true;
             EqlUtil.DebugMessage("DeleteTask > Done.");
         }
