@@ -312,15 +312,15 @@ namespace ValvoRa
 
             EqlWizardBaseEx wizard = new EqlWizardBaseEx(Resources.TITLE_APPLICATION + ": Schedule Task", taskTriggerInfo, m_snapin);
             SolbemexScheduleTaskMissingDependencyPage pageMissingDependencies = new SolbemexScheduleTaskMissingDependencyPage(missingDependencies);
-            bool bMissingBitmaps = false;
+            bool bMissingDependencyPage = false;
             // The dependency page is added only when something is missing, and the frequency page
             // is told so it can route Back to it.
             if (missingDependencies != null && missingDependencies.AreThereMissingDependencies)
             {
                 wizard.AddWizardPage(pageMissingDependencies, EqlWizardBaseEx.PageIndex.MissingDependencyPage);
-                bMissingBitmaps = true;
+                bMissingDependencyPage = true;
             }
-            EqlScheduleTaskFrequencyPage pageTaskFrequency = new EqlScheduleTaskFrequencyPage(taskNameFinal, bCreateNewTaskFromObjectID, bMissingBitmaps);
+            EqlScheduleTaskFrequencyPage pageTaskFrequency = new EqlScheduleTaskFrequencyPage(taskNameFinal, bCreateNewTaskFromObjectID, bMissingDependencyPage);
             pageTaskFrequency.Comment = userComment;
             SolbemexScheduleTaskDailyPage pageDaily = new SolbemexScheduleTaskDailyPage();
             EqlScheduleTaskWeeklyPage pageWeekly = new EqlScheduleTaskWeeklyPage();
