@@ -148,7 +148,7 @@ namespace ValvoRa
             this.Name = "EqlScheduleTaskFrequencyPage";
             this.Size = new System.Drawing.Size(450, 290);
             this.Enter += new System.EventHandler(this.EqlScheduleTaskFrequencyPage_Enter);
-            this.Load += new System.EventHandler(this.EqlSchedulerTaskFrequencyPage_Load);
+            this.Load += new System.EventHandler(this.EqlScheduleTaskFrequencyPage_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -186,7 +186,7 @@ namespace ValvoRa
             }
         }
 
-        private void EqlSchedulerTaskFrequencyPage_Load(object sender, System.EventArgs e)
+        private void EqlScheduleTaskFrequencyPage_Load(object sender, System.EventArgs e)
         {
             m_bLoading = true;
             RefreshPage();

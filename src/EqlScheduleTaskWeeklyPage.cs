@@ -234,11 +234,11 @@ namespace ValvoRa
         /// </summary>
         private void RefreshPage()
         {
-            EqlTaskTriggerInfo db = WizardBase.m_taskTriggerInfo;
-            dateTimePickerStartTime.Value = db.StartTime;
-            if (db.Type == TaskTriggerType.TIME_TRIGGER_WEEKLY)
+            EqlTaskTriggerInfo triggerInfo = WizardBase.m_taskTriggerInfo;
+            dateTimePickerStartTime.Value = triggerInfo.StartTime;
+            if (triggerInfo.Type == TaskTriggerType.TIME_TRIGGER_WEEKLY)
             {
-                Weekly weekly = db.Weekly;
+                Weekly weekly = triggerInfo.Weekly;
                 // An interval outside the spinner's range shows as every week.
                 if (weekly.WeeksInterval >= numericUpDownWeeks.Minimum && weekly.WeeksInterval <= numericUpDownWeeks.Maximum)
                 {

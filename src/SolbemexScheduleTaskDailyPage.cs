@@ -200,7 +200,7 @@ namespace ValvoRa
 			this.Name = "SolbemexScheduleTaskDailyPage";
 			this.Size = new System.Drawing.Size(450, 290);
 			this.Enter += new System.EventHandler(this.SolbemexScheduleTaskDailyPage_Enter);
-			this.Load += new System.EventHandler(this.SolbemexSchedulerTaskDailyPage_Load);
+			this.Load += new System.EventHandler(this.SolbemexScheduleTaskDailyPage_Load);
 			((System.ComponentModel.ISupportInitialize)(this.numericUpDownDays)).EndInit();
 			this.ResumeLayout(false);
 			this.PerformLayout();
@@ -218,7 +218,7 @@ namespace ValvoRa
 			InitializeComponent();
 		}
 
-		private void SolbemexSchedulerTaskDailyPage_Load(object sender, System.EventArgs e)
+		private void SolbemexScheduleTaskDailyPage_Load(object sender, System.EventArgs e)
 		{
 			m_bLoading=true;
 			RefreshPage();

@@ -331,7 +331,7 @@ namespace ValvoRa
             this.Name = "SolbemexScheduleTaskMonthlyPage";
             this.Size = new System.Drawing.Size(450, 290);
             this.Enter += new System.EventHandler(this.SolbemexScheduleTaskMonthlyPage_Enter);
-            this.Load += new System.EventHandler(this.SolbemexSchedulerTaskMonthlyPage_Load);
+            this.Load += new System.EventHandler(this.SolbemexScheduleTaskMonthlyPage_Load);
             ((System.ComponentModel.ISupportInitialize)(this.numericUpDownDay)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -347,7 +347,7 @@ namespace ValvoRa
         /// The flag brackets the refresh because every value set in RefreshPage raises a change
         /// event. A single status check then follows, once all controls hold the loaded values.
         /// </summary>
-        private void SolbemexSchedulerTaskMonthlyPage_Load(object sender, EventArgs e)
+        private void SolbemexScheduleTaskMonthlyPage_Load(object sender, EventArgs e)
         {
             m_bLoading = true;
             RefreshPage();
@@ -369,12 +369,12 @@ namespace ValvoRa
         /// </summary>
         private void RefreshPage()
         {
-            EqlTaskTriggerInfo db = WizardBase.m_taskTriggerInfo;
-            dateTimePickerStartTime.Value = db.StartTime;
+            EqlTaskTriggerInfo triggerInfo = WizardBase.m_taskTriggerInfo;
+            dateTimePickerStartTime.Value = triggerInfo.StartTime;
             MonthsOfTheYear mot = 0;
-            if (db.Type == TaskTriggerType.TIME_TRIGGER_MONTHLYDOW)
+            if (triggerInfo.Type == TaskTriggerType.TIME_TRIGGER_MONTHLYDOW)
             {
-                MonthlyDOW mdow = db.MonthlyDOW;
+                MonthlyDOW mdow = triggerInfo.MonthlyDOW;
                 // WhichWeek is 1-based and the combo is 0-based, so 1 gives index 0. Values above
                 // the five items fall back to "first". A value of 0 gives index -1, which leaves
                 // nothing selected. Reading back only works while index 4 is written as LastWeek
@@ -430,9 +430,9 @@ namespace ValvoRa
                 this.SelectMonths(mot);
                 radioButtonThe.Select();
             }
-            else if (db.Type == TaskTriggerType.TIME_TRIGGER_MONTHLYDATE)
+            else if (triggerInfo.Type == TaskTriggerType.TIME_TRIGGER_MONTHLYDATE)
             {
-                MonthlyDate md = db.MonthlyDate;
+                MonthlyDate md = triggerInfo.MonthlyDate;
 
                 // Only the first index returned is shown. An empty mask or an index outside 1..31
                 // shows day 1. Any other days in the mask are not written back on save.
