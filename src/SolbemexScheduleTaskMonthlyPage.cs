@@ -745,8 +745,8 @@ namespace ValvoRa
                 }
                 else
                 {   //Day of week
-                    // If no item is selected, the mask stays 0. The same holds for the week at
-                    // 787. UpdateControls normally fills both combos first.
+                    // If no item is selected, the mask stays 0. The same holds for the week
+                    // below. UpdateControls normally fills both combos first.
                     DaysOfTheWeek dotwMask = 0;
                     switch (comboBoxDayOfWeek.SelectedIndex)
                     {
